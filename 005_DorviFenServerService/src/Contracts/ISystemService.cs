@@ -1,0 +1,161 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ServiceModel;
+using System.ServiceModel.Web;
+using DorviFen.Common.DTO.System;
+
+namespace DorviFen.Server.Service.Contracts
+{
+    [ServiceContract]
+    public interface ISystemService
+    {
+        [WebGet(UriTemplate = "SysLists/{country}")]
+        [Description("Gets all lists for Selection and Comboboxes for given country.")]
+        List<SysListsDTO> SysListsGetAll(string country);
+
+        [WebGet(UriTemplate = "SysLists/{country}/{id}")]
+        [Description("Gets a list for Selection or Combobox for given country by id.")]
+        List<SysListsDTO> SysListsGetById(string country, string id);
+
+
+        [WebGet(UriTemplate = "SysListsSkills/{country}")]
+        [Description("Gets all lists for skills Selection and Comboboxes for given country.")]
+        List<SysListsSkillsDTO> SysListsSkillsGetAll(string country);
+
+
+        [WebGet(UriTemplate = "SysListsSkills/{country}/id/{id}")]
+        [Description("Gets a list for skills Selection or Combobox for given country by id.")]
+        List<SysListsSkillsDTO> SysListsSkillsGetById(string country, string id);
+
+        [WebGet(UriTemplate = "SysListsSkills/{country}/name/{name}")]
+        [Description("Gets a list for skills Selection or Combobox for given country by name.")]
+        List<SysListsSkillsDTO> SysListsSkillsGetByName(string country, string name);
+
+
+        [WebGet(UriTemplate = "OrgProfile")]
+        [Description("Gets a list of organisation profiles.")]
+        List<SysOrgProfileDTO> OrgProfileGetAll();
+
+
+        [WebGet(UriTemplate = "User/UserNames")]
+        [Description("Gets a list of user names.")]
+        List<string> UserGetAllUserNames();
+
+        [WebGet(UriTemplate = "User?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
+        [Description("Gets a list of users.")]
+        List<UserDTO> UserGetAll(string sortField, int pageNumber, int pageSize);
+
+        [WebGet(UriTemplate = "User/count")]
+        [Description("Gets number of records for function.")]
+        int UserCountGetAll();
+
+        [WebGet(UriTemplate = "User/Group/{id}?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
+        [Description("Gets a list of users in a given group.")]
+        List<UserDTO> UserGetByGroup(string id, string sortField, int pageNumber, int pageSize);
+
+        [WebGet(UriTemplate = "User/Group/{id}/count")]
+        [Description("Gets number of records for UserGetByGroup function.")]
+        int UserCountGetByGroup(string id);
+
+        [WebGet(UriTemplate = "User/{id}")]
+        [Description("Gets user by its login.")]
+        UserDTO UserGetById(string id);
+
+
+        [WebGet(UriTemplate = "Group")]
+        [Description("Gets all groups.")]
+        List<GroupDTO> GroupGetAll();
+
+        [WebGet(UriTemplate = "Group/User/{user}")]
+        [Description("Gets all groups for given user.")]
+        List<GroupDTO> GroupGetByUser(string user);
+
+        [WebGet(UriTemplate = "Group/{id}")]
+        [Description("Gets group by id.")]
+        GroupDTO GroupGetById(string id);
+
+
+        [WebGet(UriTemplate = "Status/{country}/{module}")]
+        [Description("Gets all statuses for given module.")]
+        List<StatusDTO> StatusGetByModule(string country, string module);
+
+        [WebGet(UriTemplate = "Status/{country}/{module}/{id}")]
+        [Description("Gets status by module and id.")]
+        StatusDTO StatusGetByModuleAndId(string country, string module, string id);
+
+#region SmartCV User Service
+
+        [WebInvoke(Method = "POST", UriTemplate = "SmartCVUser")]
+        [Description("Creates new smartCV User in the system.")]
+        int SmartCVUserCreate(SmartCVUserDTO smartCVUser);
+
+        [WebInvoke(Method = "PUT", UriTemplate = "SmartCVUser/{id}")]
+        [Description("Updates smartCV User in the system.")]
+        void SmartCVUserUpdate(string id, SmartCVUserDTO smartCVUser);
+
+        [WebInvoke(Method = "DELETE", UriTemplate = "SmartCVUser/{id}")]
+        [Description("Deletes smartcvuser from database.")]
+        void SmartCVUserDelete(string id);
+
+        [WebGet(UriTemplate = "SmartCVUser?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
+        [Description("Gets a list of smartCV Users without sensitive data (like password).")]
+        List<SmartCVUserDTO> SmartCVUserGetAll(string sortField, int pageNumber, int pageSize);
+
+        [WebGet(UriTemplate = "SmartCVUser/count")]
+        [Description("Gets total number of records for SmartCVUserGetAll function.")]
+        int SmartCVUserCountGetAll();
+
+        [WebGet(UriTemplate = "SmartCVUser/{id}")]
+        [Description("Gets smartCV User by its id without senstive data (like password).")]
+        SmartCVUserDTO SmartCVUserGetById(string id);
+
+        [WebGet(UriTemplate = "SmartCVUser/Email/{email}")]
+        [Description("Gets smartCV User by its email without senstive data (like password).")]
+        SmartCVUserDTO SmartCVUserGetByEmail(string email);
+
+        [WebGet(UriTemplate = "SmartCVUser/Validation/Plain/{email}/{password}")]
+        [Description("Validates user by password (sent in plain text).")]
+        bool SmartCVUserValidateUserPlain(string email, string password);
+
+        [WebGet(UriTemplate = "SmartCVUser/Validation/MD5/{email}/{password}")]
+        [Description("Validates user by password (sent MD5 hashed).")]
+        bool SmartCVUserValidateUserMD5(string email, string password);
+
+        [WebGet(UriTemplate = "SmartCVUser/ChangePassword/{SmartCVUserId}/{oldPassword}/{newPassword}")]
+        [Description("Changes user password.")]
+        bool SmartCVUserChangePassword(string SmartCVUserId, string oldPassword, string newPassword);
+
+        [WebGet(UriTemplate = "SmartCVUser/ResetToken/{email}")]
+        [Description("Generates random security token.")]
+        string SmartCVUserGenerateResetToken(string email);
+
+        [WebGet(UriTemplate = "SmartCVUser/ResetWithAnswer?email={email}&password={newPassword}&securityAnswer={securityAnswer}")]
+        [Description("Resets password with security answer.")]
+        bool SmartCVUserResetPasswordWithAnswer(string email, string newPassword, string securityAnswer);
+
+        [WebGet(UriTemplate = "SmartCVUser/ResetWithToken?email={email}&password={newPassword}&securityAnswer={resetToken}")]
+        [Description("Resets password with security answer.")]
+        bool SmartCVUserResetPasswordWithToken(string email, string newPassword, string resetToken);
+#endregion
+
+#region Application Source Service
+
+        [WebGet(UriTemplate = "ApplicationSource")]
+        [Description("Gets all Application Sources.")]
+        List<ApplicationSourceDTO> ApplicationSourceGetAll();
+
+        [WebGet(UriTemplate = "ApplicationSource/{positionAssignedCandidateId}")]
+        [Description("Gets Application Source for given Position Assigned Candidate by id.")]
+        ApplicationSourceDTO ApplicationSourceGetById(string positionAssignedCandidateId);
+
+#endregion
+
+        [WebGet(UriTemplate = "FunctionalRights/{module}/{right}")]
+        [Description("Checks if currently logged in user has given functional right.")]
+        bool CheckFunctionalRight(string module, string right);
+
+        [WebGet(UriTemplate = "Version")]
+        [Description("Gets the version of the API.")]
+        string Version();
+    }
+}
