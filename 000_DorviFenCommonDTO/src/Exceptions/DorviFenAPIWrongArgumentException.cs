@@ -1,0 +1,19 @@
+namespace DorviFen.Common.DTO.Exceptions
+{
+    /// <summary>
+    /// A request the API can't serve as asked; answered as a client error like every
+    /// DorviFenAPIApplicationException.
+    /// </summary>
+    public class DorviFenAPIWrongArgumentException : DorviFenAPIApplicationException
+    {
+        public DorviFenAPIWrongArgumentException()
+            : base(0, string.Empty)
+        {
+        }
+
+        public DorviFenAPIWrongArgumentException(int errorCode, string message)
+            : base(errorCode, message)
+        {
+        }
+    }
+}
