@@ -12,14 +12,12 @@ using DorviFen.Common.DTO.Enums;
 using DorviFen.Common.DTO.Exceptions;
 using DorviFen.Common.DTO.Extensions;
 using DorviFen.Common.DTO.Helper;
-using DorviFen.Common.DTO.Messages;
 using DorviFen.Common.DTO.Universal;
 using DorviFen.Server.BusinessLogic.Helper;
 using DorviFen.Server.BusinessLogic.Resources;
 using DorviFen.Server.BusinessLogic.Security;
 using DorviFen.Server.DataAccess.Universal;
 using DorviFen.Server.DataAccess.Universal.Interface;
-using DorviFen.Server.DataAccess.Universal.Schemas;
 
 namespace DorviFen.Server.BusinessLogic.Base
 {

@@ -49,6 +49,20 @@ namespace DorviFen.Server.BusinessLogic.Base
             return dto;
         }
 
+        protected virtual T ReadDTO<T>(IDataReader dataReader, DorviFenModule module) where T : UniversalDTOBase, new()
+        {
+            if (dataReader.Read())
+            {
+                return ConvertRecordToDTO<T>(dataReader, module);
+            }
+            else
+            {
+                T dto = new T();
+                dto.SetInvalidId();
+                return dto;
+            }
+        }
+
         protected virtual List<T> ReadDTOList<T>(IDataReader dataReader, DorviFenModule module) where T : UniversalDTOBase, new()
         {
             List<T> dtos = new List<T>();

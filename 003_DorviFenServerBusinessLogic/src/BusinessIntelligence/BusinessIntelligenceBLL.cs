@@ -18,6 +18,7 @@ using DorviFen.Server.BusinessLogic.BusinessIntelligence.Interface;
 using DorviFen.Server.BusinessLogic.Client;
 using DorviFen.Server.BusinessLogic.System;
 using DorviFen.Server.BusinessLogic.Universal;
+using DorviFen.Server.BusinessLogic.Universal.Interface;
 using DorviFen.Server.DataAccess.BusinessIntelligence;
 using DorviFen.Server.DataAccess.BusinessIntelligence.Interface;
 
@@ -47,6 +48,18 @@ namespace DorviFen.Server.BusinessLogic.BusinessIntelligence
             EMails,
             Mails,
             Visits
+        }
+
+        public class Pair<TKey, TValue>
+        {
+            public TKey Key;
+            public TValue StageCount;
+
+            public Pair(TKey key, TValue stageCount)
+            {
+                Key = key;
+                StageCount = stageCount;
+            }
         }
 
         #endregion
@@ -272,7 +285,7 @@ namespace DorviFen.Server.BusinessLogic.BusinessIntelligence
         {
             IBusinessIntelligenceDAO dao = new BusinessIntelligenceDAO(CurrentUserIdentity.DatabaseInformation.ToString());
             IDataReader reader = dao.GetLeadReportForUsers(users, dateFrom, dateTo, phoneCallsFilter, emailsFilter,
-                                                          mailsFilter, visitsFilter);
+                                                          mailsFilter, visitsFilter, string.Empty);
 
             var result = new List<LeadReportRowDTO>();
 
@@ -298,7 +311,7 @@ namespace DorviFen.Server.BusinessLogic.BusinessIntelligence
             IBusinessIntelligenceDAO dao = new BusinessIntelligenceDAO(CurrentUserIdentity.DatabaseInformation.ToString());
             IDataReader reader = dao.GetContactsForBusinessOpportunities(users, dateFrom, dateTo, clientSystemGroup, contactTypes, infoSentFilter,
                 demoScheduledFilter, demoCompletedFilter,
-                proposalSentFilter, proposalLostFilter, proposalWonFilter);
+                proposalSentFilter, proposalLostFilter, proposalWonFilter, string.Empty);
 
             var statusBLL = new StatusBLL();
             List<StatusDTO> statuses = statusBLL.GetByModule(DorviFenModule.BusinessOpportunity, "US");
@@ -362,7 +375,7 @@ namespace DorviFen.Server.BusinessLogic.BusinessIntelligence
                 pointInGraph.Label = string.Format("{0}/{1}", item.Period, item.Year);
                 pointInGraph.Value =
                     Convert.ToDouble(
-                        contactBLL.CountSearch(DorviFenModule.BusinessContacts, 
+                        contactBLL.CountSearch(DorviFenModule.Client, 
                             String.Format(valueFormat,
                                           FirstDateOfWeek(item.Year, item.Period).ToSqlFormat(),
                                           LastDateOfWeek(item.Year, item.Period).ToSqlFormat())));
@@ -386,7 +399,7 @@ namespace DorviFen.Server.BusinessLogic.BusinessIntelligence
             {
                 var pointInGraph = new ChartDoublePointDTO();
                 pointInGraph.Label = string.Format("{0}/{1}", item.Period, item.Year);
-                pointInGraph.Value = Convert.ToDouble(contactBLL.CountSearch(DorviFenModule.BusinessContacts,
+                pointInGraph.Value = Convert.ToDouble(contactBLL.CountSearch(DorviFenModule.Client,
                                                         String.Format(valueFormat,
                                                                       FirstDateOfMonth(item.Year, item.Period).
                                                                           ToSqlFormat(),
@@ -411,7 +424,7 @@ namespace DorviFen.Server.BusinessLogic.BusinessIntelligence
                 pointInGraph.Label = String.Format("{0}/{1}", day.Day, day.Month);
                 pointInGraph.Value =
                     Convert.ToDouble(
-                        contactBLL.CountSearch(DorviFenModule.BusinessContacts, String.Format(valueFormat, day.ToSqlFormat(), day.AddHours(23).AddMinutes(59).AddSeconds(59).ToSqlFormat())));
+                        contactBLL.CountSearch(DorviFenModule.Client, String.Format(valueFormat, day.ToSqlFormat(), day.AddHours(23).AddMinutes(59).AddSeconds(59).ToSqlFormat())));
                 result.Add(pointInGraph);
                 day += new TimeSpan(1, 0, 0, 0);
             }

@@ -11,7 +11,6 @@ using DorviFen.Server.DataAccess.Candidate.Interface;
 using DorviFen.Common.DTO.Candidate;
 
 using DorviFen.Common.DTO.Enums;
-using DorviFen.Common.DTO.Candidate.Search;
 
 namespace DorviFen.Server.BusinessLogic.Candidate
 {

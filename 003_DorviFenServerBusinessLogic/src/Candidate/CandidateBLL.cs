@@ -15,13 +15,10 @@ using DorviFen.Common.DTO.Exceptions;
 using DorviFen.Common.DTO.Universal;
 using DorviFen.Server.BusinessLogic.Base;
 using DorviFen.Server.BusinessLogic.Candidate.Interface;
-using DorviFen.Server.BusinessLogic.Company;
 using DorviFen.Server.BusinessLogic.Helper;
-using DorviFen.Server.BusinessLogic.Partner;
 using DorviFen.Server.BusinessLogic.Position;
 using DorviFen.Server.BusinessLogic.Position.Interface;
 using DorviFen.Server.BusinessLogic.Resources;
-using DorviFen.Server.BusinessLogic.Salutation;
 using DorviFen.Server.BusinessLogic.System;
 using DorviFen.Server.BusinessLogic.System.Interface;
 using DorviFen.Server.BusinessLogic.Universal;
@@ -542,7 +539,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
     public int CountGetAll()
     {
       ICandidateDAO dao = new CandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV, CurrentUserIdentity.Name);
-      return dao.CountGetAll();
+      return (int)dao.CountGetAll();
     }
 
     [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
@@ -575,7 +572,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
     public int CountGetByName(string firstName, string lastName)
     {
       ICandidateDAO dao = new CandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV, CurrentUserIdentity.Name);
-      return dao.CountGetByName(firstName, lastName);
+      return (int)dao.CountGetByName(firstName, lastName);
     }
 
     [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
@@ -596,7 +593,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
     public int CountGetByPartner(string partner)
     {
       ICandidateDAO dao = new CandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV, CurrentUserIdentity.Name);
-      return dao.CountGetByPartner(partner);
+      return (int)dao.CountGetByPartner(partner);
     }
 
     [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
@@ -617,7 +614,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
     public int CountGetByCompany(string company)
     {
       ICandidateDAO dao = new CandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV, CurrentUserIdentity.Name);
-      return dao.CountGetByCompany(company);
+      return (int)dao.CountGetByCompany(company);
     }
 
     [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
@@ -655,7 +652,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
     {
       ICandidateDAO dao = new CandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString(),IsSmartCV, CurrentUserIdentity.Name);
       string mappedWhereClause = ConvertWhereClause(whereClause);
-      return dao.CountSearch(mappedWhereClause);
+      return (int)dao.CountSearch(mappedWhereClause);
     }
 
     [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
@@ -673,7 +670,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
         result = ReadDTOList<CandidateDTO, int>(dataReader);
       }
 
-      return ConvertToListMiniDTO(result, fields, separator);
+      return ConvertToListMiniDTO<CandidateDTO, int>(result, fields, separator);
     }
 
     #endregion Candidate Select Methods

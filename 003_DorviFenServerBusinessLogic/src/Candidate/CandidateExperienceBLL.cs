@@ -168,7 +168,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
 
             ICandidateExperienceDAO dao = new CandidateExperienceDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV);
             List<CandidateExperienceDTO> result;
-            using (System.Data.IDataReader reader = dao.GetAll(candidateId, columnSortName, pageNumber, pageSize))
+            using (global::System.Data.IDataReader reader = dao.GetAll(candidateId, columnSortName, pageNumber, pageSize))
             {
                 result = ReadDTOList<CandidateExperienceDTO, int>(reader);
             }
@@ -190,7 +190,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
         public CandidateExperienceDTO GetById(int experienceId)
         {
             ICandidateExperienceDAO dao = new CandidateExperienceDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV);
-            using (System.Data.IDataReader reader = dao.GetById(experienceId))
+            using (global::System.Data.IDataReader reader = dao.GetById(experienceId))
             {
                 CandidateExperienceDTO result = ReadDTO<CandidateExperienceDTO, int>(reader);
                 

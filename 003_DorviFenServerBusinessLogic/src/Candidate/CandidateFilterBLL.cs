@@ -138,7 +138,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
 
             ICandidateFilterDAO dao = new CandidateFilterDAO(CurrentUserIdentity.DatabaseInformation.ToString());
             List<CandidateFilterDTO> result;
-            using (System.Data.IDataReader reader = dao.GetAll(columnSortName, pageNumber, pageSize))
+            using (global::System.Data.IDataReader reader = dao.GetAll(columnSortName, pageNumber, pageSize))
             {
                 result = ReadDTOList<CandidateFilterDTO, int>(reader);
             }
@@ -160,7 +160,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
         public CandidateFilterDTO GetById(int filterId)
         {
             ICandidateFilterDAO dao = new CandidateFilterDAO(CurrentUserIdentity.DatabaseInformation.ToString());
-            using (System.Data.IDataReader reader = dao.GetById(filterId))
+            using (global::System.Data.IDataReader reader = dao.GetById(filterId))
             {
                 CandidateFilterDTO result = ReadDTO<CandidateFilterDTO, int>(reader);
                 CheckViewRight(RightsTable, result.PositionId);
@@ -174,7 +174,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
         public CandidateFilterDTO GetByPosition(int filterId)
         {
             ICandidateFilterDAO dao = new CandidateFilterDAO(CurrentUserIdentity.DatabaseInformation.ToString());
-            using (System.Data.IDataReader reader = dao.GetByPosition(filterId))
+            using (global::System.Data.IDataReader reader = dao.GetByPosition(filterId))
             {
                 CandidateFilterDTO result = ReadDTO<CandidateFilterDTO, int>(reader);
                 if(result.IsValidId)

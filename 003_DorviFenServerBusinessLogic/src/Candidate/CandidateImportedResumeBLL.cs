@@ -7,8 +7,6 @@ using DorviFen.Common.DTO.Base;
 using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Enums;
 using DorviFen.Common.DTO.Helper;
-using DorviFen.Common.DTO.PermissionHandling;
-using DorviFen.Common.DTO.Security;
 using DorviFen.Server.BusinessLogic.Base;
 using DorviFen.Server.BusinessLogic.Candidate.Interface;
 using DorviFen.Server.DataAccess.Candidate.Interface;
@@ -321,7 +319,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
             if (!file.IsValidId)
             {
                 IDocumentBLL documentBLL = new DocumentBLL();
-                file.Module = IsSmartCV ? DorviFenModule.SmartCv : DorviFenModule.CandidateResume;
+                file.Module = IsSmartCV ? DorviFenModule.SmartCV : DorviFenModule.Candidate;
                 return documentBLL.Create(file);
             }
             return file.Id;

@@ -6,7 +6,6 @@ using DorviFen.Common.DTO.Contract;
 using DorviFen.Common.DTO.Enums;
 using DorviFen.Server.BusinessLogic.Candidate.Interface;
 using DorviFen.Server.BusinessLogic.Base;
-using DorviFen.Server.DataAccess.Common;
 using DorviFen.Server.DataAccess.Contract;
 using DorviFen.Server.DataAccess.Contract.Interface;
 using DorviFen.Common.DTO;

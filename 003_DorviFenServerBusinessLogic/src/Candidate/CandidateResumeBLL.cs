@@ -7,8 +7,6 @@ using DorviFen.Common.DTO.Base;
 using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Enums;
 using DorviFen.Common.DTO.Helper;
-using DorviFen.Common.DTO.PermissionHandling;
-using DorviFen.Common.DTO.Security;
 using DorviFen.Server.BusinessLogic.Base;
 using DorviFen.Server.BusinessLogic.Candidate.Interface;
 using DorviFen.Server.DataAccess.Candidate.Interface;

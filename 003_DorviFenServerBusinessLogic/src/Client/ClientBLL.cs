@@ -358,7 +358,7 @@ namespace DorviFen.Server.BusinessLogic.Client
             }
 
             IDocumentBLL documentBll = new DocumentBLL();
-            documentBll.DeleteAllByParent(DorviFenModule.CLIENTS, clientId);
+            documentBll.DeleteAllByParent(DorviFenModule.Client, clientId);
 
             // Create ClientDAO instance
             IClientDAO dao = new ClientDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);

@@ -60,6 +60,19 @@ namespace DorviFen.Server.BusinessLogic.Client
              return dtoList.ToArray();
          }
 
+         /// <summary>
+         /// Data converter from Data Transfer Object to Data Access Object's DataRow type.
+         /// </summary>
+         /// <param name="dto">Data Transfer Object</param>
+         /// <returns>n/a</returns>
+         /// <remarks>The CO_ID goes in front of the common record.</remarks>
+         private object[] ConvertDTOToUpdateRecord(T dto)
+         {
+             var dtoList = ConvertDTOToCommonRecord(dto);
+             dtoList.Insert(0, dto.Id);
+             return dtoList.ToArray();
+         }
+
         /// <summary>
         /// Creates a new client group (can be corporate group or company) in the database, without any direct involvement
         /// of instances from the Data Access Layer.

@@ -5,29 +5,14 @@ using System.Data.SqlClient;
 using System.Linq.Expressions;
 using DorviFen.Common.DTO;
 using DorviFen.Common.DTO.Base;
-using DorviFen.Common.DTO.Company;
 using DorviFen.Common.DTO.Contract;
-using DorviFen.Common.DTO.CorporateGroup;
-using DorviFen.Common.DTO.Department;
 using DorviFen.Common.DTO.Enums;
-using DorviFen.Common.DTO.Location;
-using DorviFen.Common.DTO.Right;
-using DorviFen.Common.DTO.SysMgmtDB;
-using DorviFen.Common.DTO.Totals;
 using DorviFen.Common.DTO.Universal;
-using DorviFen.Common.DTO.UserTable;
-using DorviFen.Common.Parameters;
 using DorviFen.Server.BusinessLogic.Base;
 using DorviFen.Server.BusinessLogic.Candidate.Interface;
-using DorviFen.Server.BusinessLogic.ClientContact.Interface;
-using DorviFen.Server.BusinessLogic.CorporateGroup.Interface;
 using DorviFen.Server.BusinessLogic.Contract.Interface;
-using DorviFen.Server.BusinessLogic.SysMgmtDB.Interface;
 using DorviFen.Server.BusinessLogic.Universal;
-using DorviFen.Server.BusinessLogic.UserTable.Interface;
 using DorviFen.Server.DataAccess;
-using DorviFen.Server.DataAccess.Company;
-using DorviFen.Server.DataAccess.Company.Interface;
 using DorviFen.Server.DataAccess.Contract;
 using DorviFen.Server.DataAccess.Contract.Interface;
 using DorviFen.Server.BusinessLogic.Helper;
@@ -299,7 +284,7 @@ namespace DorviFen.Server.BusinessLogic.Contract
         {
             IContractDAO contractDAO = new ContractDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
 
-            return contractDAO.CountGetAll();
+            return (int)contractDAO.CountGetAll();
         }
 
         /// <summary>
@@ -357,7 +342,7 @@ namespace DorviFen.Server.BusinessLogic.Contract
             IContractDAO contractDAO = new ContractDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
             string convertedWhereClause = ConvertWhereClause(whereClause);
 
-            return contractDAO.CountSearch(convertedWhereClause);
+            return (int)contractDAO.CountSearch(convertedWhereClause);
         }
 
         /// <summary>
@@ -396,7 +381,7 @@ namespace DorviFen.Server.BusinessLogic.Contract
         {
             IContractDAO contractDAO = new ContractDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
 
-            return contractDAO.CountGetByCandidateAssignedToProject(candidateAssignedToProjectId);
+            return (int)contractDAO.CountGetByCandidateAssignedToProject(candidateAssignedToProjectId);
         }
 
         /// <summary>

@@ -4,13 +4,10 @@ using System.Data;
 using System.Linq;
 using System.Security.Permissions;
 using DorviFen.Common.DTO.Base;
-using DorviFen.Common.DTO.Common;
 using DorviFen.Common.DTO.Contract;
 using DorviFen.Common.DTO.Enums;
 using DorviFen.Server.BusinessLogic.Base;
-using DorviFen.Server.BusinessLogic.Common;
 using DorviFen.Server.BusinessLogic.Contract.Interface;
-using DorviFen.Server.DataAccess.Common.Interface;
 using DorviFen.Server.DataAccess.Contract;
 using DorviFen.Server.DataAccess.Contract.Interface;
 

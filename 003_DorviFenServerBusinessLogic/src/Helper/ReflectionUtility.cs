@@ -14,7 +14,7 @@ namespace DorviFen.Server.BusinessLogic.Helper
             return body.Member.Name;
         }
 
-        public static void SetProperty<T>(DTOBase<T> dto, string propertyName, object value)
+        public static void SetProperty<T>(this DTOBase<T> dto, string propertyName, object value)
         {
             PropertyInfo propertyInfo = dto.GetType().GetProperty(propertyName);
 
@@ -28,7 +28,7 @@ namespace DorviFen.Server.BusinessLogic.Helper
             }
         }
 
-        public static object GetPropertyValue(object dto, string propertyName)
+        public static object GetPropertyValue(this object dto, string propertyName)
         {
             PropertyInfo propertyInfo = dto.GetType().GetProperty(propertyName);
 

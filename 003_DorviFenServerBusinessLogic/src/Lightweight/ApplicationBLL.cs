@@ -6,8 +6,6 @@ using System.Security.Permissions;
 using DorviFen.Common.DTO.Application;
 using DorviFen.Common.DTO.Base;
 using DorviFen.Common.DTO.Lightweight;
-using DorviFen.Common.DTO.PermissionHandling;
-using DorviFen.Common.DTO.Security;
 using DorviFen.Server.BusinessLogic.Base;
 using DorviFen.Server.BusinessLogic.Lightweight.Interface;
 using DorviFen.Server.DataAccess.Lightweight.Interface;

@@ -20,7 +20,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
     /// from the base and candidate column maps and then gets its education and work history
     /// attached.
     /// </summary>
-    public class CandidateResumeBLL : BLLBase, ICandidateResumeBLL
+    public class CandidateResumeBLL : BLLBase, Interface.ICandidateResumeBLL
     {
         /// <summary>
         /// Name of the rights table passed to the view-right checks. The ids checked against it are

@@ -237,7 +237,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
                 result = ReadDTOList<PositionAssignedCandidateLDTO, int>(reader);
             }
 
-            return ConvertToListMiniDTO(result, fields, separator);
+            return ConvertToListMiniDTO<PositionAssignedCandidateLDTO, int>(result, fields, separator);
         }  
 
     }

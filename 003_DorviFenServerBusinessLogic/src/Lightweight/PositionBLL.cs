@@ -4,12 +4,9 @@ using System.Data;
 using System.Linq.Expressions;
 using System.Text.RegularExpressions;
 using DorviFen.Common.DTO.Base;
-using DorviFen.Common.DTO.Company;
-using DorviFen.Common.DTO.CorporateGroup;
-using DorviFen.Common.DTO.Department;
+using DorviFen.Common.DTO.Client;
 using DorviFen.Common.DTO.Enums;
 using DorviFen.Common.DTO.Lightweight;
-using DorviFen.Common.DTO.Location;
 using DorviFen.Common.DTO.Position;
 using DorviFen.Server.BusinessLogic.Base;
 using DorviFen.Server.BusinessLogic.Helper;
@@ -128,7 +125,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
         {
             IPositionDAO positionDAO = new PositionDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
 
-            return positionDAO.CountGetAll();
+            return (int)positionDAO.CountGetAll();
         }
 
         /// <summary>
@@ -186,7 +183,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
         {
             IPositionDAO positionDAO = new PositionDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
 
-            return positionDAO.CountGetByClient(clientId);
+            return (int)positionDAO.CountGetByClient(clientId);
         }
 
         /// <summary>
@@ -225,7 +222,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
             IPositionDAO positionDAO = new PositionDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
             string convertedWhereClause = ConvertWhereClause(whereClause);
 
-            return positionDAO.CountSearch(convertedWhereClause);
+            return (int)positionDAO.CountSearch(convertedWhereClause);
         }
 
         /// <summary>
@@ -265,7 +262,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
         {
             IPositionDAO positionDAO = new PositionDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
 
-            return positionDAO.CountGetNewlyAssigned(DateTime.Now.AddHours(-startTime), user);
+            return (int)positionDAO.CountGetNewlyAssigned(DateTime.Now.AddHours(-startTime), user);
         }
 
         /// <summary>
@@ -308,7 +305,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
 
             DateTime? time = startTime == null ? null : (DateTime?)DateTime.Now.AddHours(-startTime.Value);
 
-            return positionDAO.CountGetCritical(time, user);
+            return (int)positionDAO.CountGetCritical(time, user);
         }
 
         #endregion

@@ -10,10 +10,8 @@ using DorviFen.Common.DTO.Position;
 using DorviFen.Common.Converters;
 using DorviFen.Server.BusinessLogic.Base;
 using DorviFen.Server.BusinessLogic.Position.Interface;
-using DorviFen.Server.DataAccess.Base.Interface;
 using DorviFen.Server.DataAccess.Position;
 using DorviFen.Server.DataAccess.Position.Interface;
-using DorviFen.Common.ValueObjects;
 
 
 namespace DorviFen.Server.BusinessLogic.Position

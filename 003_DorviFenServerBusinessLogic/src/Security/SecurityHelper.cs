@@ -23,7 +23,7 @@ namespace DorviFen.Server.BusinessLogic.Security
             MD5 m_MD5Encoder = new MD5CryptoServiceProvider();
 
             // get the bytes of string which will be encoded
-            bytesToHash = System.Text.Encoding.Default.GetBytes(textToHash);
+            bytesToHash = global::System.Text.Encoding.Default.GetBytes(textToHash);
 
             // encode it
             encodedValue = m_MD5Encoder.ComputeHash(bytesToHash);

@@ -1,6 +1,5 @@
 using System;
 using System.Security.Principal;
-using DorviFen.Common.DTO.Security;
 
 namespace DorviFen.Server.BusinessLogic.Security
 {

@@ -6,10 +6,8 @@ using DorviFen.Common.DTO.System;
 using DorviFen.Server.DataAccess.System;
 using DorviFen.Server.DataAccess.System.Interface;
 using DorviFen.Server.BusinessLogic.Base;
-using DorviFen.Common.DTO.Authentication;
 using DorviFen.Common.DTO.Base;
 using DorviFen.Common.DTO.Exceptions;
-using DorviFen.Server.BusinessLogic.CodeTable.Interface;
 using System.Security.Permissions;
 using DorviFen.Common.DTO.Enums;
 using DorviFen.Server.BusinessLogic.Resources;
@@ -30,8 +28,6 @@ using DorviFen.Server.DataAccess.Contract;
 using DorviFen.Server.DataAccess.Client.Interface;
 using DorviFen.Server.DataAccess.Client;
 using DorviFen.Server.DataAccess.Lightweight;
-using DorviFen.Server.BusinessLogic.Security.Filter;
-using DorviFen.Server.BusinessLogic.Util;
 
 namespace DorviFen.Server.BusinessLogic.System
 {

@@ -8,7 +8,6 @@ using DorviFen.Server.BusinessLogic.Base;
 using DorviFen.Server.DataAccess.System.Interface;
 using DorviFen.Server.DataAccess.System;
 using DorviFen.Common.DTO.System;
-using DorviFen.Common.DTO.Authentication;
 
 namespace DorviFen.Server.BusinessLogic.System
 {

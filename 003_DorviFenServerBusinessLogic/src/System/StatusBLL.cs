@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using DorviFen.Server.BusinessLogic.Interface;
 using DorviFen.Server.BusinessLogic.Base;
 using System.Security.Permissions;
 using DorviFen.Common.DTO.System;
@@ -80,7 +79,7 @@ namespace DorviFen.Server.BusinessLogic.System
                 // remove the language indicator (L1, L2) from the status name
                 if (!string.IsNullOrWhiteSpace(statusDTO.Name))
                 {
-                    string[] myLines = System.Text.RegularExpressions.Regex.Split(statusDTO.Name, "\r\n");
+                    string[] myLines = global::System.Text.RegularExpressions.Regex.Split(statusDTO.Name, "\r\n");
                     string lNumber;
                     LanguageToLNumberMapping.TryGetValue(language, out lNumber);
                     if (!string.IsNullOrEmpty(lNumber))

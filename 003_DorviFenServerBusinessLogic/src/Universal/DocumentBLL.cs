@@ -23,7 +23,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
     /// <summary>
     /// Document business layer logic
     /// </summary>
-    public class DocumentBLL : UniversalBLLBase<DocumentDTO>, IDocumentBLL
+    public class DocumentBLL : UniversalBLLBase, IDocumentBLL
     {
         #region Fields
 
@@ -163,7 +163,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// </summary>
         /// <param name="document">The new document</param>
         /// <returns>The new ID</returns>
-        [System.Security.Permissions.PrincipalPermission(System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
+        [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public int Create(DocumentDTO document)
         {
             // Check
@@ -254,7 +254,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// </summary>
         /// <param name="module">The module to delete</param>
         /// <param name="documentId">The id to delete</param>
-        [System.Security.Permissions.PrincipalPermission(System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
+        [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public void Delete(DorviFenModule module, int documentId)
         {
             // Check
@@ -276,7 +276,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// </summary>
         /// <param name="module">The module</param>
         /// <param name="parentId">The parent to delete</param>
-        [System.Security.Permissions.PrincipalPermission(System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
+        [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public void DeleteAllByParent(DorviFenModule module, int parentId)
         {
             // Get the items to delete (for very large document lists this may fail)
@@ -308,7 +308,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// <param name="pageNumber">The page number</param>
         /// <param name="pageSize">The page size</param>
         /// <returns>The loaded and converted documents</returns>
-        [System.Security.Permissions.PrincipalPermission(System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
+        [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public List<DocumentDTO> GetDirList(DorviFenModule module, int parentId, string sortField, int pageNumber, int pageSize)
         {
             // Check
@@ -334,7 +334,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// <param name="module">The module</param>
         /// <param name="parentId">The parent id</param>
         /// <returns>The number of list items</returns>
-        [System.Security.Permissions.PrincipalPermission(System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
+        [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public int CountGetDirList(DorviFenModule module, int parentId)
         {
             string moduleMapped = MapModuleToTableName(module);
@@ -349,7 +349,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// <param name="documentId">The document id</param>
         /// <param name="isReadOnly">True if the document is used for reading only (enables the isReadOnly flag during database access)</param>
         /// <returns>The document or null if not found</returns>
-        [System.Security.Permissions.PrincipalPermission(System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
+        [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public DocumentDTO GetById(DorviFenModule module, int documentId, bool isReadOnly)
         {
             // Check
@@ -388,7 +388,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// <param name="isReadOnly">True if the document is used for reading only (enables the isReadOnly flag during database access)</param>
         /// <param name="parentId">The id of the parent to query</param>
         /// <returns>The document or null if not found</returns>
-        [System.Security.Permissions.PrincipalPermission(System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
+        [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public DocumentDTO GetByName(DorviFenModule module, int parentId, string fileName, bool isReadOnly)
         {
             // Prepare the arguments
@@ -425,7 +425,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// <param name="pageNumber">The page number</param>
         /// <param name="pageSize">The page size</param>
         /// <returns>The search results</returns>
-        [System.Security.Permissions.PrincipalPermission(System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
+        [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public List<DocumentDTO> SearchDirList(DorviFenModule module, string whereClause, string sortField, int pageNumber, int pageSize)
         {
             // Prepare the arguments
@@ -449,7 +449,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// <param name="module">The module</param>
         /// <param name="whereClause">The client side where clause expression</param>
         /// <returns>The number of list items</returns>
-        [System.Security.Permissions.PrincipalPermission(System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
+        [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public int CountSearchDirList(DorviFenModule module, string whereClause)
         {
             string moduleMapped = MapModuleToTableName(module);
@@ -463,7 +463,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// </summary>
         /// <param name="document">The document</param>
         /// <returns>The plain text</returns>
-        [System.Security.Permissions.PrincipalPermission(System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
+        [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public string GetPlainText(DocumentDTO document)
         {
             FileExtractor extractor = new FileExtractor();
@@ -476,7 +476,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// <param name="module">The staff IT pro module</param>
         /// <param name="documentId">The document id</param>
         /// <returns>The plain text</returns>
-        [System.Security.Permissions.PrincipalPermission(System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
+        [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public string GetPlainText(DorviFenModule module, int documentId)
         {
             DocumentDTO document = GetById(module, documentId, true);

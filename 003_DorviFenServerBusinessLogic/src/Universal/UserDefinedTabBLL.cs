@@ -40,10 +40,10 @@ namespace DorviFen.Server.BusinessLogic.Universal
         /// </summary>
         private static readonly Dictionary<DorviFenModule, string> ModuleToModuleNameMappings = new Dictionary<DorviFenModule, string>()
         {
-            { DorviFenModule.Employee, "MA" },
-            { DorviFenModule.Project, "KD" },
-            { DorviFenModule.Applicant, "AF" },
-            { DorviFenModule.Dynamic, "PRVT" }
+            { DorviFenModule.Candidate, "MA" },
+            { DorviFenModule.Client, "KD" },
+            { DorviFenModule.Position, "AF" },
+            { DorviFenModule.Contract, "PRVT" }
         };
         #endregion
 

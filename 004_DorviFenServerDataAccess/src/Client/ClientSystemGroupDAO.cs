@@ -60,7 +60,7 @@ namespace DorviFen.Server.DataAccess.Client {
             );
         }
 
-		public System.Data.IDataReader GetAllGroupType() {
+		public global::System.Data.IDataReader GetAllGroupType() {
 			var whereClause = string.Empty;
 			var pageNumber = 1;
 			var sortColumn = PrimaryKey;

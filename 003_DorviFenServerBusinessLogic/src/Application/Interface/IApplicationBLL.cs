@@ -3,9 +3,7 @@ using System.Security.Permissions;
 
 using DorviFen.Server.BusinessLogic.Application.Interface;
 using DorviFen.Common.DTO.Application;
-using DorviFen.Common.DTO.Candidate.Search;
 using DorviFen.Common.DTO.Client;
-using DorviFen.Common.DTO.Client.Search;
 
 namespace DorviFen.Server.BusinessLogic.Application.Interface
 {

@@ -6,7 +6,6 @@ using DorviFen.Server.DataAccess;
 using DorviFen.Server.DataAccess.Apps;
 using DorviFen.Server.DataAccess.Apps.Interface;
 using DorviFen.Common.DTO.Apps;
-using DorviFen.Common.DTO.Apps.Search;
 using DorviFen.Common.DTO.Base;
 using DorviFen.Common.DTO.Enums;
 

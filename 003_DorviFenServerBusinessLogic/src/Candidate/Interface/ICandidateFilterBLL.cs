@@ -4,7 +4,6 @@ using System.Security.Permissions;
 using DorviFen.Server.BusinessLogic.Candidate.Interface;
 
 using DorviFen.Common.DTO.Candidate;
-using DorviFen.Common.DTO.Candidate.Search;
 
 namespace DorviFen.Server.BusinessLogic.Candidate.Interface
 {

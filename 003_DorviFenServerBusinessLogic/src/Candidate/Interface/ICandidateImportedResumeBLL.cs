@@ -4,8 +4,6 @@ using System.Security.Permissions;
 using DorviFen.Server.BusinessLogic.Candidate.Interface;
 
 using DorviFen.Common.DTO.Candidate;
-using DorviFen.Common.DTO.Candidate.Search;
-using DorviFen.Common.DTO.Common.Search;
 using DorviFen.Common.DTO.Universal;
 
 namespace DorviFen.Server.BusinessLogic.Candidate.Interface

@@ -8,7 +8,6 @@ using DorviFen.Server.DataAccess.Candidate;
 using DorviFen.Server.DataAccess.Candidate.Interface;
 using DorviFen.Common.DTO.Candidate;
 
-using DorviFen.Common.DTO.Candidate.Search;
 
 namespace DorviFen.Server.BusinessLogic.Candidate.Interface
 {

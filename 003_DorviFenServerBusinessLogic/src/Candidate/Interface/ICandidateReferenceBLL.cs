@@ -10,7 +10,6 @@ using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Enums;
 using DorviFen.Common.DTO.Universal;
 
-using DorviFen.Common.DTO.Candidate.Search;
 
 namespace DorviFen.Server.BusinessLogic.Candidate.Interface
 {

@@ -4,7 +4,6 @@ using System.Security.Permissions;
 using DorviFen.Common.DTO.Client;
 using DorviFen.Common.DTO.BusinessIntelligence;
 
-using DorviFen.Common.DTO.Client.Search;
 
 namespace DorviFen.Server.BusinessLogic.Client.Interface
 {

@@ -10,7 +10,6 @@ using DorviFen.Common.DTO.Client;
 using DorviFen.Common.DTO.Enums;
 using DorviFen.Common.DTO.Universal;
 
-using DorviFen.Common.DTO.Client.Search;
 
 namespace DorviFen.Server.BusinessLogic.Client.Interface
 {

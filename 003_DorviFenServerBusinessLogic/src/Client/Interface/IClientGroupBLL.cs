@@ -3,7 +3,6 @@ using System.Security.Permissions;
 
 using DorviFen.Server.BusinessLogic.Base;
 using DorviFen.Common.DTO.Client;
-using DorviFen.Common.DTO.Client.Search;
 using DorviFen.Server.DataAccess;
 using DorviFen.Server.DataAccess.Client;
 using DorviFen.Server.DataAccess.Client.Interface;

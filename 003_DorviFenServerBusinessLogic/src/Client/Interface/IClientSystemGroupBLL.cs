@@ -8,7 +8,6 @@ using DorviFen.Server.DataAccess.Client;
 using DorviFen.Server.DataAccess.Client.Interface;
 
 
-using DorviFen.Common.DTO.Client.Search;
 
 namespace DorviFen.Server.BusinessLogic.Client.Interface
 {

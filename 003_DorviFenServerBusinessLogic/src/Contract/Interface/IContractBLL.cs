@@ -9,9 +9,7 @@ using DorviFen.Server.DataAccess.Contract;
 using DorviFen.Server.DataAccess.Contract.Interface;
 using DorviFen.Common.DTO.Contract;
 
-using DorviFen.Common.DTO.Contract.Search;
 using DorviFen.Common.DTO.Universal;
-using DorviFen.Common.DTO.Candidate.Search;
 
 namespace DorviFen.Server.BusinessLogic.Contract.Interface
 {

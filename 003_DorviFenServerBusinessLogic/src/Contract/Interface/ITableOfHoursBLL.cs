@@ -8,7 +8,6 @@ using DorviFen.Server.DataAccess.Contract;
 using DorviFen.Server.DataAccess.Contract.Interface;
 using DorviFen.Common.DTO.Contract;
 
-using DorviFen.Common.DTO.Contract.Search;
 
 namespace DorviFen.Server.BusinessLogic.Contract.Interface
 {

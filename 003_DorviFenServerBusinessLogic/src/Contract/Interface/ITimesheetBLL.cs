@@ -9,7 +9,6 @@ using DorviFen.Server.DataAccess.Contract.Interface;
 using DorviFen.Common.DTO.Contract;
 
 using DorviFen.Common.DTO.Enums;
-using DorviFen.Common.DTO.Contract.Search;
 
 namespace DorviFen.Server.BusinessLogic.Contract.Interface
 {
