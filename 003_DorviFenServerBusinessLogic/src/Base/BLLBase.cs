@@ -459,7 +459,7 @@ namespace DorviFen.Server.BusinessLogic.Base
             if (!CheckFunctionalRight(functionalRightsTable, right))
             {
                 throw new DorviFenAPISecurityException(ASE3003.NoFunctionalRights,
-                    string.Format(Messages.NoFunctionalRightsMessageFormat, right));
+                    string.Format(Messages.NoFunctionalRightsMessageFormat, right, functionalRightsTable));
             }
         }
 
@@ -484,7 +484,7 @@ namespace DorviFen.Server.BusinessLogic.Base
             if (checkedrights.Contains(typedescription))
             {
                 throw new DorviFenAPISecurityException(ASE3004.NoDataRights,
-                    string.Format(Messages.NoDataRightsMessageFormat, restriction));
+                    string.Format(Messages.NoDataRightsMessageFormat, restriction, dataRightsTable, id));
             }
         }
 
@@ -514,7 +514,7 @@ namespace DorviFen.Server.BusinessLogic.Base
             if (checkedrights.Contains(typedescription))
             {
                 throw new DorviFenAPISecurityException(ASE3004.NoDataRights,
-                    string.Format(Messages.NoDataRightsMessageFormat, typedescription));
+                    string.Format(Messages.NoDataRightsMessageFormat, typedescription, dataRightsTable, id));
             }
         }
 

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 using DorviFen.Common.Converters;
 using DorviFen.Common.DTO.Base;
 using copySystenm = System;
 using DorviFen.Server.BusinessLogic.Base;
+using DorviFen.Server.BusinessLogic.Security;
 using DorviFen.Server.DataAccess.System.Interface;
 using DorviFen.Server.DataAccess.System;
 using DorviFen.Common.DTO.System;
@@ -177,14 +179,32 @@ namespace DorviFen.Server.BusinessLogic.System
 
 		private static string GetDetails(LogDefinitionID id, int nr)
 		{
-			return "";
+			return GetKeywords(id, nr, true);
 		}
 
 		#region Create
 
 		public static void WriteActionToLog(LogDefinitionID id, LogTransactionType type, int nr)
 		{ 
+			LogDefinitionItem logDefinitionItem = LogDefinitionItems.Find(o => o.DefinitionID == id);
+			UserPrincipal principal = Thread.CurrentPrincipal as UserPrincipal;
 
+			LogDTO log = new LogDTO();
+			log.Date = DateTime.Now;
+			log.Table = logDefinitionItem.TableName;
+			log.AffectedID = nr;
+			log.Type = type.ToString();
+			log.User = Thread.CurrentPrincipal.Identity.Name;
+			log.IP = principal != null ? principal.IP : null;
+			// A deleted record can no longer be read, so it is logged without keywords and details
+			if (type != LogTransactionType.Delete)
+			{
+				log.Keywords = GetKeywords(id, nr, false);
+				log.Details = GetDetails(id, nr);
+			}
+
+			LogBLL logBLL = new LogBLL();
+			logBLL.Create(log);
 		}
 		#endregion
 	}

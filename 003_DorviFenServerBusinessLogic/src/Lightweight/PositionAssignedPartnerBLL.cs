@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Security.Permissions;
+using DorviFen.Common.DTO.Enums;
+using DorviFen.Common.DTO.Exceptions;
+using DorviFen.Common.DTO.Lightweight;
+using DorviFen.Server.BusinessLogic.Base;
+using DorviFen.Server.BusinessLogic.Lightweight.Interface;
+using DorviFen.Server.BusinessLogic.Resources;
+using DorviFen.Server.DataAccess.Lightweight.Interface;
+
+namespace DorviFen.Server.BusinessLogic.Lightweight
+{
+    /// <summary>
+    /// Lightweight assigned partners: reads use the lightweight DAO, which adds the partner
+    /// client's data to each link; writes go to the position assigned partner DAO.
+    /// </summary>
+    public class PositionAssignedPartnerBLL : BLLBase, IPositionAssignedPartnerBLL
+    {
+        #region "Constants"
+
+        private static readonly string RightsTable = "ANFRAGEN";
+
+        #endregion "Constants"
+
+        #region Property to column mapping
+
+        public static readonly Dictionary<string, string> PropertyToColumnMapping =
+            new Dictionary<string, string>
+            {
+                {"User", "AFKDPARTNER_BEARBEITER"}
+                ,{"Action", "AKTION"}
+                ,{"Rating", "RATE"}
+                ,{"Remarks", "REMARKS"}
+                ,{"ClientCompany", "FIRMA"}
+                ,{"ClientFunction", "FUNKTION"}
+                ,{"ClientCompanyId", "CO_ID"}
+                ,{"ClientLastName", "NACHNAME"}
+                ,{"ClientFirstName", "VORNAME"}
+                ,{"ClientSalutation", "ANREDE"}
+                ,{"ClientTitle", "TITEL"}
+                ,{"ClientPhone", "TELEFON"}
+                ,{"ClientCell", "TELMOBIL"}
+                ,{"ClientPhoneOther", "TELSONST"}
+                ,{"ClientEmail", "EMAIL"}
+                ,{"ClientEmail2", "EMAIL2"}
+                ,{"ClientEmail3", "EMAIL3"}
+            };
+
+        #endregion
+
+        public PositionAssignedPartnerBLL()
+        {
+            m_mapDictionaries = new List<Dictionary<string, string>>();
+            m_mapDictionaries.Add(PropertyToColumnMapping);
+        }
+
+        #region Convert
+
+        private object[] ConvertDTOToRecord(PositionAssignedPartnerLDTO dto)
+        {
+            return new object[]
+                {
+                    dto.Id.PositionId
+                    ,dto.Id.ClientId
+                    ,dto.User
+                    ,dto.Action
+                    ,dto.Rating
+                    ,dto.Remarks
+                };
+        }
+
+        /// <summary>
+        /// Reads the mapped columns and the two key columns of one row
+        /// </summary>
+        private PositionAssignedPartnerLDTO ConvertRecordToDTO(IDataReader reader)
+        {
+            PositionAssignedPartnerLDTO dto = ConvertRecordToDTO<PositionAssignedPartnerLDTO, PositionAssignedPartnerLDTO.Identificator>(reader);
+            dto.Id.PositionId = (int)reader["NR"];
+            dto.Id.ClientId = (int)reader["KDNR"];
+            return dto;
+        }
+
+        #endregion
+
+        #region Public methods
+
+        protected override string MapPropertyToColumn(string propertiesNames)
+        {
+            var mapDictionaries =
+                new List<Dictionary<string, string>>();
+            mapDictionaries.Add(PropertyToColumnMapping);
+            mapDictionaries.Add(Position.PositionAssignedPartnerBLL.CompositeIdToColumnMapping);
+            string unmappedPropertiesNames;
+            string result = base.MapPropertyToColumn(
+                propertiesNames, mapDictionaries, out unmappedPropertiesNames);
+
+            if (string.IsNullOrEmpty(unmappedPropertiesNames))
+            {
+                return RemoveLastComma(result.ToString());
+            }
+            else
+            {
+                throw new DorviFenAPIWrongArgumentException(
+                    ASE4001.NoMapForProperty,
+                    string.Format(
+                        Messages.MapArgumentExceptionMessageFormat,
+                        RemoveLastComma(unmappedPropertiesNames)));
+            }
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public void Create(PositionAssignedPartnerLDTO dto)
+        {
+            if (dto.IsValidId)
+            {
+                //create check rights
+                CheckFunctionalRightWithException(
+                    RightsTable,
+                    FunctionalRightsEnum.Create);
+
+                DataAccess.Position.Interface.IPositionAssignedPartnerDAO dao =
+                    new DataAccess.Position.PositionAssignedPartnerDAO(
+                        this.CurrentUserIdentity.DatabaseInformation.ToString());
+                dao.Create(ConvertDTOToRecord(dto));
+            }
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public void Update(PositionAssignedPartnerLDTO dto)
+        {
+            if (dto.IsValidId)
+            {
+                //check exists
+                CheckDataRightById(RightsTable,
+                    dto.Id.PositionId, DataRightsEnum.Update, null);
+                CheckFunctionalRightWithException(
+                    RightsTable,
+                    FunctionalRightsEnum.Update);
+                CheckFunctionalRightWithException(
+                    RightsTable,
+                    FunctionalRightsEnum.Manage);
+
+                DataAccess.Position.Interface.IPositionAssignedPartnerDAO dao =
+                    new DataAccess.Position.PositionAssignedPartnerDAO(
+                        this.CurrentUserIdentity.DatabaseInformation.ToString());
+                dao.Update(ConvertDTOToRecord(dto));
+            }
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public void Delete(int partnerId, int clientId)
+        {
+            CheckDataRightById(RightsTable,
+                partnerId, DataRightsEnum.Delete, null);
+
+            CheckFunctionalRightWithException(
+                RightsTable,
+                FunctionalRightsEnum.Delete);
+
+            DataAccess.Position.Interface.IPositionAssignedPartnerDAO dao =
+                new DataAccess.Position.PositionAssignedPartnerDAO(
+                    this.CurrentUserIdentity.DatabaseInformation.ToString());
+            dao.Delete(partnerId, clientId);
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public List<PositionAssignedPartnerLDTO> GetAll(
+            int positionId, string sortField, int pageNumber, int pageSize)
+        {
+            string mappedSortField = MapPropertyToColumn(sortField);
+
+            IPositionAssignedPartnerDAO dao =
+                new DataAccess.Lightweight.PositionAssignedPartnerDAO(
+                    this.CurrentUserIdentity.DatabaseInformation.ToString(), this.CurrentUserIdentity.Name);
+            List<PositionAssignedPartnerLDTO> result = new List<PositionAssignedPartnerLDTO>();
+
+            using (IDataReader reader =
+                dao.GetAll(positionId, mappedSortField, pageNumber, pageSize))
+            {
+                while (reader.Read())
+                {
+                    result.Add(ConvertRecordToDTO(reader));
+                }
+            }
+
+            CheckViewRightList<PositionAssignedPartnerLDTO, PositionAssignedPartnerLDTO.Identificator>(
+                RightsTable, ref result, dto => dto.Id.PositionId);
+            return result;
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public int CountGetAll(int positionId)
+        {
+            IPositionAssignedPartnerDAO dao =
+                new DataAccess.Lightweight.PositionAssignedPartnerDAO(
+                    this.CurrentUserIdentity.DatabaseInformation.ToString(), this.CurrentUserIdentity.Name);
+            return (int)(dao.CountGetAll(positionId));
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public PositionAssignedPartnerLDTO GetById(int positionId, int clientId)
+        {
+            CheckViewRight(RightsTable, positionId);
+            IPositionAssignedPartnerDAO dao =
+                new DataAccess.Lightweight.PositionAssignedPartnerDAO(
+                    this.CurrentUserIdentity.DatabaseInformation.ToString(), this.CurrentUserIdentity.Name);
+
+            using (IDataReader reader = dao.GetById(positionId, clientId))
+            {
+                if (reader.Read())
+                {
+                    return ConvertRecordToDTO(reader);
+                }
+
+                PositionAssignedPartnerLDTO result = new PositionAssignedPartnerLDTO();
+                result.SetInvalidId();
+                return result;
+            }
+        }
+
+        #endregion
+    }
+}

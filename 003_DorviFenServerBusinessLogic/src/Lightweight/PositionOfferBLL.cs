@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Security.Permissions;
+using DorviFen.Common.DTO.Enums;
+using DorviFen.Common.DTO.Helper;
+using DorviFen.Common.DTO.Lightweight;
+using DorviFen.Server.BusinessLogic.Base;
+using DorviFen.Server.BusinessLogic.Lightweight.Interface;
+using DorviFen.Server.DataAccess.Lightweight.Interface;
+
+namespace DorviFen.Server.BusinessLogic.Lightweight
+{
+    /// <summary>
+    /// Lightweight offers: reads use the lightweight DAO, which adds the client's data to each
+    /// offer; writes go to the position offer DAO.
+    /// </summary>
+    public class PositionOfferBLL : BLLBase, IPositionOfferBLL
+    {
+        private static readonly string RightsTable = "ANFRAGEN";
+
+        /// <summary>
+        /// PropertyToColumn Mapping contains the client fields the lightweight DAO adds.
+        /// </summary>
+        public static readonly Dictionary<string, string> ClientPropertyToColumnMapping = new Dictionary<string, string>
+                                                                               {
+                                                                                   {"ClientGroup", "KONZERN"},
+                                                                                   {"ClientCompany", "FIRMA"},
+                                                                                   {"ClientDepartment", "ABTEILUNG"},
+                                                                                   {"ClientLastName", "NACHNAME"},
+                                                                                   {"ClientFirstName", "VORNAME"},
+                                                                                   {"ClientSalutation", "ANREDE"},
+                                                                                   {"ClientTitle", "TITEL"},
+                                                                                   {"ClientFunction", "FUNKTION"},
+                                                                                   {"ClientGroupId", "GROUP_ID"},
+                                                                                   {"ClientCompanyId", "CO_ID"},
+                                                                                   {"ClientLocationId", "LOC_ID"},
+                                                                                   {"ClientDepartmentId", "DEP_ID"},
+                                                                               };
+
+        public PositionOfferBLL()
+        {
+            m_mapDictionaries = new List<Dictionary<string, string>>();
+            m_mapDictionaries.Add(Position.PositionOfferBLL.PropertyToColumnBaseMapping);
+            m_mapDictionaries.Add(Position.PositionOfferBLL.PropertyToColumnMapping);
+            m_mapDictionaries.Add(ClientPropertyToColumnMapping);
+        }
+
+        private List<object> ConvertDTOToCommonRecord(PositionOfferLDTO dto)
+        {
+			List<object> record = new List<object>	{
+			                                        	dto.PositionId,
+														dto.ClientId,
+														dto.Title,
+														dto.Status,
+														dto.Man,
+														dto.Stage,
+														dto.DateStart,
+														dto.DateEnd,
+														dto.Subject,
+														dto.Message,
+														dto.CandidateDescription,
+														dto.Sent,
+														dto.DateSent,
+														dto.UserSent,
+														dto.Attachment,
+														dto.To,
+														dto.CC
+			                                        };
+
+            return record;
+        }
+
+        private object[] ConvertDTOToCreateRecord(PositionOfferLDTO dto)
+        {
+            List<object> record = ConvertDTOToCommonRecord(dto);
+
+            return record.ToArray();
+        }
+
+        private object[] ConvertDTOToUpdateRecord(PositionOfferLDTO dto)
+        {
+            List<object> record = ConvertDTOToCommonRecord(dto);
+            record.Insert(0, dto.Id);
+            return record.ToArray();
+        }
+
+        private void StripMessages(List<PositionOfferLDTO> list)
+        {
+			foreach(PositionOfferLDTO dto in list)
+				if(!string.IsNullOrEmpty(dto.Message))
+					dto.Message = StringUtility.StripNonValidXMLCharacters(dto.Message);
+        }
+
+        #region Core methods
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public int Create(PositionOfferLDTO dto)
+        {
+            CheckFunctionalRightWithException(RightsTable,FunctionalRightsEnum.Create);
+
+            DataAccess.Position.Interface.IPositionOfferDAO dao = new DataAccess.Position.PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(),CurrentUserIdentity.Name);
+            object result = dao.Create(ConvertDTOToCreateRecord(dto));
+
+            int id = (result is DBNull) ? -1 : Convert.ToInt32(result);
+            return id;
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public void Update(PositionOfferLDTO dto)
+        {
+            PositionOfferLDTO stored = GetById(dto.Id);
+
+            if (stored != null && stored.PositionId != dto.PositionId)
+                CheckDataRightById(RightsTable, stored.PositionId,DataRightsEnum.Update);
+            CheckDataRightById(RightsTable, dto.PositionId,DataRightsEnum.Update);
+            CheckFunctionalRightWithException(RightsTable,FunctionalRightsEnum.Update);
+
+            DataAccess.Position.Interface.IPositionOfferDAO dao = new DataAccess.Position.PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(),CurrentUserIdentity.Name);
+            dao.Update(ConvertDTOToUpdateRecord(dto));
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public void Delete(int positionOfferId)
+        {
+            PositionOfferLDTO dto = GetById(positionOfferId);
+            CheckDataRightById(RightsTable, dto.PositionId,DataRightsEnum.Delete);
+            CheckFunctionalRightWithException(RightsTable,FunctionalRightsEnum.Delete);
+
+            DataAccess.Position.Interface.IPositionOfferDAO dao = new DataAccess.Position.PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(),CurrentUserIdentity.Name);
+            dao.Delete(positionOfferId);
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public List<PositionOfferLDTO> GetAll(int positionId, string sortField, int pageNumber, int pageSize)
+        {
+            string sortColumn = MapPropertyToColumn(sortField);
+
+            IPositionOfferDAO dao = new DataAccess.Lightweight.PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
+            List<PositionOfferLDTO> list;
+            using (IDataReader dataReader = dao.GetAll(positionId, sortColumn, pageNumber, pageSize))
+            {
+                list = ReadDTOList<PositionOfferLDTO, int>(dataReader);
+            }
+
+            CheckViewRightList(RightsTable, ref list, "PositionId");
+            StripMessages(list);
+
+			return list;
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public int CountGetAll(int positionId)
+        {
+            IPositionOfferDAO dao = new DataAccess.Lightweight.PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
+            return (int)dao.CountGetAll(positionId);
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+		public PositionOfferLDTO GetById(int positionOfferId)
+        {
+            IPositionOfferDAO dao = new DataAccess.Lightweight.PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(),CurrentUserIdentity.Name);
+            using (IDataReader dataReader = dao.GetById(positionOfferId))
+            {
+                PositionOfferLDTO dto = ReadDTO<PositionOfferLDTO, int>(dataReader);
+                CheckViewRight(RightsTable, dto.PositionId);
+				if (!string.IsNullOrEmpty(dto.Message))
+					dto.Message = StringUtility.StripNonValidXMLCharacters(dto.Message);
+                return dto;
+            }
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public List<PositionOfferLDTO> GetByClient(int clientId, string sortField, int pageNumber, int pageSize)
+        {
+            string sortColumn = MapPropertyToColumn(sortField);
+
+            IPositionOfferDAO dao = new DataAccess.Lightweight.PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(),CurrentUserIdentity.Name);
+            List<PositionOfferLDTO> list;
+            using (IDataReader dataReader = dao.GetByClient(clientId, sortColumn, pageNumber, pageSize))
+            {
+                list = ReadDTOList<PositionOfferLDTO, int>(dataReader);
+            }
+
+            CheckViewRightList(RightsTable, ref list, "PositionId");
+            StripMessages(list);
+
+			return list;
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public int CountGetByClient(int clientId)
+        {
+            IPositionOfferDAO dao = new DataAccess.Lightweight.PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
+            return (int)dao.CountGetByClient(clientId);
+        }
+        #endregion
+    }
+}

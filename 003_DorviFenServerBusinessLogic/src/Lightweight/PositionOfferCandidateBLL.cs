@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Security.Permissions;
+using DorviFen.Common.DTO.Enums;
+using DorviFen.Common.DTO.Exceptions;
+using DorviFen.Common.DTO.Lightweight;
+using DorviFen.Server.BusinessLogic.Base;
+using DorviFen.Server.BusinessLogic.Lightweight.Interface;
+using DorviFen.Server.BusinessLogic.Resources;
+using DorviFen.Server.DataAccess.Lightweight.Interface;
+
+namespace DorviFen.Server.BusinessLogic.Lightweight
+{
+    /// <summary>
+    /// Lightweight offer candidates: reads use the lightweight DAO, which adds the candidate's
+    /// name to each link; writes go to the position offer candidate DAO.
+    /// </summary>
+    public class PositionOfferCandidateBLL : BLLBase, IPositionOfferCandidateBLL
+    {
+        private static readonly string RightsTable = "ANFRAGEN";
+
+        /// <summary>
+        /// PropertyToColumn Mapping contains the candidate fields the lightweight DAO adds.
+        /// </summary>
+        public static readonly Dictionary<string, string> CandidatePropertyToColumnMapping = new Dictionary<string, string>
+        {
+            {"CandidateTitle", "TITEL"},
+            {"CandidateSalutation", "ANREDE"},
+            {"CandidateLastName", "NACHNAME"},
+            {"CandidateFirstName", "VORNAME"}
+        };
+
+        public PositionOfferCandidateBLL()
+        {
+            m_mapDictionaries = new List<Dictionary<string, string>>();
+            m_mapDictionaries.Add(Position.PositionOfferCandidateBLL.PropertyToColumnMapping);
+            m_mapDictionaries.Add(CandidatePropertyToColumnMapping);
+        }
+
+        protected override string MapPropertyToColumn(string propertiesNames)
+        {
+            var mapDictionaries = new List<Dictionary<string, string>>(m_mapDictionaries);
+            mapDictionaries.Add(Position.PositionOfferCandidateBLL.CompositeIdToColumnMapping);
+            string unmappedPropertiesNames;
+            string result = base.MapPropertyToColumn(propertiesNames, mapDictionaries, out unmappedPropertiesNames);
+
+            if (string.IsNullOrEmpty(unmappedPropertiesNames))
+            {
+                return RemoveLastComma(result);
+            }
+            else
+            {
+                throw new DorviFenAPIWrongArgumentException(
+                    ASE4001.NoMapForProperty,
+                    string.Format(
+                        Messages.MapArgumentExceptionMessageFormat,
+                        RemoveLastComma(unmappedPropertiesNames)));
+            }
+        }
+
+        private object[] ConvertDTOToRecord(PositionOfferCandidateLDTO dto)
+        {
+            return new object[]
+                {
+                    dto.Id.PositionOfferId,
+                    dto.Id.CandidateId,
+                    dto.Remarks
+                };
+        }
+
+        /// <summary>
+        /// Reads the mapped columns and the two key columns of one row
+        /// </summary>
+        private PositionOfferCandidateLDTO ConvertRecordToDTO(IDataReader reader)
+        {
+            PositionOfferCandidateLDTO dto = ConvertRecordToDTO<PositionOfferCandidateLDTO, PositionOfferCandidateLDTO.Identificator>(reader);
+            dto.Id.PositionOfferId = (int)reader["OFF_NO"];
+            dto.Id.CandidateId = (int)reader["OFF_MANR"];
+            return dto;
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public void Create(PositionOfferCandidateLDTO dto)
+        {
+            CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Create);
+
+            DataAccess.Position.Interface.IPositionOfferCandidateDAO dao = new DataAccess.Position.PositionOfferCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString());
+            dao.Create(ConvertDTOToRecord(dto));
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public void Update(PositionOfferCandidateLDTO dto)
+        {
+            CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Update);
+
+            DataAccess.Position.Interface.IPositionOfferCandidateDAO dao = new DataAccess.Position.PositionOfferCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString());
+            dao.Update(ConvertDTOToRecord(dto));
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public void Delete(int positionOfferId, int candidateId)
+        {
+            CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Delete);
+
+            DataAccess.Position.Interface.IPositionOfferCandidateDAO dao = new DataAccess.Position.PositionOfferCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString());
+            dao.Delete(positionOfferId, candidateId);
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public List<PositionOfferCandidateLDTO> GetAll(int positionOfferId, string sortField, int pageNumber, int pageSize)
+        {
+            string sortColumn = MapPropertyToColumn(sortField);
+
+            IPositionOfferCandidateDAO dao = new DataAccess.Lightweight.PositionOfferCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString());
+            List<PositionOfferCandidateLDTO> result = new List<PositionOfferCandidateLDTO>();
+            using (IDataReader reader = dao.GetAll(positionOfferId, sortColumn, pageNumber, pageSize))
+            {
+                while (reader.Read())
+                {
+                    result.Add(ConvertRecordToDTO(reader));
+                }
+            }
+
+            return result;
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public int CountGetAll(int positionOfferId)
+        {
+            IPositionOfferCandidateDAO dao = new DataAccess.Lightweight.PositionOfferCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString());
+            return (int)dao.CountGetAll(positionOfferId);
+        }
+
+        [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
+        public PositionOfferCandidateLDTO GetById(int positionOfferId, int candidateId)
+        {
+            IPositionOfferCandidateDAO dao = new DataAccess.Lightweight.PositionOfferCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString());
+            using (IDataReader reader = dao.GetById(positionOfferId, candidateId))
+            {
+                if (reader.Read())
+                {
+                    return ConvertRecordToDTO(reader);
+                }
+
+                PositionOfferCandidateLDTO result = new PositionOfferCandidateLDTO();
+                result.SetInvalidId();
+                return result;
+            }
+        }
+    }
+}
