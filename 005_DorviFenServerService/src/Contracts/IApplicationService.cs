@@ -20,6 +20,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="application">Application entity</param>
         /// <returns>Integer with id of added application</returns>
         [Description("Creates new application in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "", Method = "POST")]
         int ApplicationCreate(ApplicationDTO application);
 
@@ -29,6 +30,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of updated application</param>
         /// <param name="application">Application entity</param>
         [Description("Updates application in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "{id}", Method = "PUT")]
         void ApplicationUpdate(string id, ApplicationDTO application);
 
@@ -37,6 +39,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <param name="id">Id of deleted application</param>
         [Description("Deletes application from the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "{id}", Method = "DELETE")]
         void ApplicationDelete(string id);
         #endregion
@@ -48,6 +51,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">Size of the page for result</param>
         /// <returns>List of all applications</returns>
         [Description("Gets all applications with paging and sorting functionality.")]
+        [OperationContract]
         [WebGet(UriTemplate = "?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<ApplicationDTO> ApplicationGetAll(string sortField, int pageNumber, int pageSize);
 
@@ -56,6 +60,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for ApplicationGetAll function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "/count")]
         int ApplicationCountGetAll();
 
@@ -65,6 +70,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Application id</param>
         /// <returns>Application entity</returns>
         [Description("Gets application by its id.")]
+        [OperationContract]
         [WebGet(UriTemplate = "{id}")]
         ApplicationDTO ApplicationGetById(string id);
 
@@ -77,6 +83,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">Size of the page for result</param>
         /// <returns>List of found applications</returns>
         [Description("Gets applications by custom filtering expression.")]
+        [OperationContract]
         [WebInvoke(UriTemplate="/where?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}", Method="POST")]
         List<ApplicationDTO> ApplicationSearch(string whereClause, string sortField, int pageNumber, int pageSize);
 
@@ -86,6 +93,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="whereClause">Filtering expression</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for ApplicationSearch function.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "/where/count", Method = "POST")]
         int ApplicationCountSearch(string whereClause);
 
@@ -98,6 +106,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">Size of the page for result</param>
         /// <returns>List of applications grouped by candidates</returns>
         [Description("Gets applications by candidateId.")]
+        [OperationContract]
         [WebGet(UriTemplate = "/Candidate/{id}?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<ApplicationDTO> ApplicationGetByCandidate(string id, string sortField, int pageNumber, int pageSize);
 
@@ -107,6 +116,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Candidate's id</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for ApplicationGetByCandidate function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "/Candidate/{id}/count")]
         int ApplicationCountGetByCandidate(string id);
     }

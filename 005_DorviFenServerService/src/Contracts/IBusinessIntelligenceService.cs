@@ -18,6 +18,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="contactData">Data object with parameters</param>
         /// <returns>List of chart points</returns>
         [Description("Gets contacts for weekly contact chart.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Contacts/Weekly", Method = "POST")]
         List<ChartDoublePointDTO> GetWeeklyContactsChart(ContactChartDTO contactData);
 
@@ -26,6 +27,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <param name="contactData">Data object with parameters</param>
         /// <returns>List of chart points</returns>
+        [OperationContract]
         [WebInvoke(UriTemplate = "Contacts/Daily", Method = "POST")]
         [Description("Gets contacts for daily contact chart.")]
         List<ChartDoublePointDTO> GetDailyContactsChart(ContactChartDTO contactData);
@@ -36,6 +38,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="contactData">Data object with parameters</param>
         /// <returns>List of chart points</returns>
         [Description("Gets contacts for monthly contact chart.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Contacts/Monthly", Method = "POST")]
         List<ChartDoublePointDTO> GetMonthlyContactsChart(ContactChartDTO contactData);
 
@@ -45,6 +48,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="opportunitiesData">Data object with parameters</param>
         /// <returns>List of stages</returns>
         [Description("Gets opportunities stages for the chart.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Client/Opportunities/Stages", Method = "POST")]
         List<ChartDoublePointDTO> GetOpportunitiesStages(ContactChartDTO opportunitiesData);
 
@@ -54,6 +58,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="leadData">Data object with parameters</param>
         /// <returns>List of lead report rows</returns>
         [Description("Gets lead report.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Client/LeadReport", Method = "POST")]
         List<LeadReportRowDTO> GetLeadReport(LeadReportDataDTO leadData);
 
@@ -63,6 +68,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="data">Data object with parameters</param>
         /// <returns>List with business opportuntities contacts</returns>
         [Description("Gets business opportunities contacts.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Client/BusinessOpportunitiesContacts", Method = "POST")]
         List<BusinessOpportunityContactsDTO> GetBusinessOpportunitiesContacts(BusinessOpportunityContactsDataDTO data);
     }

@@ -19,6 +19,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="contact">Contact.</param>
 		/// <returns>The id of the created contact.</returns>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Contact/{moduleName}", Method = "POST")]
 		[Description("Creates new contact in the system.")]
 		Int32 ContactCreate(string moduleName, ContactDTO contact);
@@ -30,6 +31,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="id">Contact ID.</param>
 		/// <param name="contact">Contact.</param>
 		[Description("Updates contact in the system.")]
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Contact/{moduleName}/{id}", Method = "PUT")]
 		void ContactUpdate(string moduleName, string id, ContactDTO contact);
 
@@ -38,6 +40,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// </summary>
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="id">Contact ID.</param>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Contact/{moduleName}/{id}", Method = "DELETE")]
 		[Description("Deletes contact from the system.")]
 		void ContactDelete(string moduleName, string id);
@@ -51,6 +54,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="pageNumber">Page number.</param>
 		/// <param name="pageSize">Page size.</param>
 		/// <returns>The contact entities.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Contact/{moduleName}?parentId={parentId}&sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
 		[Description("Gets all contact entities for given module with paging and sorting functionality.")]
 		List<ContactDTO> ContactGetAll(string moduleName, int parentId, string sortField, int pageNumber, int pageSize);
@@ -61,6 +65,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="parentId">Parent ID.</param>
 		/// <returns>Number of records.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Contact/{moduleName}/count?parentId={parentId}")]
 		[Description("Gets number of records for ContactGetAll function.")]
 		Int32 ContactCountGetAll(string moduleName, int parentId);
@@ -71,6 +76,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="id">ID</param>
 		/// <returns>Contact with given ID.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Contact/{moduleName}/{id}")]
 		[Description("Gets contact entity for given module by id.")]
 		ContactDTO ContactGetById(string moduleName, string id);
@@ -87,6 +93,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="pageSize">Page size.</param>
 		/// <returns>The contact entities.</returns>
 		[Description("Gets contact entities with date range for given module with paging and sorting functionality.")]
+		[OperationContract]
 		[WebGet(UriTemplate = "Contact/{moduleName}/Date?parentId={parentId}&from={from}&to={to}&sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
 		List<ContactDTO> ContactGetByDate(string moduleName, int parentId, DateTime from, DateTime to, string sortField, int pageNumber, int pageSize);
 
@@ -98,6 +105,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="from">From date.</param>
 		/// <param name="to">To date.</param>
 		/// <returns>Number of records.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Contact/{moduleName}/Date/count?parentId={parentId}&from={from}&to={to}")]
 		[Description("Gets number of records for ContactGetByDate function.")]
 		Int32 ContactCountGetByDate(string moduleName, int parentId, DateTime from, DateTime to);
@@ -113,6 +121,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="pageNumber">Page number.</param>
 		/// <param name="pageSize">Page size.</param>
 		/// <returns>The contact enitites.</returns>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Contact/{moduleName}/where?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}", Method = "POST")]
 		[Description("Gets contacts by custom filtering expression.")]
 		List<ContactDTO> ContactSearch(string moduleName, string whereClause, string sortField, int pageNumber, int pageSize);
@@ -123,6 +132,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="whereClause">Where clause.</param>
 		/// <returns>Number of records.</returns>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Contact/{moduleName}/where/count", Method = "POST")]
 		[Description("Gets number of records for ContactSearch function.")]
 		Int32 ContactCountSearch(string moduleName, string whereClause);
@@ -138,6 +148,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="separator">Fields separator to use.</param>
 		/// <param name="sortField">Name of the sorting field.</param>
 		/// <returns>List of contact IDs and field lists.</returns>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Contact/{moduleName}/wheremini?fields={fields}&separator={separator}&sortField={sortField}", Method = "POST")]
 		[Description("Gets very light contact by custom filtering expression.")]
 		List<MiniDTO<int>> ContactMiniSearch(string moduleName, string whereClause, string fields, string separator, string sortField);
@@ -149,6 +160,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="reminder">Reminder.</param>
 		/// <returns>The id of the created reminder.</returns>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Reminder/{moduleName}", Method = "POST")]
 		[Description("Creates new reminder in the system.")]
 		Int32 ReminderCreate(string moduleName, ReminderDTO reminder);
@@ -159,6 +171,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="id">Reminder ID.</param>
 		/// <param name="reminder">Reminder.</param>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Reminder/{moduleName}/{id}", Method = "PUT")]
 		[Description("Updates reminder in the system.")]
 		void ReminderUpdate(string moduleName, string id, ReminderDTO reminder);
@@ -168,6 +181,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// </summary>
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="id">Reminder ID.</param>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Reminder/{moduleName}/{id}", Method = "DELETE")]
 		[Description("Deletes reminder from the system.")]
 		void ReminderDelete(string moduleName, string id);
@@ -181,6 +195,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="pageNumber">Page number.</param>
 		/// <param name="pageSize">Page size.</param>
 		/// <returns>The reminder entities.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Reminder/{moduleName}?parentId={parentId}&sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
 		[Description("Gets all reminder entities for given module with paging and sorting functionality.")]
 		List<ReminderDTO> ReminderGetAll(string moduleName, int parentId, string sortField, int pageNumber, int pageSize);
@@ -191,6 +206,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="parentId">Parent ID.</param>
 		/// <returns>Number of records.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Reminder/{moduleName}/count?parentId={parentId}")]
 		[Description("Gets number of records for ReminderGetAll function.")]
 		Int32 ReminderCountGetAll(string moduleName, int parentId);
@@ -201,6 +217,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="id">ID</param>
 		/// <returns>Reminder with given ID.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Reminder/{moduleName}/{id}")]
 		[Description("Gets reminder entity for given module by id.")]
 		ReminderDTO ReminderGetById(string moduleName, string id);
@@ -216,6 +233,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="pageNumber">Page number.</param>
 		/// <param name="pageSize">Page size.</param>
 		/// <returns>The reminder enitites.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Reminder/{moduleName}/Date?parentId={parentId}&from={from}&to={to}&sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
 		[Description("Gets reminder entities with date range for given module with paging and sorting functionality.")]
 		List<ReminderDTO> ReminderGetByDate(string moduleName, int parentId, DateTime from, DateTime to, string sortField, int pageNumber, int pageSize);
@@ -228,6 +246,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="from">From date.</param>
 		/// <param name="to">To date.</param>
 		/// <returns>Number of records.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Reminder/{moduleName}/Date/count?parentId={parentId}&from={from}&to={to}")]
 		[Description("Gets number of records for ReminderGetByDate function.")]
 		Int32 ReminderCountGetByDate(string moduleName, int parentId, DateTime from, DateTime to);
@@ -239,6 +258,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="document">Document.</param>
 		/// <returns>The id of the created document.</returns>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Document/{moduleName}", Method = "POST")]
 		[Description("Creates new document in the system.")]
 		int DocumentCreate(string moduleName, DocumentDTO document);
@@ -248,6 +268,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// </summary>
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="id">Document ID.</param>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Document/{moduleName}/{id}", Method = "DELETE")]
 		[Description("Deletes document from the system.")]
 		void DocumentDelete(string moduleName, string id);
@@ -261,6 +282,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="pageNumber">Page number.</param>
 		/// <param name="pageSize">Page size.</param>
 		/// <returns>The document entities.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Document/{moduleName}?parentId={parentId}&sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
 		[Description("Gets all document entities for given module with paging and sorting functionality.")]
 		List<DocumentDTO> DocumentGetDirList(string moduleName, int parentId, string sortField, int pageNumber, int pageSize);
@@ -271,6 +293,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="parentId">Parent ID.</param>
 		/// <returns>Number of files.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Document/{moduleName}/count?parentId={parentId}")]
 		[Description("Gets number of files for given module and parent.")]
 		int DocumentCountGetDirList(string moduleName, int parentId);
@@ -281,6 +304,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="id">ID</param>
 		/// <returns>Document with given ID.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Document/{moduleName}/id/{id}?readOnly={isReadOnly}")]
 		[Description("Gets document entity for given module by id.")]
 		DocumentDTO DocumentGetById(string moduleName, string id, bool isReadOnly);
@@ -292,6 +316,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="name">Name of the document.</param>
 		/// <param name="parentId">Parent ID.</param>
 		/// <returns>Document with given name.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Document/{moduleName}/Name/{name}?parentId={parentId}&readOnly={isReadOnly}")]
 		[Description("Gets all document entities for given module by name.")]
 		DocumentDTO DocumentGetByName(string moduleName, string name, int parentId, bool isReadOnly);
@@ -307,6 +332,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="pageNumber">Page number.</param>
 		/// <param name="pageSize">Page size.</param>
 		/// <returns>The document enitites.</returns>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Document/{moduleName}/where?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}", Method = "POST")]
 		[Description("Gets documents by custom filtering expression.")]
 		List<DocumentDTO> DocumentSearchDirList(string moduleName, string whereClause, string sortField, int pageNumber, int pageSize);
@@ -317,6 +343,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="whereClause">Where clause.</param>
 		/// <returns>Number of records.</returns>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Document/{moduleName}/where/count", Method = "POST")]
 		[Description("Gets number of records for DocumentSearch function.")]
 		int DocumentCountSearchDirList(string moduleName, string whereClause);
@@ -327,6 +354,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// </summary>
 		/// <param name="document"> Document. </param>
 		/// <returns> The plain text. </returns>
+		[OperationContract]
 		[WebInvoke(UriTemplate = "Document/PlainText", Method = "POST")]
 		[Description("Gets the plain text from the given document. Supported formats: PDF, DOCX, HTML, RTF.")]
 		String DocumentPlainText(DocumentDTO document);
@@ -338,6 +366,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="moduleName">Module name.</param>
 		/// <param name="documentId">Document Id.</param>
 		/// <returns> The plain text. </returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Document/{moduleName}/PlainText/{documentId}")]
 		[Description("Gets the plain text from the given document. Supported formats: PDF, DOCX, HTML, RTF.")]
 		String DocumentPlainTextFromExistingFile(string moduleName, string documentId);
@@ -346,6 +375,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// Gets all custom tabs.
 		/// </summary>
 		/// <returns>User defined tabs list.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Tab")]
 		[Description("Gets all custom tabs.")]
 		List<UserDefinedTabDTO> UserDefinedTabGetAll();
@@ -355,6 +385,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// </summary>
 		/// <param name="moduleName">Module name. One of "Project", "Work Order", "Contragent", "Employee", "Bank", "Estimate".</param>
 		/// <returns>List of user defined tabs.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Tab/Module/{moduleName}")]
 		[Description("Gets all custom tabs for given module.")]
 		List<UserDefinedTabDTO> UserDefinedTabGetByModule(string moduleName);
@@ -364,6 +395,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// </summary>
 		/// <param name="tabName">Name of the tab.</param>
 		/// <returns> User-defined tab list. </returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Tab/Name/{tabName}")]
 		[Description("Gets all custom tabs by tab name.")]
 		List<UserDefinedTabDTO> UserDefinedTabGetByName(string tabName);
@@ -373,6 +405,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// </summary>
 		/// <param name="tabId">Tab ID.</param>
 		/// <returns>List of column descriptions.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Column/Tab/{tabId}")]
 		[Description("Gets all column descriptions for a tab.")]
 		List<UserDefinedFieldDTO> UserDefinedFieldGetByTabId(string tabId);
@@ -383,6 +416,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// <param name="tabId">Tab ID.</param>
 		/// <param name="index">Column index.</param>
 		/// <returns>Column description.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Column/Tab/{tabId}/{index}")]
 		[Description("Gets column description by index.")]
 		UserDefinedFieldDTO UserDefinedFieldGetByIndex(string tabId, string index);
@@ -392,6 +426,7 @@ namespace DorviFen.Server.Service.Contracts
 		/// </summary>
 		/// <param name="name">Column description name.</param>
 		/// <returns>Column description.</returns>
+		[OperationContract]
 		[WebGet(UriTemplate = "Column/Name/{name}")]
 		[Description("Gets column description by name.")]
 		UserDefinedFieldDTO UserDefinedFieldGetByName(string name);

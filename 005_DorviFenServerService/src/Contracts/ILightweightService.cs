@@ -25,6 +25,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="position">Position to insert</param>
         /// <returns>Id of created Position</returns>
         [Description("Creates new position in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position", Method = "POST")]
         int PositionCreate(PositionLDTO position);
 
@@ -34,6 +35,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of position to update</param>
         /// <param name="position">New position state to update to</param>
         [Description("Updates position in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/{id}", Method = "PUT")]
         void PositionUpdate(string id, PositionLDTO position);
 
@@ -42,6 +44,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <param name="id">Id of Position to delete</param>
         [Description("Deletes position from the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/{id}", Method = "DELETE")]
         void PositionDelete(string id);
 
@@ -53,6 +56,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of Position</returns>
         [Description("Gets all positions with paging and sorting functionality.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<PositionLDTO> PositionGetAll(string sortField, int pageNumber, int pageSize);
 
@@ -61,6 +65,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for PositionGetAll function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/count")]
         int PositionCountGetAll();
 
@@ -73,6 +78,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of positions</returns>
         [Description("Gets all positions for given client.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/Client/{id}?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<PositionLDTO> PositionGetByClient(string id, string sortField, int pageNumber, int pageSize);
 
@@ -82,6 +88,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">client id</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for PositionGetByClientId function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/Client/{id}/count")]
         int PositionCountGetByClient(string id);
 
@@ -91,6 +98,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of position</param>
         /// <returns>Position</returns>
         [Description("Gets position by its id.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/{id}")]
         PositionLDTO PositionGetById(string id);
 
@@ -103,6 +111,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of Position</returns>
         [Description("Gets positions by custom filtering expression.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/where?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}", Method = "POST")]
         List<PositionLDTO> PositionSearch(string whereClause, string sortField, int pageNumber, int pageSize);
 
@@ -112,6 +121,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="whereClause">sql open contains query with fields and parameters</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for PositionSearch function.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/where/count", Method = "POST")]
         int PositionCountSearch(string whereClause);
 
@@ -125,6 +135,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of positions</returns>
         [Description("Gets newly assigned positions.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/NewlyAssigned?hours={hours}&user={user}&sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<PositionLDTO> PositionGetNewlyAssigned(int hours, string user, string sortField, int pageNumber, int pageSize);
 
@@ -134,6 +145,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="hours">Hours</param>
         /// <param name="user">User</param>
         /// <returns>Number of records</returns>
+        [OperationContract]
         [WebGet(UriTemplate = "Position/NewlyAssigned/count?hours={hours}&user={user}")]
         [Description("Gets number of records for PositionGetNewlyAssigned function.")]
         int PositionCountGetNewlyAssigned(int hours, string user);
@@ -148,6 +160,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of positions</returns>
         [Description("Gets critical positions.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/Critical?hours={hours}&user={user}&sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<PositionLDTO> PositionGetCritical(string hours, string user, string sortField, int pageNumber, int pageSize);
 
@@ -157,6 +170,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="hours">Hours</param>
         /// <param name="user">User</param>
         /// <returns>Number of records</returns>
+        [OperationContract]
         [WebGet(UriTemplate = "Position/Critical/count?hours={hours}&user={user}")]
         [Description("Gets number of records for PositionGetCritical function.")]
         int PositionCountGetCritical(string hours, string user);
@@ -167,6 +181,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="offer">Position offer to insert</param>
         /// <returns>Id of created offer</returns>
         [Description("Creates new position offer in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/Offer", Method = "POST")]
         int PositionOfferCreate(PositionOfferLDTO offer);
 
@@ -176,6 +191,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of position offer to update</param>
         /// <param name="offer">New position offer state to update to</param>
         [Description("Updates position offer in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/Offer/{id}", Method = "PUT")]
         void PositionOfferUpdate(string id, PositionOfferLDTO offer);
 
@@ -184,6 +200,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <param name="id">Id of position offer to delete</param>
         [Description("Deletes position offer from the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/Offer/{id}", Method = "DELETE")]
         void PositionOfferDelete(string id);
 
@@ -196,6 +213,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of position offers</returns>
         [Description("Gets all offer entities for given position with paging and sorting functionality.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/Offer?positionId={positionId}&sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<PositionOfferLDTO> PositionOfferGetAll(int positionId, string sortField, int pageNumber, int pageSize);
 
@@ -205,6 +223,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="positionId">position id</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for PositionOfferGetAll function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/Offer/count?positionId={positionId}")]
         int PositionOfferCountGetAll(int positionId);
 
@@ -217,6 +236,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of offers</returns>
         [Description("Gets all offer entities for given client.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/Offer/Client/{id}?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<PositionOfferLDTO> PositionOfferGetByClient(string id, string sortField, int pageNumber, int pageSize);
 
@@ -226,6 +246,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">client id</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for PositionOfferGetByClient function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/Offer/Client/{id}/count")]
         int PositionOfferCountGetByClient(string id);
 
@@ -235,6 +256,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of position offer</param>
         /// <returns>Position offer</returns>
         [Description("Gets offer by id.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/Offer/{id}")]
         PositionOfferLDTO PositionOfferGetById(string id);
 
@@ -243,6 +265,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <param name="offerCandidate">candidate assignment to the offer to insert</param>
         [Description("Creates new candidate assignment to the offer in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/OfferCandidate", Method = "POST")]
         void PositionOfferCandidateCreate(PositionOfferCandidateLDTO offerCandidate);
 
@@ -253,6 +276,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="candidateId">candidate id</param>
         /// <param name="offerCandidate">candidate assignment to the offer state to update to</param>
         [Description("Updates candidate assignment to the offer in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/OfferCandidate/{offerId}/{candidateId}", Method = "PUT")]
         void PositionOfferCandidateUpdate(string offerId, string candidateId, PositionOfferCandidateLDTO offerCandidate);
 
@@ -262,6 +286,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="offerId">offer id</param>
         /// <param name="candidateId">candidate id</param>
         [Description("Deletes candidate assignment to the offer from the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/OfferCandidate/{offerId}/{candidateId}", Method = "DELETE")]
         void PositionOfferCandidateDelete(string offerId, string candidateId);
 
@@ -274,6 +299,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of candidate assignment to the offer</returns>
         [Description("Gets all candidate assignment to the offer for given offer with paging and sorting functionality.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/OfferCandidate?offerId={offerId}&sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<PositionOfferCandidateLDTO> PositionOfferCandidateGetAll(int offerId, string sortField, int pageNumber, int pageSize);
 
@@ -283,6 +309,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="offerId">offer id</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for PositionOfferCandidateGetAll function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/OfferCandidate/count?offerId={offerId}")]
         int PositionOfferCandidateCountGetAll(int offerId);
 
@@ -293,6 +320,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="candidateId">candidate id</param>
         /// <returns>Lightweight candidate assignment to the offer</returns>
         [Description("Gets lightweight candidate assignment to the offer by id.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/OfferCandidate/{offerId}/{candidateId}")]
         PositionOfferCandidateLDTO PositionOfferCandidateGetById(string offerId, string candidateId);
 
@@ -302,6 +330,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="offer">candidate assignment to the position to insert</param>
         /// <returns>Id of candidate assignment</returns>
         [Description("Creates new candidate assignment to the position in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/AssignedCandidate", Method = "POST")]
         int PositionAssignedCandidateCreate(PositionAssignedCandidateLDTO offer);
 
@@ -311,6 +340,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of candidate assignment to update</param>
         /// <param name="assignedCandidate">New candidate assignment state to update to</param>
         [Description("Updates position offer in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/AssignedCandidate/{id}", Method = "PUT")]
         void PositionAssignedCandidateUpdate(string id, PositionAssignedCandidateLDTO assignedCandidate);
 
@@ -319,6 +349,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <param name="id">Id of candidate assignment to delete</param>
         [Description("Deletes candidate assignment to the position from the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/AssignedCandidate/{id}", Method = "DELETE")]
         void PositionAssignedCandidateDelete(string id);
 
@@ -331,6 +362,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of candidate assignment to the position</returns>
         [Description("Gets all candidate assignment to the position with paging and sorting functionality.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/AssignedCandidate?positionId={positionId}&sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<PositionAssignedCandidateLDTO> PositionAssignedCandidateGetAll(int positionId, string sortField, int pageNumber, int pageSize);
 
@@ -340,6 +372,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="positionId">position id</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for PositionAssignedCandidateGetAll function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/AssignedCandidate/count?positionId={positionId}")]
         int PositionAssignedCandidateCountGetAll(int positionId);
 
@@ -352,6 +385,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of candidate assignment to the position</returns>
         [Description("Gets all candidate assignment to the position by custom filtering expression.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/AssignedCandidate/where?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}", Method = "POST")]
         List<PositionAssignedCandidateLDTO> PositionAssignedCandidateSearch(string whereClause, string sortField, int pageNumber, int pageSize);
 
@@ -360,6 +394,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <param name="whereClause">sql open contains query with fields and parameters</param>
         /// <returns>Number of records</returns>
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/AssignedCandidate/where/count", Method = "POST")]
         [Description("Gets number of records for PositionAssignedCandidateGetAll function.")]
         int PositionAssignedCandidateCountSearch(string whereClause);
@@ -370,6 +405,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of candidate assignment entity</param>
         /// <returns>Candidate assignment</returns>
         [Description("Gets candidate assignment to the position by id.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/AssignedCandidate/{id}")]
         PositionAssignedCandidateLDTO PositionAssignedCandidateGetById(string id);
 
@@ -382,6 +418,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="sortField">Field to sort with</param>
         /// <returns>Very light candidate assignment</returns>
         [Description("Gets very light candidate assignment by custom filtering expression.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/AssignedCandidate/wheremini?fields={fields}&separator={separator}&sortField={sortField}", Method = "POST")]
         List<MiniDTO<int>> PositionAssignedCandidateMiniSearch(string whereClause, string fields, string separator, string sortField);
 
@@ -390,6 +427,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <param name="assignedPartner">partner assignment to the position to insert</param>
         [Description("Creates new partner (client) assignment to the position in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/AssignedPartner", Method = "POST")]
         void PositionAssignedPartnerCreate(PositionAssignedPartnerLDTO assignedPartner);
 
@@ -400,6 +438,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="clientId">Id of client</param>
         /// <param name="assignedPartner">partner assignment to the position to update</param>
         [Description("Updates new partner (client) assignment to the position in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/AssignedPartner/{positionId}/{clientId}", Method = "PUT")]
         void PositionAssignedPartnerUpdate(string positionId, string clientId, PositionAssignedPartnerLDTO assignedPartner);
 
@@ -409,6 +448,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="positionId">Id of position</param>
         /// <param name="clientId">Id of client</param>
         [Description("Deletes partner (client) assignment to the position from the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Position/AssignedPartner/{positionId}/{clientId}", Method = "DELETE")]
         void PositionAssignedPartnerDelete(string positionId, string clientId);
 
@@ -421,6 +461,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of partner (client) assignment to the position</returns>
         [Description("Gets all partner (client) assignment to the position with paging and sorting functionality.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/AssignedPartner?positionId={positionId}&sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<PositionAssignedPartnerLDTO> PositionAssignedPartnerGetAll(int positionId, string sortField, int pageNumber, int pageSize);
 
@@ -430,6 +471,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="positionId">position id</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for PositionAssignedPartnerGetAll function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/AssignedPartner/count?positionId={positionId}")]
         int PositionAssignedPartnerCountGetAll(int positionId);
 
@@ -440,6 +482,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="clientId">Id of client</param>
         /// <returns>Candidate assignment</returns>
         [Description("Gets partner (client) assignment to the position by position id and client id.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Position/AssignedPartner/{positionId}/{clientId}")]
         PositionAssignedPartnerLDTO PositionAssignedPartnerGetById(string positionId, string clientId);
         
@@ -453,6 +496,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="client">client to insert</param>
         /// <returns>Id of created client</returns>
         [Description("Creates new client in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Client", Method = "POST")]
         int ClientCreate(ClientLDTO client);
 
@@ -462,6 +506,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of client to update</param>
         /// <param name="client">New client state to update to</param>
         [Description("Updates client in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Client/{id}", Method = "PUT")]
         void ClientUpdate(string id, ClientLDTO client);
 
@@ -470,6 +515,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <param name="id">Id of client to delete</param>
         [Description("Deletes client from the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Client/{id}", Method = "DELETE")]
         void ClientDelete(string id);
 
@@ -481,6 +527,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of Client</returns>
         [Description("Gets all clients with paging and sorting functionality.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Client?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<ClientLDTO> ClientGetAll(string sortField, int pageNumber, int pageSize);
 
@@ -489,6 +536,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for ClientGetAll function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Client/count")]
         int ClientCountGetAll();
 
@@ -498,6 +546,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of client</param>
         /// <returns>Client</returns>
         [Description("Gets client by its id.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Client/{id}")]
         ClientLDTO ClientGetById(string id);
 
@@ -510,6 +559,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of Client</returns>
         [Description("Gets clients by custom filtering expression.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Client/where?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}", Method = "POST")]
         List<ClientLDTO> ClientSearch(string whereClause, string sortField, int pageNumber, int pageSize);
 
@@ -518,6 +568,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <param name="whereClause">sql open contains query with fields and parameters</param>
         /// <returns>Number of records</returns>
+        [OperationContract]
         [WebInvoke(UriTemplate = "Client/where/count", Method = "POST")]
         [Description("Gets number of records for ClientSearch function.")]
         int ClientCountSearch(string whereClause);
@@ -532,6 +583,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of candidate's resume</param>
         /// <returns>Candidate's resume</returns>
         [Description("Gets candidate's resume by its id.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Candidate/Resume/{id}")]
         CandidateResumeLDTO CandidateResumeGetById(string id);
 
@@ -544,6 +596,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of candidates resumes</returns>
         [Description("Gets candidates resumes by custom filtering expression.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Candidate/Resume/where?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}", Method = "POST")]
         List<CandidateResumeLDTO> CandidateResumeSearch(string whereClause, string sortField, int pageNumber, int pageSize);
 
@@ -553,6 +606,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="whereClause">sql open contains query with fields and parameters</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for CandidateResumeSearch function.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Candidate/Resume/where/count", Method = "POST")]
         int CandidateResumeCountSearch(string whereClause);
         
@@ -566,6 +620,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="application">application to insert</param>
         /// <returns>Id of created application</returns>
         [Description("Creates new application in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Application", Method = "POST")]
         int ApplicationCreate(ApplicationLDTO application);
 
@@ -575,6 +630,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of application to update</param>
         /// <param name="application">New application state to update to</param>
         [Description("Updates application in the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Application/{id}", Method = "PUT")]
         void ApplicationUpdate(string id, ApplicationLDTO application);
 
@@ -583,6 +639,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <param name="id">Id of application to delete</param>
         [Description("Deletes application from the system.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Application/{id}", Method = "DELETE")]
         void ApplicationDelete(string id);
 
@@ -594,6 +651,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of Application</returns>
         [Description("Gets all applications with paging and sorting functionality.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Application?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<ApplicationLDTO> ApplicationGetAll(string sortField, int pageNumber, int pageSize);
 
@@ -602,6 +660,7 @@ namespace DorviFen.Server.Service.Contracts
         /// </summary>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for ApplicationGetAll function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Application/count")]
         int ApplicationCountGetAll();
 
@@ -611,6 +670,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of application</param>
         /// <returns>Application</returns>
         [Description("Gets application by its id.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Application/{id}")]
         ApplicationLDTO ApplicationGetById(string id);
 
@@ -623,6 +683,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of Application</returns>
         [Description("Gets applications by custom filtering expression.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Application/where?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}", Method = "POST")]
         List<ApplicationLDTO> ApplicationSearch(string whereClause, string sortField, int pageNumber, int pageSize);
 
@@ -632,6 +693,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="whereClause">sql open contains query with fields and parameters</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for ApplicationSearch function.")]
+        [OperationContract]
         [WebInvoke(UriTemplate = "Application/where/count", Method = "POST")]
         int ApplicationCountSearch(string whereClause);
 
@@ -644,6 +706,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>Application</returns>
         [Description("Gets applications by candidateId.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Application/Candidate/{id}?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<ApplicationLDTO> ApplicationGetByCandidate(string id, string sortField, int pageNumber, int pageSize);
 
@@ -653,6 +716,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of candidate</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for ApplicationGetByCandidate function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Application/Candidate/{id}/count")]
         int ApplicationCountGetByCandidate(string id);
 
@@ -665,6 +729,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="pageSize">rows on page</param>
         /// <returns>List of applications</returns>
         [Description("Gets applications by positionId.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Application/Position/{id}?sortField={sortField}&pageNumber={pageNumber}&pageSize={pageSize}")]
         List<ApplicationLDTO> ApplicationGetByPosition(string id, string sortField, int pageNumber, int pageSize);
 
@@ -674,6 +739,7 @@ namespace DorviFen.Server.Service.Contracts
         /// <param name="id">Id of position</param>
         /// <returns>Number of records</returns>
         [Description("Gets number of records for ApplicationGetByPosition function.")]
+        [OperationContract]
         [WebGet(UriTemplate = "Application/Position/{id}/count")]
         int ApplicationCountGetByPosition(string id);
 
