@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DorviFen.Common.DTO.Security;
 using DorviFen.Server.BusinessLogic.Security;
 using DorviFen.Server.Service.Resources;
 using DorviFen.Common.DTO.Exceptions;

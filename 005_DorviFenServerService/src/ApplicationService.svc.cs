@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DorviFen.Server.Service.Helper;
 using DorviFen.Server.BusinessLogic.Application.Interface;
 using DorviFen.Server.BusinessLogic.Application;
-using DorviFen.Common.DTO.Constant;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.Web;

@@ -10,7 +10,6 @@ using DorviFen.Server.Service.Security;
 using System.ServiceModel;
 using DorviFen.Common.DTO.Contract;
 using DorviFen.Common.DTO.Universal;
-using DorviFen.Server.Service.Exceptions.Faults;
 
 namespace DorviFen.Server.Service
 {

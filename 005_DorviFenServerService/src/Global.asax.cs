@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using DorviFen.Server.Service.Helper;
 using DorviFen.Server.Service.Security;
 using System.ServiceModel.Activation;

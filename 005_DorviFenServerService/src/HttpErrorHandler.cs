@@ -6,8 +6,6 @@ using System.ServiceModel;
 using System.IdentityModel.Selectors;
 using System.IdentityModel.Tokens;
 using DorviFen.Common.DTO.Exceptions;
-using DorviFen.Server.BusinessLogic.BusinessLogic;
-using DorviFen.Common.DTO.MailingData;
 using System.Web;
 using System.Net.Mail;
 using Elmah;

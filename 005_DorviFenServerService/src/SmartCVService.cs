@@ -11,7 +11,6 @@ using System.ServiceModel.Activation;
 using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Exceptions;
 using DorviFen.Common.DTO.Universal;
-using DorviFen.Common.DTO.Universal.Filters;
 using DorviFen.Server.BusinessLogic.Candidate;
 using DorviFen.Server.BusinessLogic.Candidate.Interface;
 using DorviFen.Server.Service.Contracts;
@@ -37,47 +36,47 @@ namespace DorviFen.Server.Service
         #region Client Access Services
         private ICandidateBLL CreateSmartCVLogic()
         {
-            return new CandidateBLL(bCallFromSmartCV:true);
+            return new CandidateBLL(isSmartCV:true);
         }
 
         private ICandidateEducationBLL CreateSmartCVEducationLogic()
         {
-            return new CandidateEducationBLL(bCallFromSmartCV:true);
+            return new CandidateEducationBLL(isSmartCV:true);
         }
 
         private ICandidateExperienceBLL CreateSmartCVExperienceLogic()
         {
-            return new CandidateExperienceBLL(bCallFromSmartCV:true);
+            return new CandidateExperienceBLL(isSmartCV:true);
         }
 
         private ICandidateReferenceBLL CreateSmartCVReferenceLogic()
         {
-            return new CandidateReferenceBLL(bCallFromSmartCV:true);
+            return new CandidateReferenceBLL(isSmartCV:true);
         }
 
         private ICandidatePhotoBLL CreateSmartCVPhotoLogic()
         {
-            return new CandidatePhotoBLL(bCallFromSmartCV: true);
+            return new CandidatePhotoBLL(isSmartCV: true);
         }
 
         private ICandidateImportedResumeBLL CreateSmartCVImportedResumeLogic()
         {
-            return new CandidateImportedResumeBLL(bCallFromSmartCV: true);
+            return new CandidateImportedResumeBLL(isSmartCV: true);
         }
 
         private ICandidateCertificateBLL CreateSmartCVCertificateLogic()
         {
-            return new CandidateCertificateBLL(bCallFromSmartCV:true);
+            return new CandidateCertificateBLL(isSmartCV:true);
         }
 
         private ICandidateAssociationBLL CreateCandidateAssociationLogic()
         {
-            return new CandidateAssociationBLL(bCallFromSmartCV: true);
+            return new CandidateAssociationBLL(isSmartCV: true);
         }
 
         private ICandidatePublicationBLL CreateCandidatePublicationLogic()
         {
-            return new CandidatePublicationBLL(bCallFromSmartCV: true); 
+            return new CandidatePublicationBLL(isSmartCV: true); 
         }
 
         #endregion

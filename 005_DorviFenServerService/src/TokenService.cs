@@ -9,7 +9,6 @@ using System.ServiceModel.Channels;
 using System.ServiceModel.Web;
 using System.Threading;
 using DorviFen.Common.DTO.Exceptions;
-using DorviFen.Common.DTO.Security;
 using DorviFen.Common.DTO.Token;
 using DorviFen.Server.BusinessLogic.Apps;
 using DorviFen.Server.BusinessLogic.Security;
@@ -18,7 +17,9 @@ using DorviFen.Server.Service.Resources;
 using DorviFen.Server.Service.Security;
 using DorviFen.Server.Service.Security.Interface;
 using Microsoft.Practices.Unity;
+using Unity;
 using DorviFen.Server.Service.Helper;
+using DorviFen.Server.Service.Data.Repositories.Mocks;
 using DorviFen.Common.DTO.Apps;
 
 namespace DorviFen.Server.Service
@@ -102,7 +103,7 @@ namespace DorviFen.Server.Service
         /// Gets the issuer.
         /// </summary>
         /// <returns></returns>
-        private string GetIssuer()
+        internal string GetIssuer()
         {
             string issuer = ConfigurationManager.AppSettings[AppSettingsKeys.TokenIssuer];
 

@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using Microsoft.Practices.Unity;
+using Unity;
 using DorviFen.Server.Service.Resources;
 
 namespace DorviFen.Server.Service

@@ -14,7 +14,7 @@ namespace DorviFen.Server.Service.Helper
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
-        public static int ParseIntId(string id)
+        public static int ParseIntId(this string id)
         {
             int? id1 = id.ToInt();
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using DorviFen.Server.BusinessLogic.Universal;
 using DorviFen.Server.Service.Security.Interface;
-using DorviFen.Common.Config;
 using System.Web;
 
 namespace DorviFen.Server.Service.Security

@@ -1,4 +1,3 @@
-using DorviFen.Common.Crypto;
 using System.Linq;
 using System.IO;
 
