@@ -138,9 +138,11 @@ namespace DorviFen.Common.Converters
         {
             try
             {
-                // If no class is registered under this CLSID, CreateInstance throws a COMException
-                // naming REGDB_E_CLASSNOTREG, which maps to the support message below.
-                m_parser = (RecogniContact.Parser)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("5FB4E7C5-A715-4180-B92E-813FC6EB6B41")));
+                // Mono has no COM, so the parser class is created through its interop type, which
+                // on Windows reaches the same class as CLSID 5FB4E7C5-A715-4180-B92E-813FC6EB6B41. If
+                // that class is not registered, a COMException names REGDB_E_CLASSNOTREG, which maps
+                // to the support message below.
+                m_parser = new RecogniContact.Parser();
                 m_parser.Initialize(userName, password);
             }
             catch (COMException ex)
