@@ -46,6 +46,8 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
                 ,{"ClientEmail", "EMAIL"}
                 ,{"ClientEmail2", "EMAIL2"}
                 ,{"ClientEmail3", "EMAIL3"}
+                ,{"ClientRights", "RST"}
+                ,{"ClientUser", "BEARBEITER"}
             };
 
         #endregion
