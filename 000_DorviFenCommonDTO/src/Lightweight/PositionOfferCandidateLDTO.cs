@@ -1,0 +1,70 @@
+using System.Runtime.Serialization;
+using DorviFen.Common.DTO.Base;
+using DorviFen.Common.DTO.Position;
+
+namespace DorviFen.Common.DTO.Lightweight
+{
+    /// <summary>
+    /// A candidate of a position offer, with the candidate's name.
+    /// </summary>
+    [DataContract]
+    public class PositionOfferCandidateLDTO : DTOBase<PositionOfferCandidateLDTO.Identificator>
+    {
+        /// <summary>
+        /// Key of an offer candidate: the offer (OFF_NO) and the candidate (OFF_MANR).
+        /// </summary>
+        [DataContract]
+        public class Identificator
+        {
+            [DataMember]
+            public int PositionOfferId { get; set; }
+
+            [DataMember]
+            public int CandidateId { get; set; }
+        }
+
+        /// <summary>
+        /// Never null, also when the serializer made the object without running a constructor.
+        /// </summary>
+        public override Identificator Id
+        {
+            get { return base.Id ?? (base.Id = new Identificator()); }
+            set { base.Id = value; }
+        }
+
+        public override bool IsValidId
+        {
+            get { return Id.PositionOfferId > 0 && Id.CandidateId > 0; }
+        }
+
+        public override void SetInvalidId()
+        {
+            Id = new Identificator();
+        }
+
+        [DataMember]
+        public string Remarks { get; set; }
+
+        [DataMember]
+        public string CandidateTitle { get; set; }
+
+        [DataMember]
+        public string CandidateSalutation { get; set; }
+
+        [DataMember]
+        public string CandidateLastName { get; set; }
+
+        [DataMember]
+        public string CandidateFirstName { get; set; }
+
+        /// <summary>
+        /// Copies the key and the remarks onto a full offer candidate.
+        /// </summary>
+        public void CopyToDTO(PositionOfferCandidateDTO dto)
+        {
+            dto.Id.PositionOfferId = Id.PositionOfferId;
+            dto.Id.CandidateId = Id.CandidateId;
+            dto.Remarks = Remarks;
+        }
+    }
+}
