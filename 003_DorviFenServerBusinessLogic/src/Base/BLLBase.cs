@@ -12,14 +12,12 @@ using DorviFen.Common.DTO.Enums;
 using DorviFen.Common.DTO.Exceptions;
 using DorviFen.Common.DTO.Extensions;
 using DorviFen.Common.DTO.Helper;
-using DorviFen.Common.DTO.Messages;
 using DorviFen.Common.DTO.Universal;
 using DorviFen.Server.BusinessLogic.Helper;
 using DorviFen.Server.BusinessLogic.Resources;
 using DorviFen.Server.BusinessLogic.Security;
 using DorviFen.Server.DataAccess.Universal;
 using DorviFen.Server.DataAccess.Universal.Interface;
-using DorviFen.Server.DataAccess.Universal.Schemas;
 
 namespace DorviFen.Server.BusinessLogic.Base
 {
@@ -461,7 +459,7 @@ namespace DorviFen.Server.BusinessLogic.Base
             if (!CheckFunctionalRight(functionalRightsTable, right))
             {
                 throw new DorviFenAPISecurityException(ASE3003.NoFunctionalRights,
-                    string.Format(Messages.NoFunctionalRightsMessageFormat, right));
+                    string.Format(Messages.NoFunctionalRightsMessageFormat, right, functionalRightsTable));
             }
         }
 
@@ -486,7 +484,7 @@ namespace DorviFen.Server.BusinessLogic.Base
             if (checkedrights.Contains(typedescription))
             {
                 throw new DorviFenAPISecurityException(ASE3004.NoDataRights,
-                    string.Format(Messages.NoDataRightsMessageFormat, restriction));
+                    string.Format(Messages.NoDataRightsMessageFormat, restriction, dataRightsTable, id));
             }
         }
 
@@ -516,7 +514,7 @@ namespace DorviFen.Server.BusinessLogic.Base
             if (checkedrights.Contains(typedescription))
             {
                 throw new DorviFenAPISecurityException(ASE3004.NoDataRights,
-                    string.Format(Messages.NoDataRightsMessageFormat, typedescription));
+                    string.Format(Messages.NoDataRightsMessageFormat, typedescription, dataRightsTable, id));
             }
         }
 
