@@ -45,10 +45,10 @@ namespace DorviFen.Server.BusinessLogic.Candidate
         private readonly bool IsSmartCV;
         private readonly string RightsTable = "MITARBEITER";
 
-        public CandidateEducationBLL(bool bCallFromSmartCV)
+        public CandidateEducationBLL(bool isSmartCV)
         {
-            IsSmartCV = bCallFromSmartCV;
-            if (bCallFromSmartCV)
+            IsSmartCV = isSmartCV;
+            if (isSmartCV)
             {
                 RightsTable = "SMARTCV";
             }
