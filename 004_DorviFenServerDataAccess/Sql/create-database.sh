@@ -7,7 +7,7 @@ cd "$(dirname "$0")"
 if [ $# -gt 0 ]; then opts=("$@"); else read -r -a opts <<< "${MYSQL_OPTS:--uroot}"; fi
 mode="SET SESSION sql_mode='MSSQL,NO_BACKSLASH_ESCAPES';"
 
-mysql "${opts[@]}" --batch <<SQL
+mysql "${opts[@]}" --default-character-set=utf8mb4 --batch <<SQL
 $mode
 DROP DATABASE IF EXISTS dbo;
 CREATE DATABASE dbo CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;
@@ -20,7 +20,7 @@ SQL
 for file in *.sql; do
 	[ -e "$file" ] || continue
 	echo "applying $file"
-	if ! { echo "$mode"; echo "USE dbo;"; cat "$file"; } | mysql "${opts[@]}" --batch; then
+	if ! { echo "$mode"; echo "USE dbo;"; cat "$file"; } | mysql "${opts[@]}" --default-character-set=utf8mb4 --batch; then
 		echo "create-database.sh: $file failed" >&2
 		exit 1
 	fi
