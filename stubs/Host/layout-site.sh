@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
 # Stand-in for the IIS deployment of the web services: lays out the service folder that
 # DorviFen.Host.exe serves (mono DorviFen.Host.exe <siteFolder> [port]):
-#   <site>/Web.config              005's Web.config
-#   <site>/bin/                    005's build output and DorviFen.Host.exe
+#   <site>/Web.config              005's Web.config and DorviFen.config (files directory)
+#   <site>/bin/                    005's build output (with its satellite folders) and DorviFen.Host.exe
 #   <site>/App_Data/Parser/        the converter program 002 (DorviFen.Common.Parser.exe, its config and dlls)
 #   <site>/App_Data/Temp/          working folder of the converter calls
 #   <site>/App_Data/Files/         files directory (setting FilesDirectory)
@@ -32,7 +32,8 @@ copy() {
 
 mkdir -p "$site/bin" "$site/App_Data/Parser" "$site/App_Data/Temp" "$site/App_Data/Files"
 chmod u+w "$site/App_Data/Temp" "$site/App_Data/Files"
-copy "$site" "$service/Web.config"
-copy "$site/bin" "$service"/bin/Debug/*.dll "$service"/bin/Debug/*.pdb "$root/stubs/Host/bin/Debug/DorviFen.Host.exe"
+copy "$site" "$service/Web.config" "$service/DorviFen.config"
+cp -r "$service/bin/Debug/." "$site/bin/"
+copy "$site/bin" "$root/stubs/Host/bin/Debug/DorviFen.Host.exe"
 copy "$site/App_Data/Parser" "$parser/DorviFen.Common.Parser.exe" "$parser/DorviFen.Common.Parser.exe.config" "$parser"/*.dll
 echo "layout-site: $site laid out"
