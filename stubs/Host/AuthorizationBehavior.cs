@@ -1,7 +1,8 @@
 // Stand-in for the steps of full WCF hosting that Mono's WCF skips, added to every ServiceHost the
 // host program opens: before each operation call the host's ServiceAuthorizationManager.CheckAccess,
 // Thread.CurrentPrincipal from the authorization context's "Principal" (PrincipalPermissionMode.Custom),
-// and HttpContext.Current for the call (ASP.NET compatibility), kept for the error handlers as well.
+// HttpContext.Current for the call (ASP.NET compatibility), kept for the error handlers as well, and the
+// caller's address (RemoteEndpointMessageProperty), which Mono gives POST requests only.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -95,6 +96,7 @@ namespace DorviFen.Host
 		public object Invoke(object instance, object[] inputs, out object[] outputs)
 		{
 			OperationContext operationContext = OperationContext.Current;
+			AddRemoteEndpoint(operationContext);
 			IPrincipal principal = Thread.CurrentPrincipal;
 			var call = new CallHttpContext { Context = CreateHttpContext(operationContext) };
 			operationContext.Extensions.Add(call);
@@ -158,6 +160,20 @@ namespace DorviFen.Host
 				}
 				Thread.CurrentPrincipal = (IPrincipal)principal;
 			}
+		}
+
+		private static void AddRemoteEndpoint(OperationContext operationContext)
+		{
+			if (operationContext.IncomingMessageProperties.ContainsKey(RemoteEndpointMessageProperty.Name))
+			{
+				return;
+			}
+
+			// Mono's HTTP request context keeps the HttpListenerContext of the call (Context.Source).
+			object context = operationContext.RequestContext.GetType().GetProperty("Context").GetValue(operationContext.RequestContext, null);
+			var listenerContext = (HttpListenerContext)context.GetType().GetProperty("Source").GetValue(context, null);
+			IPEndPoint remote = listenerContext.Request.RemoteEndPoint;
+			operationContext.IncomingMessageProperties.Add(RemoteEndpointMessageProperty.Name, new RemoteEndpointMessageProperty(remote.Address.ToString(), remote.Port));
 		}
 
 		private static HttpContext CreateHttpContext(OperationContext operationContext)
