@@ -260,7 +260,7 @@ namespace DorviFen.Server.BusinessLogic.Position
                 string s = Convert.ToString(t, 2);
                         
                 s = new string('0', slUS.Count - s.Length) + s;
-                char[] charArray = Enumerable.Reverse(s.ToCharArray()).ToArray();
+                char[] charArray = s.ToCharArray().Reverse().ToArray();
                 for(int i = 0; i < charArray.Length; i++)
                 {
                     if (charArray[i] == '1')
