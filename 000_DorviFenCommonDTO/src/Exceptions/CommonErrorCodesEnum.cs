@@ -6,8 +6,8 @@ namespace DorviFen.Common.DTO.Exceptions
     /// </summary>
     public enum CommonErrorCodesEnum
     {
-        ClientChildExistsError = 1020,
-        ClientChildLocationExistsError = 1021,
-        ClientContactExistsError = 1022
+        ClientChildExistsError = 1031,
+        ClientChildLocationExistsError = 1032,
+        ClientContactExistsError = 1033
     }
 }
