@@ -34,6 +34,11 @@ namespace DorviFen.Host
 
 		public void ApplyDispatchBehavior(ServiceDescription description, ServiceHostBase serviceHostBase)
 		{
+			// Mono applies the endpoint behaviors after the service behaviors: this one runs after WebHttpBehavior.
+			foreach (ServiceEndpoint endpoint in description.Endpoints)
+			{
+				endpoint.Behaviors.Add(new TemplateSelectionBehavior());
+			}
 			foreach (ChannelDispatcherBase channelDispatcherBase in serviceHostBase.ChannelDispatchers)
 			{
 				var channelDispatcher = (ChannelDispatcher)channelDispatcherBase;

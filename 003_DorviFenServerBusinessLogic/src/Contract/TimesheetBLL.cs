@@ -128,6 +128,19 @@ namespace DorviFen.Server.BusinessLogic.Contract
 			}	
 		}
 
+		/// <summary>
+		/// Reads the mapped columns and the four key columns (CompositeIdToColumnMapping) of one row
+		/// </summary>
+		protected override T ConvertRecordToDTO<T, U>(IDataReader dataReader) {
+			T dto = base.ConvertRecordToDTO<T, U>(dataReader);
+			TimesheetDTO.Identificator id = (dto as TimesheetDTO).Id;
+			id.TimesheetDocumentOnlyId = (int)dataReader["TNR"];
+			id.Year = (int)dataReader["TYEAR"];
+			id.Month = (int)dataReader["TMONTH"];
+			id.Day = (int)dataReader["TDAY"];
+			return dto;
+		}
+
         private void UpdateTimesheetDocumentOnlyTotalHours(TimesheetDTO timesheet)
         {
             TimesheetDocumentOnlyBLL timesheetDocumentOnlyBLL = new TimesheetDocumentOnlyBLL();
