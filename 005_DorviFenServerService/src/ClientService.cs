@@ -337,14 +337,14 @@ namespace DorviFen.Server.Service
         {
             var logic = CreateCompanyLogic();
 
-            return logic.GetByParentGroup(ServiceHelper.ParseIntId(id), true, sortField, pageNumber, pageSize);
+            return logic.GetByParentGroup(ServiceHelper.ParseIntId(id), false, sortField, pageNumber, pageSize);
         }
 
         public int CompanyCountGetByParentGroup(string id)
         {
             var logic = CreateCompanyLogic();
 
-            return logic.CountGetByParentGroup(ServiceHelper.ParseIntId(id), true);
+            return logic.CountGetByParentGroup(ServiceHelper.ParseIntId(id), false);
         }
 
 
