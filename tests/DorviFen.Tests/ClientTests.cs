@@ -300,11 +300,11 @@ namespace DorviFen.Tests
 
         // Rule: ClientGroupBLL refuses to delete a group or company that still has children or business contacts
         [Theory]
-        [InlineData("CorporateGroup", "group", 1020)]
-        [InlineData("CorporateGroup", "company", 1020)]
-        [InlineData("CorporateGroup", "client", 1022)]
-        [InlineData("Company", "location", 1021)]
-        [InlineData("Company", "client", 1022)]
+        [InlineData("CorporateGroup", "group", 1031)]
+        [InlineData("CorporateGroup", "company", 1031)]
+        [InlineData("CorporateGroup", "client", 1033)]
+        [InlineData("Company", "location", 1032)]
+        [InlineData("Company", "client", 1033)]
         public void GroupWithChildrenIsNotDeleted(string kind, string child, int errorCode)
         {
             int parent = kind == "CorporateGroup" ? Group("P") : Company("P", null);
