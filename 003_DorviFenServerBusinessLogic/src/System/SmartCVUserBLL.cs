@@ -504,7 +504,7 @@ namespace DorviFen.Server.BusinessLogic.System
                 uuidString = uuidString.Replace("=", "");
                 uuidString = uuidString.Replace("+", "");
                 smartCVUser.ResetToken = uuidString;
-                Update(smartCVUser);
+                Update(smartCVUser, true); // no double hashing
                 return uuidString;
             }
             else
@@ -527,7 +527,7 @@ namespace DorviFen.Server.BusinessLogic.System
             if (smartCVUser != null && smartCVUser.IsValidId && !string.IsNullOrEmpty(smartCVUser.SecurityAnswer) && smartCVUser.SecurityAnswer.Equals(securityAnswer))
             {
                 smartCVUser.Password = HashPassword(password);
-                Update(smartCVUser);
+                Update(smartCVUser, true); // no double hashing
                 return true;
             }
             else
@@ -551,7 +551,7 @@ namespace DorviFen.Server.BusinessLogic.System
             {
                 smartCVUser.Password = HashPassword(password);
                 smartCVUser.ResetToken = null;
-                Update(smartCVUser);
+                Update(smartCVUser, true); // no double hashing
                 return true;
             }
             else
