@@ -209,7 +209,9 @@ namespace DorviFen.Tests
             partner.Id.ClientId = client;
             m_site.Admin.Post<object>("Position/AssignedPartner", partner);
             string path = "Position/AssignedPartner/" + position + "/" + client;
-            Assert.Equal("first", m_site.Admin.Get<PositionAssignedPartnerDTO>(path).Remarks);
+            PositionAssignedPartnerDTO read = m_site.Admin.Get<PositionAssignedPartnerDTO>(path);
+            Assert.Equal("first", read.Remarks);
+            Assert.Equal(client, read.Id.ClientId);
 
             partner.Remarks = "second";
             m_site.Admin.Put<object>(path, partner);

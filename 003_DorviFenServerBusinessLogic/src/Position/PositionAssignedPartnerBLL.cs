@@ -79,6 +79,16 @@ namespace DorviFen.Server.BusinessLogic.Position
             return contactParams.ToArray();
         }
 
+        // The key columns are not in the map: each row's composite id is read here (as the Lightweight BLL does)
+        protected override T ConvertRecordToDTO<T, U>(IDataReader dataReader)
+        {
+            T dto = base.ConvertRecordToDTO<T, U>(dataReader);
+            PositionAssignedPartnerDTO partner = dto as PositionAssignedPartnerDTO;
+            partner.Id.PositionId = (int)dataReader["NR"];
+            partner.Id.ClientId = (int)dataReader["KDNR"];
+            return dto;
+        }
+
         #endregion
 
         #region Public methods

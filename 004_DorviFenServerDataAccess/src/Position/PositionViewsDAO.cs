@@ -38,7 +38,7 @@ namespace DorviFen.Server.DataAccess.Position
 
         public IDataReader GetAll(int positionId, string sortColumn, int pageNumber, int pageSize)
         {
-            var where = "AFViews.id = " + positionId;
+            var where = "AFViews.PositionId = " + positionId;
             int total = 0;
 
             return DAOBase.DatabaseCustomConnection(m_connectionString).ExecuteReader(
@@ -48,7 +48,7 @@ namespace DorviFen.Server.DataAccess.Position
 
         public object CountGetAll(int positionId)
         {
-            var where = "AFViews.id = " + positionId;
+            var where = "AFViews.PositionId = " + positionId;
             return DAOBase.DatabaseCustomConnection(m_connectionString).ExecuteScalar("REST_uspUniversalPagingCountGet",
                     Tables, Fields, where, Group, m_user, (int)DorviFen.Common.DTO.Enums.DorviFenModule.Position);
         }
