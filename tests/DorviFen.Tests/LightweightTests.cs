@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using DorviFen.Common.DTO.Application;
 using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Lightweight;
@@ -252,6 +253,60 @@ namespace DorviFen.Tests
             Assert.Equal(1, m_site.Admin.Get<int>("Lightweight/Application/Candidate/" + candidate + "/count"));
             Assert.Equal(new[] { id }, m_site.Admin.Get<List<ApplicationLDTO>>("Lightweight/Application/Position/" + position + "?sortField=Id&pageNumber=1&pageSize=10").Select(a => a.Id));
             Assert.Equal(1, m_site.Admin.Get<int>("Lightweight/Application/Position/" + position + "/count"));
+        }
+        // Rule: where clauses on the joined tables of light positions (AF, KD, companies, location,
+        // department): names that more than one table holds are qualified.
+        [Theory]
+        [InlineData("Id = {id}")]
+        [InlineData("CreatedBy = 'ADMIN' AND JobTitle = '{t}'")]
+        [InlineData("JobLocation = '{t}'")]
+        [InlineData("ClientId = {client} AND Status = 1")]
+        [InlineData("ClientCompanyId > 0 AND ClientLocationId IS NULL AND JobTitle = '{t}'")]
+        [InlineData("(ClientLastName = '{t}' OR ClientFirstName = '{t}') AND LocationCity IS NULL")]
+        public void LightPositionWhereOnJoinedTables(string where)
+        {
+            string title = Unique();
+            int client = NewClient(title);
+            int id = m_site.Admin.Post<int>("Lightweight/Position", new PositionLDTO { JobTitle = title, JobLocation = title, ClientId = client, CreatedBy = "ADMIN", Status = 1 });
+            where = where.Replace("{id}", id.ToString()).Replace("{t}", title).Replace("{client}", client.ToString());
+            Assert.Equal(new[] { id }, m_site.Admin.Post<List<PositionLDTO>>("Lightweight/Position/where?sortField=Id&pageNumber=1&pageSize=10", where).Select(p => p.Id));
+        }
+
+        // Rule: where clauses on the joined tables of light assigned candidates (AFMA, MA, AF).
+        [Theory]
+        [InlineData("Id = {id}")]
+        [InlineData("PositionId = {position}")]
+        [InlineData("CandidateId = {candidate} AND PositionStatus = 1 AND PositionUser = 'ADMIN'")]
+        [InlineData("Comments = '{t}'")]
+        public void LightAssignedCandidateWhereOnJoinedTables(string where)
+        {
+            string title = Unique();
+            int position = NewPosition(title);
+            int candidate = NewCandidate(title);
+            int id = m_site.Admin.Post<int>("Lightweight/Position/AssignedCandidate", new PositionAssignedCandidateLDTO { PositionId = position, CandidateId = candidate, Comments = title });
+            where = where.Replace("{id}", id.ToString()).Replace("{t}", title).Replace("{position}", position.ToString()).Replace("{candidate}", candidate.ToString());
+            Assert.Equal(new[] { id }, m_site.Admin.Post<List<PositionAssignedCandidateLDTO>>("Lightweight/Position/AssignedCandidate/where?sortField=Id&pageNumber=1&pageSize=10", where).Select(a => a.Id));
+        }
+
+        // Rule: where clauses on the joined tables of light resumes (MA, MACV).
+        [Theory]
+        [InlineData("Id = {candidate}")]
+        [InlineData("CreatedBy = 'ADMIN' AND LastName = '{t}'")]
+        public void LightResumeWhereOnJoinedTables(string where)
+        {
+            string title = Unique();
+            int candidate = NewCandidate(title);
+            where = where.Replace("{t}", title).Replace("{candidate}", candidate.ToString());
+            Assert.Equal(new[] { candidate }, m_site.Admin.Post<List<CandidateResumeLDTO>>("Lightweight/Candidate/Resume/where?sortField=Id&pageNumber=1&pageSize=10", where).Select(r => r.Id));
+        }
+
+        // Rule: a property of another light DTO is no column of the light position.
+        [Fact]
+        public void LightPositionWhereOnAnUnmappedPropertyIsRefused()
+        {
+            Response response = m_site.Admin.Send("POST", "Lightweight/Position/where?sortField=Id&pageNumber=1&pageSize=10", "CandidateLastName = 'x'");
+            Assert.Equal(HttpStatusCode.BadRequest, response.Status);
+            Assert.Equal(4001, response.Fault.ErrorCode);
         }
     }
 }

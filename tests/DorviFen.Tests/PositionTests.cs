@@ -7,6 +7,7 @@ using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Client;
 using DorviFen.Common.DTO.Position;
 using DorviFen.Common.DTO.Universal;
+using MySqlConnector;
 using Xunit;
 
 namespace DorviFen.Tests
@@ -39,9 +40,29 @@ namespace DorviFen.Tests
             return m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Pat", Lastname = lastname });
         }
 
-        private int NewPosition(string title, int? client = null, Api api = null)
+        private int NewPosition(string title, int? client = null, Api api = null, string user = "ADMIN")
         {
-            return (api ?? m_site.Admin).Post<int>("Position/", new PositionDTO { JobTitle = title, MainClientContact = client, User = "ADMIN", Status = 1, JobLocation = "Berlin" });
+            return (api ?? m_site.Admin).Post<int>("Position/", new PositionDTO { JobTitle = title, MainClientContact = client, User = user, Status = 1, JobLocation = "Berlin" });
+        }
+
+        /// <summary>
+        /// A new user (no operation of the API makes users) with every position right and the given data
+        /// restrictions on positions of other owners; its calls.
+        /// </summary>
+        private Api RestrictedPositionUser(string restrictions, out string name)
+        {
+            name = "P" + Unique().Substring(0, 12).ToUpperInvariant();
+            using (var connection = new MySqlConnection("Server=127.0.0.1;Port=3306;Database=dbo;User ID=dorvifen;Password=dorvifen"))
+            using (var command = new MySqlCommand("INSERT INTO SYSBEARB (BEARBEITER, PASSWORT, R_ACTIVE, R_ADMIN, R_ANFRAGEN, RI_ANFRAGEN, RST_ANFRAGEN) " +
+                                                  "VALUES (@name, UPPER(MD5('secret')), 1, 0, 1, 'Create,Update,Delete,Manage', @restrictions); " +
+                                                  "INSERT INTO APPSUSER (APPS_ID, APPS_USER) VALUES (1, @name)", connection))
+            {
+                command.Parameters.AddWithValue("@name", name);
+                command.Parameters.AddWithValue("@restrictions", restrictions);
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+            return m_site.As(name, "secret");
         }
 
         // Job 23: create, read, update, page, count, delete.
@@ -241,6 +262,91 @@ namespace DorviFen.Tests
 
             m_site.Admin.Delete("Position/Views/" + id);
             Assert.Equal(0, m_site.Admin.Get<int>("Position/Views/count?positionId=" + position));
+        }
+        // Rule: the bits of Type name the PositionType status definitions (bit i = i-th status), German and English.
+        [Theory]
+        [InlineData(0, "", "")]
+        [InlineData(1, "Festanstellung", "Permanent")]
+        [InlineData(6, "Freiberuflich, Arbeitnehmerüberlassung", "Freelance, Temporary staffing")]
+        [InlineData(129, "Festanstellung, Sonstiges", "Permanent, Other")]
+        public void PositionTypeBitsNameTheStatusDefinitions(int type, string german, string english)
+        {
+            int id = m_site.Admin.Post<int>("Position/", new PositionDTO { JobTitle = Unique(), User = "ADMIN", Type = type });
+            Assert.Equal(new[] { german, english }, m_site.Admin.Get<PositionDTO>("Position/" + id).TypeStr);
+        }
+
+        // Rule: sorting and paging by DTO property names (ASC/DESC and their long forms).
+        [Theory]
+        [InlineData("JobTitle", 1, "a,b")]
+        [InlineData("JobTitle DESC", 1, "c,b")]
+        [InlineData("JobTitle DESCENDING", 2, "a")]
+        [InlineData("AmountNeeded ASC, JobTitle DESC", 1, "b,a")]
+        public void PositionsAreSortedAndPagedByPropertyNames(string sortField, int pageNumber, string expected)
+        {
+            string prefix = Unique();
+            var amounts = new Dictionary<string, int> { { "a", 1 }, { "b", 1 }, { "c", 2 } };
+            foreach (var pair in amounts)
+            {
+                m_site.Admin.Post<int>("Position/", new PositionDTO { JobTitle = prefix + pair.Key, User = "ADMIN", AmountNeeded = pair.Value });
+            }
+            List<PositionDTO> page = m_site.Admin.Post<List<PositionDTO>>("Position/where?sortField=" + sortField + "&pageNumber=" + pageNumber + "&pageSize=2", "JobTitle LIKE '" + prefix + "*'");
+            Assert.Equal(expected, string.Join(",", page.Select(p => p.JobTitle.Substring(prefix.Length))));
+        }
+
+        // Rule: error responses carry the status code and the fault code.
+        [Theory]
+        [InlineData("POST", "Position/where?sortField=Id&pageNumber=1&pageSize=5", "JobTitle = '5%'", HttpStatusCode.BadRequest, 1001)]
+        [InlineData("POST", "Position/where?sortField=Id&pageNumber=1&pageSize=5", "Salary = 5", HttpStatusCode.BadRequest, 4001)]
+        [InlineData("POST", "Position/where?sortField=Id&pageNumber=1&pageSize=5", "JobTitle = 'a' OR; DROP TABLE AF", HttpStatusCode.BadRequest, 4002)]
+        [InlineData("GET", "Position/?sortField=Salary&pageNumber=1&pageSize=5", null, HttpStatusCode.BadRequest, 4001)]
+        [InlineData("GET", "Position/first", null, HttpStatusCode.BadRequest, 1024)]
+        public void PositionErrorsAnswerStatusAndFaultCode(string method, string path, string body, HttpStatusCode status, int errorCode)
+        {
+            Response response = m_site.Admin.Send(method, path, body);
+            Assert.Equal(status, response.Status);
+            Assert.Equal(errorCode, response.Fault.ErrorCode);
+        }
+
+        // Rule: functional rights; the seeded USER1 has none on positions.
+        [Fact]
+        public void UserWithoutPositionRightsCannotCreate()
+        {
+            Response response = m_site.As("USER1", "user1").Send("POST", "Position/", new PositionDTO { JobTitle = Unique(), User = "USER1" });
+            Assert.Equal(HttpStatusCode.Unauthorized, response.Status);
+            Assert.Equal(3003, response.Fault.ErrorCode);
+        }
+
+        // Rule: data rights on a position owned by another user (restricted View, Edit, Delete).
+        [Theory]
+        [InlineData("GET", "Position/")]
+        [InlineData("PUT", "Position/")]
+        [InlineData("DELETE", "Position/")]
+        [InlineData("GET", "Lightweight/Position/")]
+        public void DataRightsGuardAPositionOfAnotherOwner(string method, string route)
+        {
+            string name;
+            Api user = RestrictedPositionUser("View,Edit,Delete", out name);
+            int id = NewPosition(Unique());
+            object body = method == "PUT" ? new PositionDTO { Id = id, JobTitle = "taken", User = "ADMIN" } : null;
+            Response response = user.Send(method, route + id, body);
+            Assert.Equal(HttpStatusCode.Unauthorized, response.Status);
+            Assert.Equal(3004, response.Fault.ErrorCode);
+            Assert.NotEqual("taken", m_site.Admin.Get<PositionDTO>("Position/" + id).JobTitle);
+        }
+
+        // Rule: a user restricted on View finds only his own positions (and those without owner).
+        [Fact]
+        public void SearchShowsARestrictedUserOnlyHisOwnPositions()
+        {
+            string name;
+            Api user = RestrictedPositionUser("View", out name);
+            string prefix = Unique();
+            NewPosition(prefix + "admin");
+            int own = NewPosition(prefix + "own", api: user, user: name);
+            int unowned = NewPosition(prefix + "none", user: null);
+            List<PositionDTO> found = user.Post<List<PositionDTO>>("Position/where?sortField=Id&pageNumber=1&pageSize=10", "JobTitle LIKE '" + prefix + "*'");
+            Assert.Equal(new[] { own, unowned }, found.Select(p => p.Id));
+            Assert.Equal(3, m_site.Admin.Post<int>("Position/where/count", "JobTitle LIKE '" + prefix + "*'"));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Data;
 using System.Collections.Generic;
 using System.Security.Permissions;
+using System.Text.RegularExpressions;
 
 using DorviFen.Common.DTO.Base;
 using DorviFen.Server.BusinessLogic.Base;
@@ -94,6 +95,13 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
             m_mapDictionaries = new List<Dictionary<string, string>>();
             m_mapDictionaries.Add(PropertyToColumnBaseMapping);
             m_mapDictionaries.Add(PropertyToColumnMapping);
+        }
+
+        // Names that MA and MACV both hold are qualified with MA.
+        protected override string MapPropertyToColumn(string propertiesNames)
+        {
+            string result = base.MapPropertyToColumn(propertiesNames);
+            return Regex.Replace(result, @"^(?<column>NR|ERFDATUM|AENDDATUM|CREATOR|LAST_EDITOR)$", @"MA.${column}");
         }
 
         #region Read

@@ -140,6 +140,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
             queryOrder = Regex.Replace(queryOrder, "^(?<status>STATUS)$", "AF.${status}");
             queryOrder = Regex.Replace(queryOrder, "^(?<user>BEARBEITER)$", "AF.${user}");
             queryOrder = Regex.Replace(queryOrder, "^(?<partner>PARTNERID)$", "AFMA.${partner}");
+            queryOrder = Regex.Replace(queryOrder, "^(?<column>NR|BEMERK|PARTNERREFID)$", "AFMA.${column}");
             return queryOrder;
         }
         

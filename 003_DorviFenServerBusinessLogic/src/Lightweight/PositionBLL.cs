@@ -36,6 +36,9 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
             // specific for position we had to remove in respect to some mapping conflicts
             result = Regex.Replace(result, @"^(?<user>BEARBEITER)$", @"AF.${user}");
             result = Regex.Replace(result, @"^(?<id>NR)$", @"AF.${id}");
+            result = Regex.Replace(result, @"^(?<column>ORT|AENDDATUM)$", @"AF.${column}");
+            result = Regex.Replace(result, @"^(?<column>GROUP_ID|CO_ID|LOC_ID|DEP_ID)$", @"KD.${column}");
+            result = Regex.Replace(result, @"^LOCORT$", @"loc.ORT");
 
             return result;
         }

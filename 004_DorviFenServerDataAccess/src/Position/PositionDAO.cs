@@ -119,7 +119,7 @@ namespace DorviFen.Server.DataAccess.Position
                                                                                     whereClause,
                                                                                     Group,
                                                                                     m_user,
-                                                                                    (int) RightModule.Client,
+                                                                                    (int) RightModule.Position,
                                                                                     totalRows
                                                                                  });
         }
@@ -161,7 +161,7 @@ namespace DorviFen.Server.DataAccess.Position
                                                                                     whereClause,
                                                                                     Group,
                                                                                     m_user,
-                                                                                    (int)RightModule.Client
+                                                                                    (int)RightModule.Position
                                                                                  });
         }
 
@@ -228,7 +228,7 @@ namespace DorviFen.Server.DataAccess.Position
                                                                                     whereClause,
                                                                                     Group,
                                                                                     m_user,
-                                                                                    (int)RightModule.Client,
+                                                                                    (int)RightModule.Position,
                                                                                     totalRows
                                                                                  });
         }
@@ -261,7 +261,7 @@ namespace DorviFen.Server.DataAccess.Position
                                                                                     whereClause,
                                                                                     Group,
                                                                                     m_user,
-                                                                                    (int)RightModule.Client
+                                                                                    (int)RightModule.Position
                                                                                  });
         }
 
