@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using DorviFen.Common.DTO.BusinessIntelligence;
 using DorviFen.Common.DTO.Client;
+using DorviFen.Common.DTO.Exceptions;
 using DorviFen.Common.DTO.Universal;
 using MySqlConnector;
 using Xunit;
@@ -300,12 +301,12 @@ namespace DorviFen.Tests
 
         // Rule: ClientGroupBLL refuses to delete a group or company that still has children or business contacts
         [Theory]
-        [InlineData("CorporateGroup", "group", 1020)]
-        [InlineData("CorporateGroup", "company", 1020)]
-        [InlineData("CorporateGroup", "client", 1022)]
-        [InlineData("Company", "location", 1021)]
-        [InlineData("Company", "client", 1022)]
-        public void GroupWithChildrenIsNotDeleted(string kind, string child, int errorCode)
+        [InlineData("CorporateGroup", "group", CommonErrorCodesEnum.ClientChildExistsError)]
+        [InlineData("CorporateGroup", "company", CommonErrorCodesEnum.ClientChildExistsError)]
+        [InlineData("CorporateGroup", "client", CommonErrorCodesEnum.ClientContactExistsError)]
+        [InlineData("Company", "location", CommonErrorCodesEnum.ClientChildLocationExistsError)]
+        [InlineData("Company", "client", CommonErrorCodesEnum.ClientContactExistsError)]
+        public void GroupWithChildrenIsNotDeleted(string kind, string child, CommonErrorCodesEnum errorCode)
         {
             int parent = kind == "CorporateGroup" ? Group("P") : Company("P", null);
             if (child == "group") Group("Sub", parent);
@@ -316,7 +317,7 @@ namespace DorviFen.Tests
             Response response = m_site.Admin.Send("DELETE", "Client/" + kind + "/" + parent, null);
 
             Assert.Equal(HttpStatusCode.BadRequest, response.Status);
-            Assert.Equal(errorCode, response.Fault.ErrorCode);
+            Assert.Equal((int)errorCode, response.Fault.ErrorCode);
             Assert.Equal(parent, m_site.Admin.Get<CorporateGroupDTO>("Client/CorporateGroup/" + parent).Id);
         }
 
@@ -368,11 +369,18 @@ namespace DorviFen.Tests
             Assert.Equal(errorCode, response.Fault.ErrorCode);
         }
 
-        // Rule: functional rights (the restricted user has no client rights)
-        [Fact]
-        public void UserWithoutClientRightsCannotCreateClients()
+        // Rule: functional rights (the restricted user has no client rights): create, profit search, contact chart
+        [Theory]
+        [InlineData("Client/")]
+        [InlineData("Client/BusinessOpportunityProfit/where?sortField=Id&pageNumber=1&pageSize=10")]
+        [InlineData("BusinessIntelligence/Contacts/Daily")]
+        public void UserWithoutClientRightsIsRefused(string path)
         {
-            Response response = m_site.As("USER1", "user1").Send("POST", "Client/", new ClientDTO { Lastname = "Denied" + m_tag });
+            object body = path == "Client/" ? new ClientDTO { Lastname = "Denied" + m_tag }
+                : path.StartsWith("Business") ? new ContactChartDTO { Users = new List<string> { "ADMIN" }, ContactType = new List<string> { "x" }, PeriodFrom = DateTime.Today, PeriodTo = DateTime.Today.AddDays(1) }
+                : (object)"Id = 1";
+
+            Response response = m_site.As("USER1", "user1").Send("POST", path, body);
 
             Assert.Equal(HttpStatusCode.Unauthorized, response.Status);
             Assert.Equal(3003, response.Fault.ErrorCode);
