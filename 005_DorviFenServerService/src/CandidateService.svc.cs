@@ -19,7 +19,7 @@ namespace DorviFen.Server.Service
     {
         public static readonly string Route = "Candidate";
 
-        public static readonly string ParserPath = @"Parser\DorviFen.Common.Parser.exe";
+        public static readonly string ParserPath = Path.Combine("Parser", "DorviFen.Common.Parser.exe");
         public static readonly string DocExtractorPath = @"DocExtractor\minetext.exe";
         public static readonly string TempPath = "Temp";
         #region Candidate

@@ -641,7 +641,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
       string mappedWhereClause = ConvertWhereClause(whereClause);
       using (IDataReader dataReader = dao.Search(mappedWhereClause, mappedSortField, pageNumber, pageSize))
       {
-        result = ReadDTOList<CandidateExtendedDTO, int>(dataReader);
+        result = new CandidateBLL(IsSmartCV).ReadExtendedCandidateList(dataReader);
       }
 
       return result;

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+using DorviFen.Common.DTO.Candidate;
+using DorviFen.Common.DTO.Enums;
+using DorviFen.Common.DTO.Universal;
+using Xunit;
+
+namespace DorviFen.Tests
+{
+    [Collection("site")]
+    public class CandidateTests
+    {
+        private readonly TestSite m_site;
+
+        public CandidateTests(TestSite site)
+        {
+            m_site = site;
+        }
+
+        private static string Unique()
+        {
+            return "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        }
+
+        [Fact]
+        public void CandidateCrud()
+        {
+            string name = Unique();
+            int id = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO
+            {
+                Firstname = "Grace", Lastname = name, City = "Arlington", Remarks = "first", Freelancer = true,
+                HourlyPriceFrom = 95.5m, DateOfBirth = new DateTime(1906, 12, 9), ExperienceSince = 1944
+            });
+
+            CandidateExtendedDTO candidate = m_site.Admin.Get<CandidateExtendedDTO>("Candidate/" + id);
+            Assert.Equal(name, candidate.Lastname);
+            Assert.Equal("first", candidate.Remarks);
+            Assert.True(candidate.Freelancer);
+            Assert.Equal(95.5m, candidate.HourlyPriceFrom);
+            Assert.Equal(new DateTime(1906, 12, 9), candidate.DateOfBirth);
+            Assert.Equal(1944, candidate.ExperienceSince);
+            Assert.Equal("ADMIN", candidate.CreatedBy);
+
+            candidate.City = "New York";
+            candidate.Remarks = "second";
+            m_site.Admin.Put<object>("Candidate/" + id, candidate);
+            candidate = m_site.Admin.Get<CandidateExtendedDTO>("Candidate/" + id);
+            Assert.Equal("New York", candidate.City);
+            Assert.Equal("second", candidate.Remarks);
+
+            List<CandidateDTO> page = m_site.Admin.Get<List<CandidateDTO>>("Candidate/?sortField=Id DESC&pageNumber=1&pageSize=500");
+            Assert.True(page.Any(c => c.Id == id && c.Lastname == name));
+            Assert.True(m_site.Admin.Get<int>("Candidate/count") >= 1);
+
+            m_site.Admin.Delete("Candidate/" + id);
+            Assert.Equal(-1, m_site.Admin.Get<CandidateExtendedDTO>("Candidate/" + id).Id);
+        }
+
+        [Fact]
+        public void CandidateSearch()
+        {
+            string name = Unique();
+            int first = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Alan", Lastname = name, Partner = name + "P", Company = name + "C", Status = 3 });
+            int second = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Joan", Lastname = name, Partner = name + "P", Company = name + "C", Status = 4 });
+
+            Assert.Equal(new[] { first }, m_site.Admin.Get<List<CandidateDTO>>("Candidate/name/" + name + "?firstName=Ala&sortField=Id&pageNumber=1&pageSize=10").Select(c => c.Id));
+            Assert.Equal(1, m_site.Admin.Get<int>("Candidate/name/" + name + "/count?firstName=Ala"));
+            Assert.Equal(new[] { first, second }, m_site.Admin.Get<List<CandidateDTO>>("Candidate/partner/" + name + "P?sortField=Id&pageNumber=1&pageSize=10").Select(c => c.Id));
+            Assert.Equal(2, m_site.Admin.Get<int>("Candidate/partner/" + name + "P/count"));
+            Assert.Equal(new[] { second, first }, m_site.Admin.Get<List<CandidateDTO>>("Candidate/company/" + name + "C?sortField=Id DESC&pageNumber=1&pageSize=10").Select(c => c.Id));
+            Assert.Equal(2, m_site.Admin.Get<int>("Candidate/company/" + name + "C/count"));
+
+            string where = "Lastname = '" + name + "' AND Firstname LIKE 'Jo*'";
+            Assert.Equal(new[] { second }, m_site.Admin.Post<List<CandidateDTO>>("Candidate/where?sortField=Id&pageNumber=1&pageSize=10", where).Select(c => c.Id));
+            Assert.Equal(1, m_site.Admin.Post<int>("Candidate/where/count", where));
+            List<CandidateExtendedDTO> extended = m_site.Admin.Post<List<CandidateExtendedDTO>>("Candidate/extendedwhere?sortField=Id&pageNumber=1&pageSize=10", "Lastname = '" + name + "' AND Status = 4");
+            Assert.Equal(new[] { second }, extended.Select(c => c.Id));
+            Assert.Equal(4, extended[0].Status);
+
+            List<MiniDTO<int>> mini = m_site.Admin.Post<List<MiniDTO<int>>>("Candidate/wheremini?fields=Firstname,Lastname&separator=;&sortField=Firstname DESC", "Lastname = '" + name + "'");
+            Assert.Equal(new[] { "Joan;" + name, "Alan;" + name }, mini.Select(m => m.Fields));
+        }
+
+        [Fact]
+        public void CandidateFillPercentage()
+        {
+            // 4 profile fields (20) + 2 skill lines (20) + no education (0) + one experience (20): (20 + 20 + 0 + 20) / 4 = 15
+            int id = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Edsger", Lastname = Unique(), City = "Austin", Company = "UT", Skills = "Algol\nSemaphores" });
+            m_site.Admin.Post<int>("Candidate/Experience", new CandidateExperienceDTO { CandidateId = id, Company = "UT", FromYear = 1984 });
+            Assert.Equal(15, m_site.Admin.Get<int>("Candidate/FillPercentage/" + id));
+        }
+
+        [Fact]
+        public void CandidateParsedFromFile()
+        {
+            string cv = "Dr. John Smith\r\n42 Main Street\r\nSpringfield, IL 62701\r\nPhone: +1 217 555 0100\r\njohn.smith@example.com\r\n\r\nExperience: ten years of C#.";
+            CandidateDTO candidate = m_site.Admin.Post<CandidateDTO>("Candidate/ParsedFromFile/US",
+                new DocumentDTO { Module = DorviFenModule.Candidate, FileName = "cv.txt", File = Encoding.UTF8.GetBytes(cv) });
+            Assert.Equal("John", candidate.Firstname);
+            Assert.Equal("Smith", candidate.Lastname);
+            Assert.Equal("john.smith@example.com", candidate.EmailOne);
+            Assert.Equal("Springfield", candidate.City);
+        }
+    }
+}
