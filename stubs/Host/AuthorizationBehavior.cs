@@ -2,12 +2,15 @@
 // host program opens: before each operation call the host's ServiceAuthorizationManager.CheckAccess,
 // Thread.CurrentPrincipal from the authorization context's "Principal" (PrincipalPermissionMode.Custom),
 // HttpContext.Current for the call (ASP.NET compatibility), kept for the error handlers as well, and the
-// caller's address (RemoteEndpointMessageProperty), which Mono gives POST requests only.
+// caller's address (RemoteEndpointMessageProperty), which Mono gives POST requests only; and the
+// precedence of full WCF's UriTemplateTable (a literal path segment before a variable one), where Mono
+// takes the first template that matches in the order of the contract's operations.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IdentityModel.Policy;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Security.Principal;
@@ -16,6 +19,7 @@ using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Security;
+using System.ServiceModel.Web;
 using System.Threading;
 using System.Web;
 using System.Web.Hosting;
@@ -34,6 +38,12 @@ namespace DorviFen.Host
 
 		public void ApplyDispatchBehavior(ServiceDescription description, ServiceHostBase serviceHostBase)
 		{
+			foreach (ServiceEndpoint endpoint in description.Endpoints)
+			{
+				List<OperationDescription> operations = endpoint.Contract.Operations.OrderBy(TemplateSegments, StringComparer.Ordinal).ToList();
+				endpoint.Contract.Operations.Clear();
+				operations.ForEach(endpoint.Contract.Operations.Add);
+			}
 			foreach (ChannelDispatcherBase channelDispatcherBase in serviceHostBase.ChannelDispatchers)
 			{
 				var channelDispatcher = (ChannelDispatcher)channelDispatcherBase;
@@ -49,6 +59,17 @@ namespace DorviFen.Host
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// One character per path segment of the operation's UriTemplate: 0 for a literal, 1 for a variable.
+		/// </summary>
+		private static string TemplateSegments(OperationDescription operation)
+		{
+			WebGetAttribute get = operation.Behaviors.Find<WebGetAttribute>();
+			WebInvokeAttribute invoke = operation.Behaviors.Find<WebInvokeAttribute>();
+			string template = (get != null ? get.UriTemplate : invoke != null ? invoke.UriTemplate : null) ?? operation.Name;
+			return string.Concat(template.Split('?')[0].Trim('/').Split('/').Select(segment => segment.Contains("{") ? "1" : "0"));
 		}
 	}
 
