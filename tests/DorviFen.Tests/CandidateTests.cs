@@ -104,5 +104,95 @@ namespace DorviFen.Tests
             Assert.Equal("john.smith@example.com", candidate.EmailOne);
             Assert.Equal("Springfield", candidate.City);
         }
+
+        [Theory]
+        [InlineData("Nickname = 'x'", 4001)]
+        [InlineData("Lastname = ", 4002)]
+        [InlineData("Lastname = 'x'; DELETE FROM MA", 4002)]
+        [InlineData("Id = 1--", 4002)]
+        [InlineData("Lastname LIKE '50%'", 1001)]
+        public void WrongWhereClauseIsRefused(string where, int errorCode)
+        {
+            Response response = m_site.Admin.Send("POST", "Candidate/where?sortField=Id&pageNumber=1&pageSize=10", where);
+            Assert.Equal(HttpStatusCode.BadRequest, response.Status);
+            Assert.Equal(errorCode, response.Fault.ErrorCode);
+        }
+
+        [Theory]
+        [InlineData("Candidate/where?sortField=Nickname&pageNumber=1&pageSize=10")]
+        [InlineData("Candidate/where?sortField=Id, Remarks DESC&pageNumber=1&pageSize=10")]
+        public void UnknownSortFieldIsRefused(string path)
+        {
+            // Remarks is a property of the extended candidate only: /where sorts the plain one.
+            Response response = m_site.Admin.Send("POST", path, "Id = 1");
+            Assert.Equal(HttpStatusCode.BadRequest, response.Status);
+            Assert.Equal(4001, response.Fault.ErrorCode);
+        }
+
+        [Fact]
+        public void WhereClauseIsTranslated()
+        {
+            string name = "O'" + Unique();
+            int first = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Ann", Lastname = name, Remarks = "r1" });
+            int second = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Bob", Lastname = name });
+            m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Cid", Lastname = name });
+            string quoted = "'" + name.Replace("'", "\\'") + "'";
+
+            Func<string, IEnumerable<int>> ids = where => m_site.Admin.Post<List<CandidateDTO>>("Candidate/where?sortField=Id&pageNumber=1&pageSize=10", where).Select(c => c.Id);
+            Assert.Equal(new[] { first, second }, ids("Lastname = " + quoted + " AND (Firstname = 'Ann' OR Firstname = 'Bob')"));
+            Assert.Equal(new[] { second }, ids("Id IN (" + second + ", 0) AND Lastname = " + quoted));
+            Assert.Equal(new[] { first }, ids(Convert.ToBase64String(Encoding.UTF8.GetBytes("Lastname = " + quoted + " AND Firstname LIKE '*n'")).TrimEnd('=').Replace('+', '-').Replace('/', '_')));
+            Assert.Equal(new[] { first }, m_site.Admin.Post<List<CandidateExtendedDTO>>("Candidate/extendedwhere?sortField=Remarks DESC&pageNumber=1&pageSize=10", "Lastname = " + quoted + " AND Remarks IS NOT NULL").Select(c => c.Id));
+        }
+
+        [Fact]
+        public void PagesAreSortedByPropertyNames()
+        {
+            string name = Unique();
+            foreach (string firstName in new[] { "Bea", "Cem", "Ada" })
+            {
+                m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = firstName, Lastname = name, City = firstName == "Cem" ? "Bonn" : "Aachen" });
+            }
+            Func<string, IEnumerable<string>> page = query => m_site.Admin.Get<List<CandidateDTO>>("Candidate/name/" + name + "?firstName=&" + query).Select(c => c.Firstname);
+
+            Assert.Equal(new[] { "Cem", "Bea" }, page("sortField=Firstname DESC&pageNumber=1&pageSize=2"));
+            Assert.Equal(new[] { "Ada" }, page("sortField=Firstname DESC&pageNumber=2&pageSize=2"));
+            Assert.Empty(page("sortField=Firstname DESC&pageNumber=3&pageSize=2"));
+            Assert.Equal(new[] { "Ada", "Bea", "Cem" }, page("sortField=City ASCENDING, Firstname&pageNumber=1&pageSize=10"));
+            Assert.Equal(new[] { "Cem", "Ada", "Bea" }, page("sortField=City DESCENDING, Firstname&pageNumber=1&pageSize=10"));
+            Assert.Equal(3, m_site.Admin.Get<int>("Candidate/name/" + name + "/count?firstName="));
+        }
+
+        [Fact]
+        public void AnotherUsersCandidateIsReadNotWritten()
+        {
+            // USER1 may read candidates (R_MITARBEITER with READ rights only), not create, change or delete them.
+            string name = Unique();
+            int id = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Owned", Lastname = name, User = "ADMIN" });
+            Api user1 = m_site.As("USER1", "user1");
+
+            CandidateExtendedDTO candidate = user1.Get<CandidateExtendedDTO>("Candidate/" + id);
+            Assert.Equal(name, candidate.Lastname);
+            Assert.Equal(new[] { id }, user1.Post<List<CandidateDTO>>("Candidate/where?sortField=Id&pageNumber=1&pageSize=10", "Lastname = '" + name + "'").Select(c => c.Id));
+
+            candidate.City = "Elsewhere";
+            foreach (Response response in new[] { user1.Send("PUT", "Candidate/" + id, candidate), user1.Send("DELETE", "Candidate/" + id, null), user1.Send("POST", "Candidate/", candidate) })
+            {
+                Assert.Equal(HttpStatusCode.Unauthorized, response.Status);
+                Assert.Equal(3003, response.Fault.ErrorCode);
+            }
+            Assert.Null(m_site.Admin.Get<CandidateExtendedDTO>("Candidate/" + id).City);
+        }
+
+        [Theory]
+        [InlineData("cv.xyz", "US")]
+        [InlineData("cv.txt", "XX")]
+        public void ConverterFailureIsAnApplicationError(string fileName, string language)
+        {
+            Response response = m_site.Admin.Send("POST", "Candidate/ParsedFromFile/" + language,
+                new DocumentDTO { Module = DorviFenModule.Candidate, FileName = fileName, File = Encoding.UTF8.GetBytes("Jane Doe") });
+            Assert.Equal(HttpStatusCode.BadRequest, response.Status);
+            Assert.Equal(1030, response.Fault.ErrorCode);
+        }
     }
 }
