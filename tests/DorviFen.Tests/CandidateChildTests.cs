@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Text;
 using DorviFen.Common.DTO.Base;
 using DorviFen.Common.DTO.Candidate;
@@ -179,6 +180,22 @@ namespace DorviFen.Tests
             Assert.True(m_site.Admin.Get<int>("Candidate/Filter/count") >= 2);
             m_site.Admin.Delete("Candidate/Filter/" + id);
             Assert.Equal(-1, m_site.Admin.Get<CandidateFilterDTO>("Candidate/Filter/id=" + id).Id);
+        }
+
+        [Fact]
+        public void ChildListsArePagedAndSortedByPropertyNames()
+        {
+            int candidateId = NewCandidate();
+            foreach (int year in new[] { 1990, 2010, 2000 })
+            {
+                m_site.Admin.Post<int>("Candidate/Education", new CandidateEducationDTO { CandidateId = candidateId, Title = "Y" + year, FromYear = year });
+            }
+            string list = "Candidate/Education?candidateId=" + candidateId + "&pageSize=2&sortField=";
+            Assert.Equal(new[] { "Y2010", "Y2000" }, m_site.Admin.Get<List<CandidateEducationDTO>>(list + "FromYear DESC&pageNumber=1").Select(e => e.Title));
+            Assert.Equal(new[] { "Y1990" }, m_site.Admin.Get<List<CandidateEducationDTO>>(list + "FromYear DESC&pageNumber=2").Select(e => e.Title));
+            Response response = m_site.Admin.Send("GET", list + "VON_J&pageNumber=1", null);
+            Assert.Equal(HttpStatusCode.BadRequest, response.Status);
+            Assert.Equal(4001, response.Fault.ErrorCode);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace DorviFen.Tests
     /// from the laid-out site's App_Data/Parser.
     /// </summary>
     [Collection("site")]
-    public class ConverterTests
+    public class ConverterTests : IDisposable
     {
         private readonly TestSite m_site;
         private readonly string m_folder = Path.Combine(Path.GetTempPath(), "dorvifen-converter-" + Guid.NewGuid().ToString("N"));
@@ -24,6 +24,11 @@ namespace DorviFen.Tests
         {
             m_site = site;
             Directory.CreateDirectory(m_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_folder, true);
         }
 
         private int Convert(string arguments, out string output)

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Enums;
+using DorviFen.Common.DTO.System;
 using DorviFen.Common.DTO.Universal;
 using Xunit;
 
@@ -63,7 +64,13 @@ namespace DorviFen.Tests
             int id = m_site.Admin.Post<int>("SmartCV/", new CandidateExtendedDTO { Firstname = "Niklaus", Lastname = Unique(), Skills = "Pascal" });
             m_site.Admin.Post<int>("SmartCV/Education", new CandidateEducationDTO { CandidateId = id, Title = "Electrical engineering" });
             m_site.Admin.Post<int>("SmartCV/Education", new CandidateEducationDTO { CandidateId = id, Title = "PhD" });
+            string email = Unique().ToLowerInvariant() + "@example.org";
+            int userId = m_site.Admin.Post<int>("System/SmartCVUser", new SmartCVUserDTO { Email = email, Password = "secret", SmartCVCandidateId = id, Lastname = "Wirth" });
+
             Assert.Equal(30, m_site.Admin.Get<int>("SmartCV/FillPercentage/" + id));
+            // The percentage is written to the SmartCV user of the candidate, whose password stays.
+            Assert.Equal(30, m_site.Admin.Get<SmartCVUserDTO>("System/SmartCVUser/" + userId).FillPercent);
+            Assert.True(m_site.Admin.Get<bool>("System/SmartCVUser/Validation/Plain/" + email + "/secret"));
         }
 
         [Fact]
