@@ -3,7 +3,7 @@
 // Thread.CurrentPrincipal from the authorization context's "Principal" (PrincipalPermissionMode.Custom),
 // HttpContext.Current for the call (ASP.NET compatibility), kept for the error handlers as well, and the
 // caller's address (RemoteEndpointMessageProperty), which Mono gives POST requests only.
-// Also the order in which full WCF matches UriTemplates (literal path segments before variables).
+// The order in which full WCF matches UriTemplates is TemplateSelection.cs's.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,7 +18,6 @@ using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Security;
-using System.ServiceModel.Web;
 using System.Threading;
 using System.Web;
 using System.Web.Hosting;
@@ -29,23 +28,6 @@ namespace DorviFen.Host
 	{
 		public void Validate(ServiceDescription description, ServiceHostBase serviceHostBase)
 		{
-			// Full WCF's UriTemplateTable prefers literal path segments to variables ("Offer?positionId=.." to
-			// "{id}"); Mono's takes the first template that matches, in declaration order. So the operations with
-			// fewer path variables go first (a stable order otherwise).
-			foreach (ServiceEndpoint endpoint in description.Endpoints)
-			{
-				List<OperationDescription> operations = endpoint.Contract.Operations.OrderBy(PathVariableCount).ToList();
-				endpoint.Contract.Operations.Clear();
-				operations.ForEach(endpoint.Contract.Operations.Add);
-			}
-		}
-
-		private static int PathVariableCount(OperationDescription operation)
-		{
-			var get = operation.Behaviors.Find<WebGetAttribute>();
-			var invoke = operation.Behaviors.Find<WebInvokeAttribute>();
-			string template = (get != null ? get.UriTemplate : invoke != null ? invoke.UriTemplate : null) ?? string.Empty;
-			return template.Split('?')[0].Count(c => c == '{');
 		}
 
 		public void AddBindingParameters(ServiceDescription description, ServiceHostBase serviceHostBase, Collection<ServiceEndpoint> endpoints, BindingParameterCollection parameters)
