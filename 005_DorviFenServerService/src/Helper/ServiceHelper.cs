@@ -78,7 +78,7 @@ namespace DorviFen.Server.Service.Helper
         public static DorviFenModule ParseModule(string moduleName)
         {
             DorviFenModule module;
-            if (Enum.TryParse(moduleName, true, out module))
+            if (Enum.TryParse(moduleName, false, out module) || Enum.TryParse(moduleName, true, out module))
             {
                 return module;
             }
