@@ -52,5 +52,25 @@ namespace DorviFen.Tests
             admin.Delete("Application/" + id);
             Assert.Equal(0, admin.Get<int>("Application/Candidate/" + candidate + "/count"));
         }
+
+        [Fact]
+        public void ApplicationOfAnotherOwnerIsClosedToARestrictedUser()
+        {
+            string tag = Guid.NewGuid().ToString("N");
+            int candidate = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Ida", Lastname = tag });
+            string user = TestData.RestrictedUser("BEWERBUNGEN", "View,Update,Read");
+            Api restricted = m_site.As(user, user.ToLowerInvariant());
+            var others = new ApplicationDTO { CandidateId = candidate, Remarks = tag, User = "ADMIN" };
+            others.Id = m_site.Admin.Post<int>("Application/", others);
+            int own = restricted.Post<int>("Application/", new ApplicationDTO { CandidateId = candidate, Remarks = tag, User = user });
+
+            Assert.Equal(new[] { own }, restricted.Get<List<ApplicationDTO>>("Application/Candidate/" + candidate + "?sortField=Id&pageNumber=1&pageSize=10").Select(a => a.Id));
+            Assert.Equal(2, m_site.Admin.Get<int>("Application/Candidate/" + candidate + "/count"));
+            foreach (Response response in new[] { restricted.Send("GET", "Application/" + others.Id, null), restricted.Send("PUT", "Application/" + others.Id, others), restricted.Send("DELETE", "Application/" + others.Id, null) })
+            {
+                Assert.Equal(HttpStatusCode.Unauthorized, response.Status);
+                Assert.Equal(3004, response.Fault.ErrorCode);
+            }
+        }
     }
 }

@@ -172,5 +172,44 @@ namespace DorviFen.Tests
                 TestData.Execute("DELETE FROM SYSUDTABS WHERE ID = @p0", tab);
             }
         }
+
+        [Theory]
+        [InlineData("GET", "Common/Contact/Spaceship?parentId=1&sortField=Id&pageNumber=1&pageSize=10", HttpStatusCode.BadRequest, 1025)]
+        [InlineData("GET", "Common/Contact/Contract?parentId=1&sortField=Id&pageNumber=1&pageSize=10", HttpStatusCode.BadRequest, 5001)]
+        [InlineData("GET", "Common/Tab/Module/Application", HttpStatusCode.BadRequest, 5001)]
+        [InlineData("GET", "Common/Contact/Candidate?parentId=1&sortField=Headline&pageNumber=1&pageSize=10", HttpStatusCode.BadRequest, 4001)]
+        public void ModuleNamesInTheUrl(string method, string path, HttpStatusCode status, int errorCode)
+        {
+            Response response = Admin.Send(method, path, null);
+            Assert.Equal(status, response.Status);
+            Assert.Equal(errorCode, response.Fault.ErrorCode);
+        }
+
+        [Theory]
+        [InlineData("Contact/Position/999999999")]
+        [InlineData("Reminder/Client/999999999")]
+        [InlineData("Document/Candidate/id/999999999?readOnly=true")]
+        public void MissingRecordComesBackWithAnInvalidId(string path)
+        {
+            Response response = Admin.Send("GET", "Common/" + path, null);
+            Assert.Equal(HttpStatusCode.OK, response.Status);
+            Assert.True(response.Body.Contains(">-1</Id>"), response.Body);
+        }
+
+        [Theory]
+        [InlineData("POST", "Common/Contact/Client", "Contact")]
+        [InlineData("PUT", "Common/Contact/Client/1", "Contact")]
+        [InlineData("POST", "Common/Reminder/Client", "Reminder")]
+        [InlineData("PUT", "Common/Reminder/Client/1", "Reminder")]
+        [InlineData("POST", "Common/Document/Client", "Document")]
+        public void ModuleOfTheBodyMustBeTheOneInTheUrl(string method, string path, string kind)
+        {
+            object body = kind == "Contact" ? new ContactDTO { Module = DorviFenModule.Candidate, ParentId = 1 }
+                : kind == "Reminder" ? (object)new ReminderDTO { Module = DorviFenModule.Candidate, ParentId = 1 }
+                : new DocumentDTO { Module = DorviFenModule.Candidate, ParentId = 1, FileName = "a.txt", File = new byte[] { 65 } };
+            Response response = Admin.Send(method, path, body);
+            Assert.Equal(HttpStatusCode.BadRequest, response.Status);
+            Assert.Equal(1026, response.Fault.ErrorCode);
+        }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
+using System.Text;
 using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Contract;
 using DorviFen.Common.DTO.Universal;
@@ -193,6 +195,111 @@ namespace DorviFen.Tests
 
             Admin.Delete("Contract/TimesheetDocumentOnly/" + single);
             Assert.Equal(1, Admin.Get<int>(byAssignment + "/count"));
+        }
+
+        [Fact]
+        public void WhereClauseIsTranslatedFromPropertyNames()
+        {
+            string tag = Guid.NewGuid().ToString("N");
+            int id = Admin.Post<int>("Contract/", new ContractDTO { ContractTitleClient = "O'Neil " + tag, Location = "Zug", CommissionUser = "ADMIN" });
+            Admin.Post<int>("Contract/", new ContractDTO { ContractTitleClient = "Other " + tag, Location = "Zug", CommissionUser = "ADMIN" });
+
+            string where = "(ContractDTO.ContractTitleClient = 'O\\'Neil " + tag + "' OR ContractTitleClient LIKE 'x*') AND Location = 'Zug'";
+            Assert.Equal(id, Admin.Post<List<ContractDTO>>("Contract/where?sortField=Id&pageNumber=1&pageSize=10", where).Single().Id);
+            string base64 = Convert.ToBase64String(Encoding.UTF8.GetBytes("ContractTitleClient LIKE '*" + tag + "'")).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+            Assert.Equal(2, Admin.Post<int>("Contract/where/count", base64));
+        }
+
+        [Fact]
+        public void PagesAreSortedByPropertyNames()
+        {
+            string tag = Guid.NewGuid().ToString("N");
+            foreach (decimal price in new[] { 80m, 120m, 100m })
+            {
+                Admin.Post<int>("Contract/", new ContractDTO { ContractTitleClient = tag, SalesPriceNet = price, CommissionUser = "ADMIN" });
+            }
+            string where = "ContractTitleClient = '" + tag + "'";
+            Assert.Equal(new[] { 120m, 100m }, Admin.Post<List<ContractDTO>>("Contract/where?sortField=SalesPriceNet DESC&pageNumber=1&pageSize=2", where).Select(c => c.SalesPriceNet.Value));
+            Assert.Equal(new[] { 80m }, Admin.Post<List<ContractDTO>>("Contract/where?sortField=SalesPriceNet DESC&pageNumber=2&pageSize=2", where).Select(c => c.SalesPriceNet.Value));
+            Assert.Equal(new[] { "80", "100", "120" }, Admin.Post<List<MiniDTO<int>>>("Contract/wheremini?fields=SalesPriceNet&separator=,&sortField=SalesPriceNet ASCENDING", where).Select(m => decimal.Parse(m.Fields, CultureInfo.InvariantCulture).ToString("0")));
+        }
+
+        [Theory]
+        [InlineData("Location LIKE '%Zug'", "Id", 1001)]
+        [InlineData("Town = 'Zug'", "Id", 4001)]
+        [InlineData("Location 'Zug'", "Id", 4002)]
+        [InlineData("Id = 1--", "Id", 4002)]
+        [InlineData("ProjectDTO.Title = 'Zug'", "Id", 4003)]
+        [InlineData("Location = 'Zug'", "Town DESC", 4001)]
+        public void WrongWhereClauseOrSortFieldIsABadRequest(string where, string sortField, int errorCode)
+        {
+            Response response = Admin.Send("POST", "Contract/where?sortField=" + sortField + "&pageNumber=1&pageSize=10", where);
+            Assert.Equal(HttpStatusCode.BadRequest, response.Status);
+            Assert.Equal(errorCode, response.Fault.ErrorCode);
+        }
+
+        [Fact]
+        public void ContractOfAnotherOwnerIsClosedToARestrictedUser()
+        {
+            string tag = Guid.NewGuid().ToString("N");
+            string user = TestData.RestrictedUser("PROJEKTE", "View,Modify,Delete");
+            Api restricted = m_site.As(user, user.ToLowerInvariant());
+            var others = new ContractDTO { ContractTitleClient = tag, CommissionUser = "ADMIN" };
+            others.Id = Admin.Post<int>("Contract/", others);
+            int own = restricted.Post<int>("Contract/", new ContractDTO { ContractTitleClient = tag, CommissionUser = user });
+
+            Assert.Equal(tag, restricted.Get<ContractDTO>("Contract/" + own).ContractTitleClient);
+            Assert.Equal(own, restricted.Post<List<ContractDTO>>("Contract/where?sortField=Id&pageNumber=1&pageSize=10", "ContractTitleClient = '" + tag + "'").Single().Id);
+            foreach (Response response in new[] { restricted.Send("GET", "Contract/" + others.Id, null), restricted.Send("PUT", "Contract/" + others.Id, others), restricted.Send("DELETE", "Contract/" + others.Id, null) })
+            {
+                Assert.Equal(HttpStatusCode.Unauthorized, response.Status);
+                Assert.Equal(3004, response.Fault.ErrorCode);
+            }
+            Assert.Equal(tag, Admin.Get<ContractDTO>("Contract/" + others.Id).ContractTitleClient);
+        }
+
+        [Fact]
+        public void ContractNeedsTheFunctionalRight()
+        {
+            Response response = m_site.As("USER1", "user1").Send("POST", "Contract/", new ContractDTO { ContractTitleClient = "Denied" });
+            Assert.Equal(HttpStatusCode.Unauthorized, response.Status);
+            Assert.Equal(3003, response.Fault.ErrorCode);
+        }
+
+        [Fact]
+        public void ContractCustomFieldsAreWrittenAndRead()
+        {
+            string tag = Guid.NewGuid().ToString("N");
+            int tab = TestData.Execute("INSERT INTO SYSUDTABS (MODULE_NAME, TAB_INDEX, TAB_NAME) VALUES ('PRVT', 91, @p0)", tag);
+            int field = TestData.Execute("INSERT INTO SYSUDFIELDS (TAB_ID, COL_INDEX, COL_NAME, COL_TYPE) VALUES (@p0, 1, 'REFNUMBER', 'TEXT')", tab);
+            try
+            {
+                var contract = new ContractDTO { ContractTitleClient = tag, CommissionUser = "ADMIN" };
+                contract.CustomFields.Add(new UserDefinedFieldValueDTO { ColumnName = "REFNUMBER", ColumnType = "TEXT", Value = "R-" + tag });
+                int id = Admin.Post<int>("Contract/", contract);
+
+                // Lists carry the custom fields (GetById reads the plain record, as for positions and clients).
+                Assert.Equal("R-" + tag, Admin.Get<ContractDTO>("Contract/" + id).RefNumber);
+                contract = Admin.Post<List<ContractDTO>>("Contract/where?sortField=Id&pageNumber=1&pageSize=10", "Id = " + id).Single();
+                Assert.Equal("R-" + tag, contract.CustomFields.Single(f => f.ColumnName == "REFNUMBER").Value);
+                contract.CustomFields.Single().ColumnType = "PICTURE";
+                Response response = Admin.Send("PUT", "Contract/" + id, contract);
+                Assert.Equal(HttpStatusCode.BadRequest, response.Status);
+                Assert.Equal(1027, response.Fault.ErrorCode);
+            }
+            finally
+            {
+                TestData.Execute("DELETE FROM SYSUDFIELDS WHERE ID = @p0", field);
+                TestData.Execute("DELETE FROM SYSUDTABS WHERE ID = @p0", tab);
+            }
+        }
+
+        [Fact]
+        public void IdThatIsNoNumberIsABadRequest()
+        {
+            Response response = Admin.Send("GET", "Contract/TimesheetDocumentOnly/ProjectAndCandidateAndMonthDate/1/2/2024/May", null);
+            Assert.Equal(HttpStatusCode.BadRequest, response.Status);
+            Assert.Equal(1024, response.Fault.ErrorCode);
         }
     }
 }

@@ -59,6 +59,7 @@ namespace DorviFen.Server.BusinessLogic.Base
             {
                 T dto = new T();
                 dto.SetInvalidId();
+                dto.Module = module;
                 return dto;
             }
         }
