@@ -35,7 +35,7 @@ namespace DorviFen.Tests
 
         private int Opportunity(int client, string stage, DateTime start)
         {
-            return ClientTests.Insert("INSERT INTO KD_OP (OP_TITLE, OP_MAN, OP_STAGE, OP_STARTDATE, OP_KDNR) VALUES ('BI', @p0, @p1, @p2, @p3)", "Man" + m_tag, stage, start, client);
+            return TestData.Execute("INSERT INTO KD_OP (OP_TITLE, OP_MAN, OP_STAGE, OP_STARTDATE, OP_KDNR) VALUES ('BI', @p0, @p1, @p2, @p3)", "Man" + m_tag, stage, start, client);
         }
 
         private List<string> Chart(string kind, DateTime from, DateTime to)
@@ -116,7 +116,7 @@ namespace DorviFen.Tests
             int client = Client();
             DateTime start = new DateTime(2034, 3, 3, 12, 0, 0);
             int opportunity = Opportunity(client, "Demo", start);
-            ClientTests.Insert("INSERT INTO KD_OPPROFIT (PR_TITLE, PR_AM, PR_OPID, PR_KIND) VALUES ('R', 1000, @p0, 1), ('R', 250.5, @p0, 1), ('E', 100, @p0, -1)", opportunity);
+            TestData.Execute("INSERT INTO KD_OPPROFIT (PR_TITLE, PR_AM, PR_OPID, PR_KIND) VALUES ('R', 1000, @p0, 1), ('R', 250.5, @p0, 1), ('E', 100, @p0, -1)", opportunity);
             Contact(client, "U", "Info", start);
             Contact(client, "U", "Demo", start);
             Contact(client, "U", "Demo", start.AddYears(-1));

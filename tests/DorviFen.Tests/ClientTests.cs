@@ -6,7 +6,6 @@ using DorviFen.Common.DTO.BusinessIntelligence;
 using DorviFen.Common.DTO.Client;
 using DorviFen.Common.DTO.Exceptions;
 using DorviFen.Common.DTO.Universal;
-using MySqlConnector;
 using Xunit;
 
 namespace DorviFen.Tests
@@ -45,25 +44,6 @@ namespace DorviFen.Tests
         private int Client(string lastname, string firstname = null)
         {
             return m_site.Admin.Post<int>("Client/", new ClientDTO { Lastname = lastname + m_tag, Firstname = firstname ?? m_tag, User = "ADMIN" });
-        }
-
-        /// <summary>
-        /// Business opportunities and their profits have no operation that writes them: the test puts them in the table.
-        /// </summary>
-        public static int Insert(string sql, params object[] values)
-        {
-            using (var connection = new MySqlConnection("Server=127.0.0.1;Port=3306;Database=dbo;User ID=dorvifen;Password=dorvifen"))
-            using (MySqlCommand command = connection.CreateCommand())
-            {
-                connection.Open();
-                command.CommandText = sql;
-                for (int i = 0; i < values.Length; i++)
-                {
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                }
-                command.ExecuteNonQuery();
-                return (int)command.LastInsertedId;
-            }
         }
 
         // Job 29
@@ -256,9 +236,9 @@ namespace DorviFen.Tests
         {
             int client = m_site.Admin.Post<int>("Client/Leads", new ClientDTO { Lastname = "Opp" + m_tag, User = "ADMIN" });
             DateTime start = new DateTime(2031, 3, 4, 10, 0, 0);
-            int opportunity = Insert("INSERT INTO KD_OP (OP_TITLE, OP_MAN, OP_STAGE, OP_STARTDATE, OP_KDNR) VALUES (@p0, 'ADMIN', 'Demo', @p1, @p2)", "Opp" + m_tag, start, client);
-            int revenue = Insert("INSERT INTO KD_OPPROFIT (PR_TITLE, PR_AM, PR_OPID, PR_KIND) VALUES ('Licence', 1200, @p0, 1)", opportunity);
-            Insert("INSERT INTO KD_OPPROFIT (PR_TITLE, PR_AM, PR_OPID, PR_KIND) VALUES ('Travel', 300, @p0, -1)", opportunity);
+            int opportunity = TestData.Execute("INSERT INTO KD_OP (OP_TITLE, OP_MAN, OP_STAGE, OP_STARTDATE, OP_KDNR) VALUES (@p0, 'ADMIN', 'Demo', @p1, @p2)", "Opp" + m_tag, start, client);
+            int revenue = TestData.Execute("INSERT INTO KD_OPPROFIT (PR_TITLE, PR_AM, PR_OPID, PR_KIND) VALUES ('Licence', 1200, @p0, 1)", opportunity);
+            TestData.Execute("INSERT INTO KD_OPPROFIT (PR_TITLE, PR_AM, PR_OPID, PR_KIND) VALUES ('Travel', 300, @p0, -1)", opportunity);
 
             BusinessOpportunityDTO found = m_site.Admin.Post<List<BusinessOpportunityDTO>>("Client/BusinessOpportunity/where?sortField=Id&pageNumber=1&pageSize=10", "Title = 'Opp" + m_tag + "'").Single();
             Assert.Equal(client, found.ClientId);

@@ -7,7 +7,6 @@ using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Client;
 using DorviFen.Common.DTO.Position;
 using DorviFen.Common.DTO.Universal;
-using MySqlConnector;
 using Xunit;
 
 namespace DorviFen.Tests
@@ -43,26 +42,6 @@ namespace DorviFen.Tests
         private int NewPosition(string title, int? client = null, Api api = null, string user = "ADMIN")
         {
             return (api ?? m_site.Admin).Post<int>("Position/", new PositionDTO { JobTitle = title, MainClientContact = client, User = user, Status = 1, JobLocation = "Berlin" });
-        }
-
-        /// <summary>
-        /// A new user (no operation of the API makes users) with every position right and the given data
-        /// restrictions on positions of other owners; its calls.
-        /// </summary>
-        private Api RestrictedPositionUser(string restrictions, out string name)
-        {
-            name = "P" + Unique().Substring(0, 12).ToUpperInvariant();
-            using (var connection = new MySqlConnection("Server=127.0.0.1;Port=3306;Database=dbo;User ID=dorvifen;Password=dorvifen"))
-            using (var command = new MySqlCommand("INSERT INTO SYSBEARB (BEARBEITER, PASSWORT, R_ACTIVE, R_ADMIN, R_ANFRAGEN, RI_ANFRAGEN, RST_ANFRAGEN) " +
-                                                  "VALUES (@name, UPPER(MD5('secret')), 1, 0, 1, 'Create,Update,Delete,Manage', @restrictions); " +
-                                                  "INSERT INTO APPSUSER (APPS_ID, APPS_USER) VALUES (1, @name)", connection))
-            {
-                command.Parameters.AddWithValue("@name", name);
-                command.Parameters.AddWithValue("@restrictions", restrictions);
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
-            return m_site.As(name, "secret");
         }
 
         // Job 23: create, read, update, page, count, delete.
@@ -324,8 +303,8 @@ namespace DorviFen.Tests
         [InlineData("GET", "Lightweight/Position/")]
         public void DataRightsGuardAPositionOfAnotherOwner(string method, string route)
         {
-            string name;
-            Api user = RestrictedPositionUser("View,Edit,Delete", out name);
+            string name = TestData.RestrictedUser("ANFRAGEN", "View,Edit,Delete");
+            Api user = m_site.As(name, name.ToLowerInvariant());
             int id = NewPosition(Unique());
             object body = method == "PUT" ? new PositionDTO { Id = id, JobTitle = "taken", User = "ADMIN" } : null;
             Response response = user.Send(method, route + id, body);
@@ -338,8 +317,8 @@ namespace DorviFen.Tests
         [Fact]
         public void SearchShowsARestrictedUserOnlyHisOwnPositions()
         {
-            string name;
-            Api user = RestrictedPositionUser("View", out name);
+            string name = TestData.RestrictedUser("ANFRAGEN", "View");
+            Api user = m_site.As(name, name.ToLowerInvariant());
             string prefix = Unique();
             NewPosition(prefix + "admin");
             int own = NewPosition(prefix + "own", api: user, user: name);

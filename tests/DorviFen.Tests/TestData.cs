@@ -38,7 +38,7 @@ namespace DorviFen.Tests
             string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpperInvariant();
             Execute("INSERT INTO SYSBEARB (BEARBEITER, PASSWORT, R_ACTIVE, R_ADMIN, R_" + rightsTable + ", RI_" + rightsTable + ", RST_" + rightsTable + ") " +
                     "VALUES (@p0, UPPER(MD5(LOWER(@p0))), 1, 0, 1, @p1, @p2)",
-                    name, "Create,Modify,Change,Update,Delete,READ,ReadAll,ReadSingle", restrictions);
+                    name, "Create,Modify,Change,Update,Delete,Manage,READ,ReadAll,ReadSingle", restrictions);
             Execute("INSERT INTO APPSUSER (APPS_ID, APPS_USER) VALUES (1, @p0)", name);
             return name;
         }

@@ -72,6 +72,7 @@ namespace DorviFen.Tests
 
         public void Dispose()
         {
+            Directory.Delete(SiteFolder, true);
         }
 
         private static string FindRepositoryRoot()
