@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using DorviFen.Common.DTO.Base;
-using DorviFen.Common.DTO.Position;
 
 namespace DorviFen.Common.DTO.Lightweight
 {
@@ -99,18 +98,5 @@ namespace DorviFen.Common.DTO.Lightweight
 
         [DataMember]
         public string ClientUser { get; set; }
-
-        /// <summary>
-        /// Copies the key and the assignment's own fields onto a full assigned partner.
-        /// </summary>
-        public void CopyToDTO(PositionAssignedPartnerDTO dto)
-        {
-            dto.Id.PositionId = Id.PositionId;
-            dto.Id.ClientId = Id.ClientId;
-            dto.User = User;
-            dto.Action = Action;
-            dto.Rating = Rating;
-            dto.Remarks = Remarks;
-        }
     }
 }

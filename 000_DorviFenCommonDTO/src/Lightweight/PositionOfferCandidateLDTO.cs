@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using DorviFen.Common.DTO.Base;
-using DorviFen.Common.DTO.Position;
 
 namespace DorviFen.Common.DTO.Lightweight
 {
@@ -56,15 +55,5 @@ namespace DorviFen.Common.DTO.Lightweight
 
         [DataMember]
         public string CandidateFirstName { get; set; }
-
-        /// <summary>
-        /// Copies the key and the remarks onto a full offer candidate.
-        /// </summary>
-        public void CopyToDTO(PositionOfferCandidateDTO dto)
-        {
-            dto.Id.PositionOfferId = Id.PositionOfferId;
-            dto.Id.CandidateId = Id.CandidateId;
-            dto.Remarks = Remarks;
-        }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using DorviFen.Common.DTO.Base;
-using DorviFen.Common.DTO.Position;
 
 namespace DorviFen.Common.DTO.Lightweight
 {
@@ -97,30 +96,5 @@ namespace DorviFen.Common.DTO.Lightweight
 
         [DataMember]
         public int? ClientDepartmentId { get; set; }
-
-        /// <summary>
-        /// Copies the offer's own fields onto a full offer; the client's fields are not part of it.
-        /// </summary>
-        public void CopyToDTO(PositionOfferDTO dto)
-        {
-            dto.Id = Id;
-            dto.PositionId = PositionId;
-            dto.ClientId = ClientId;
-            dto.Title = Title;
-            dto.Status = Status;
-            dto.Man = Man;
-            dto.Stage = Stage;
-            dto.DateStart = DateStart;
-            dto.DateEnd = DateEnd;
-            dto.Subject = Subject;
-            dto.Message = Message;
-            dto.CandidateDescription = CandidateDescription;
-            dto.Sent = Sent;
-            dto.DateSent = DateSent;
-            dto.UserSent = UserSent;
-            dto.Attachment = Attachment;
-            dto.To = To;
-            dto.CC = CC;
-        }
     }
 }
