@@ -7,7 +7,8 @@ cd "$root"
 export MONO_IOMAP=all
 dotnet build DorviFen.slnx -v q -nologo
 dotnet build tests/DorviFen.Tests/DorviFen.Tests.csproj -v q -nologo
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+runner=${packages%/}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe
 report=$(mktemp)
 status=0
 mono "$runner" tests/DorviFen.Tests/bin/Debug/DorviFen.Tests.dll -xml "$report" -parallel none -noshadow "$@" || status=$?
