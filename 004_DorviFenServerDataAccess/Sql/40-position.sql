@@ -146,18 +146,21 @@ END //
 
 
 -- Positions whose main client contact is the client (AF.KDNR), one page, with the data rights of the
--- user (module 4: owner AF.BEARBEITER) applied by the generic paging procedures.
+-- user (module 4: owner AF.BEARBEITER) applied by the generic paging procedures. The client id
+-- reaches the dynamic SQL as the session variable @REST_clientId, not as text.
 CREATE PROCEDURE REST_uspPositionsGetByClient(p_KDNR INT, p_sort VARCHAR(4000), p_pageNumber INT,
     p_pageSize INT, p_user VARCHAR(255))
 BEGIN
     DECLARE v_total INT DEFAULT 0;
+    SET @REST_clientId = p_KDNR;
     CALL REST_uspUniversalPagingGet('AF', 'AF.NR', p_sort, p_pageNumber, p_pageSize, '*',
-        CONCAT('AF.KDNR = ', p_KDNR), '', p_user, 4, v_total);
+        'AF.KDNR = @REST_clientId', '', p_user, 4, v_total);
 END //
 
 CREATE PROCEDURE REST_uspPositionsCountGetByClient(p_KDNR INT, p_user VARCHAR(255))
 BEGIN
-    CALL REST_uspUniversalPagingCountGet('AF', '*', CONCAT('AF.KDNR = ', p_KDNR), '', p_user, 4);
+    SET @REST_clientId = p_KDNR;
+    CALL REST_uspUniversalPagingCountGet('AF', '*', 'AF.KDNR = @REST_clientId', '', p_user, 4);
 END //
 
 -- Other client contacts of the positions in a comma list of ids ("1,2,3").
