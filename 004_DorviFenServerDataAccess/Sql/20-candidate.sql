@@ -489,7 +489,7 @@ CREATE TABLE MAFILTER (
 DELIMITER //
 
 -- 108 values: the candidate list of CandidateBLL.ConvertDTOToCommonRecord, then the user.
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesInsert (
+CREATE PROCEDURE REST_uspCandidatesInsert (
   p_BEARBEITER VARCHAR(255),
   p_FIRMA VARCHAR(255),
   p_BESCHAFFER VARCHAR(255),
@@ -826,7 +826,7 @@ END
 //
 
 -- 109 values: NR, the candidate list, the user.
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesUpdate (
+CREATE PROCEDURE REST_uspCandidatesUpdate (
   p_NR INT,
   p_BEARBEITER VARCHAR(255),
   p_FIRMA VARCHAR(255),
@@ -1052,20 +1052,20 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesDelete (p_NR INT)
+CREATE PROCEDURE REST_uspCandidatesDelete (p_NR INT)
 BEGIN
   DELETE FROM MA WHERE NR = p_NR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesGetById (p_NR INT)
+CREATE PROCEDURE REST_uspCandidatesGetById (p_NR INT)
 BEGIN
   SELECT * FROM MA WHERE NR = p_NR;
 END
 //
 
 -- 108 values: the candidate list of CandidateBLL.ConvertDTOToCommonRecord, then the user.
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesInsert (
+CREATE PROCEDURE REST_uspSCV_CandidatesInsert (
   p_BEARBEITER VARCHAR(255),
   p_FIRMA VARCHAR(255),
   p_BESCHAFFER VARCHAR(255),
@@ -1402,7 +1402,7 @@ END
 //
 
 -- 109 values: NR, the candidate list, the user.
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesUpdate (
+CREATE PROCEDURE REST_uspSCV_CandidatesUpdate (
   p_NR INT,
   p_BEARBEITER VARCHAR(255),
   p_FIRMA VARCHAR(255),
@@ -1628,20 +1628,20 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesDelete (p_NR INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesDelete (p_NR INT)
 BEGIN
   DELETE FROM SCV_MA WHERE NR = p_NR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesGetById (p_NR INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesGetById (p_NR INT)
 BEGIN
   SELECT * FROM SCV_MA WHERE NR = p_NR;
 END
 //
 
 -- CandidatesAssociationInsert: 6 values (AFFSTARTDATE, AFFNAME, AFFPOSITION, AFFDESCRIPTION, AFFMANR, @User)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesAssociationInsert (
+CREATE PROCEDURE REST_uspCandidatesAssociationInsert (
   p_AFFSTARTDATE DATETIME(3),
   p_AFFNAME VARCHAR(255),
   p_AFFPOSITION VARCHAR(255),
@@ -1660,7 +1660,7 @@ END
 //
 
 -- CandidatesAssociationUpdate: 7 values (AFFNO first)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesAssociationUpdate (
+CREATE PROCEDURE REST_uspCandidatesAssociationUpdate (
   p_AFFNO INT,
   p_AFFSTARTDATE DATETIME(3),
   p_AFFNAME VARCHAR(255),
@@ -1681,13 +1681,13 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesAssociationDelete (p_AFFNO INT)
+CREATE PROCEDURE REST_uspCandidatesAssociationDelete (p_AFFNO INT)
 BEGIN
   DELETE FROM MAAFF WHERE AFFNO = p_AFFNO;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesAssociationGetById (p_AFFNO INT)
+CREATE PROCEDURE REST_uspCandidatesAssociationGetById (p_AFFNO INT)
 BEGIN
   SELECT c.*, m.ERFDATUM, m.AENDDATUM, m.CREATOR, m.LAST_EDITOR
   FROM MAAFF c LEFT JOIN MA m ON m.NR = c.AFFMANR
@@ -1696,7 +1696,7 @@ END
 //
 
 -- CandidatesCertificateInsert: 9 values (CERTDATE, CERTNAME, CERTDESCRIPTION, CERTENCLOSE, CERTDAY, CERTMONTH, CERTYEAR, CERTEXPIREDATE, CERTMANR)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesCertificateInsert (
+CREATE PROCEDURE REST_uspCandidatesCertificateInsert (
   p_CERTDATE DATETIME(3),
   p_CERTNAME VARCHAR(255),
   p_CERTDESCRIPTION LONGTEXT,
@@ -1717,7 +1717,7 @@ END
 //
 
 -- CandidatesCertificateUpdate: 10 values (CERTNO first)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesCertificateUpdate (
+CREATE PROCEDURE REST_uspCandidatesCertificateUpdate (
   p_CERTNO INT,
   p_CERTDATE DATETIME(3),
   p_CERTNAME VARCHAR(255),
@@ -1744,20 +1744,20 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesCertificateDelete (p_CERTNO INT)
+CREATE PROCEDURE REST_uspCandidatesCertificateDelete (p_CERTNO INT)
 BEGIN
   DELETE FROM MACERT WHERE CERTNO = p_CERTNO;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesCertificateGetById (p_CERTNO INT)
+CREATE PROCEDURE REST_uspCandidatesCertificateGetById (p_CERTNO INT)
 BEGIN
   SELECT * FROM MACERT WHERE CERTNO = p_CERTNO;
 END
 //
 
 -- CandidatesEducationInsert: 10 values (VON_M, VON_J, BIS_M, BIS_J, AUSBILDUNG, SCHULE, ABSCHLUSS, BESCHREIBUNG, NR, @User)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesEducationInsert (
+CREATE PROCEDURE REST_uspCandidatesEducationInsert (
   p_VON_M INT,
   p_VON_J INT,
   p_BIS_M INT,
@@ -1780,7 +1780,7 @@ END
 //
 
 -- CandidatesEducationUpdate: 11 values (LNR first)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesEducationUpdate (
+CREATE PROCEDURE REST_uspCandidatesEducationUpdate (
   p_LNR INT,
   p_VON_M INT,
   p_VON_J INT,
@@ -1809,13 +1809,13 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesEducationDelete (p_LNR INT)
+CREATE PROCEDURE REST_uspCandidatesEducationDelete (p_LNR INT)
 BEGIN
   DELETE FROM MAAUSBERUF WHERE LNR = p_LNR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesEducationGetById (p_LNR INT)
+CREATE PROCEDURE REST_uspCandidatesEducationGetById (p_LNR INT)
 BEGIN
   SELECT c.*, m.ERFDATUM, m.AENDDATUM, m.CREATOR, m.LAST_EDITOR
   FROM MAAUSBERUF c LEFT JOIN MA m ON m.NR = c.NR
@@ -1824,7 +1824,7 @@ END
 //
 
 -- CandidatesExperienceInsert: 19 values (VON_M, VON_J, LAUFEND, BIS_M, BIS_J, TAETIGKEIT, BESCHREIBUNG, BRANCHE, DV, WKTYPE, WKCOMPANY, WKCOMPANYSIZE, WKDEP, WKDEPSIZE, PR_ACTIVITIES, DESCR_RTF, WKIN, NR, @User)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesExperienceInsert (
+CREATE PROCEDURE REST_uspCandidatesExperienceInsert (
   p_VON_M INT,
   p_VON_J INT,
   p_LAUFEND TINYINT(1),
@@ -1856,7 +1856,7 @@ END
 //
 
 -- CandidatesExperienceUpdate: 20 values (LNR first)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesExperienceUpdate (
+CREATE PROCEDURE REST_uspCandidatesExperienceUpdate (
   p_LNR INT,
   p_VON_M INT,
   p_VON_J INT,
@@ -1903,13 +1903,13 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesExperienceDelete (p_LNR INT)
+CREATE PROCEDURE REST_uspCandidatesExperienceDelete (p_LNR INT)
 BEGIN
   DELETE FROM MAPROF WHERE LNR = p_LNR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesExperienceGetById (p_LNR INT)
+CREATE PROCEDURE REST_uspCandidatesExperienceGetById (p_LNR INT)
 BEGIN
   SELECT c.*, m.ERFDATUM, m.AENDDATUM, m.CREATOR, m.LAST_EDITOR
   FROM MAPROF c LEFT JOIN MA m ON m.NR = c.NR
@@ -1918,7 +1918,7 @@ END
 //
 
 -- CandidatesImportedResumeInsert: 5 values (NR, TXT, DOCKEY, ORIG, ORIGCONTENT)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesImportedResumeInsert (
+CREATE PROCEDURE REST_uspCandidatesImportedResumeInsert (
   p_NR INT,
   p_TXT LONGTEXT,
   p_DOCKEY VARCHAR(255),
@@ -1933,7 +1933,7 @@ END
 //
 
 -- CandidatesImportedResumeUpdate: 5 values (NR first)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesImportedResumeUpdate (
+CREATE PROCEDURE REST_uspCandidatesImportedResumeUpdate (
   p_NR INT,
   p_TXT LONGTEXT,
   p_DOCKEY VARCHAR(255),
@@ -1950,20 +1950,20 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesImportedResumeDelete (p_NR INT)
+CREATE PROCEDURE REST_uspCandidatesImportedResumeDelete (p_NR INT)
 BEGIN
   DELETE FROM MAIMPORT WHERE NR = p_NR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesImportedResumeGetById (p_NR INT)
+CREATE PROCEDURE REST_uspCandidatesImportedResumeGetById (p_NR INT)
 BEGIN
   SELECT * FROM MAIMPORT WHERE NR = p_NR;
 END
 //
 
 -- CandidatesPhoto: MANR (= MA.NR), FOTO, @User
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesPhotoInsert (
+CREATE PROCEDURE REST_uspCandidatesPhotoInsert (
   p_MANR INT,
   p_FOTO LONGBLOB,
   p_User VARCHAR(255)
@@ -1975,7 +1975,7 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesPhotoUpdate (
+CREATE PROCEDURE REST_uspCandidatesPhotoUpdate (
   p_MANR INT,
   p_FOTO LONGBLOB,
   p_User VARCHAR(255)
@@ -1989,20 +1989,20 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesPhotoDelete (p_MANR INT)
+CREATE PROCEDURE REST_uspCandidatesPhotoDelete (p_MANR INT)
 BEGIN
   DELETE FROM MAFOTO WHERE MANR = p_MANR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesPhotoGetById (p_MANR INT)
+CREATE PROCEDURE REST_uspCandidatesPhotoGetById (p_MANR INT)
 BEGIN
   SELECT MANR, FOTO, ERFDATUM, AENDDATUM, CREATOR, LAST_EDITOR FROM MAFOTO WHERE MANR = p_MANR;
 END
 //
 
 -- CandidatesPublicationInsert: 6 values (PUBDATE, PUBTITLE, PUBLINK, PUBDESCRIPTION, PUBMANR, @User)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesPublicationInsert (
+CREATE PROCEDURE REST_uspCandidatesPublicationInsert (
   p_PUBDATE DATETIME(3),
   p_PUBTITLE VARCHAR(255),
   p_PUBLINK VARCHAR(255),
@@ -2021,7 +2021,7 @@ END
 //
 
 -- CandidatesPublicationUpdate: 7 values (PUBNO first)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesPublicationUpdate (
+CREATE PROCEDURE REST_uspCandidatesPublicationUpdate (
   p_PUBNO INT,
   p_PUBDATE DATETIME(3),
   p_PUBTITLE VARCHAR(255),
@@ -2042,13 +2042,13 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesPublicationDelete (p_PUBNO INT)
+CREATE PROCEDURE REST_uspCandidatesPublicationDelete (p_PUBNO INT)
 BEGIN
   DELETE FROM MAPUB WHERE PUBNO = p_PUBNO;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesPublicationGetById (p_PUBNO INT)
+CREATE PROCEDURE REST_uspCandidatesPublicationGetById (p_PUBNO INT)
 BEGIN
   SELECT c.*, m.ERFDATUM, m.AENDDATUM, m.CREATOR, m.LAST_EDITOR
   FROM MAPUB c LEFT JOIN MA m ON m.NR = c.PUBMANR
@@ -2057,7 +2057,7 @@ END
 //
 
 -- CandidatesReferenceInsert: 17 values (REFFIRMA, REFSALUT, REFTITLE, REFFIRSTNAME, REFLASTNAME, REFPHONE, REFFAX, REFEMAIL, REFHOMEPAGE, REFEVALUATION, REFCHECK, REFUSER, REFCHECKDATE, REFENCLOSE, REFTYP, REFMANR, @User)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesReferenceInsert (
+CREATE PROCEDURE REST_uspCandidatesReferenceInsert (
   p_REFFIRMA VARCHAR(255),
   p_REFSALUT VARCHAR(255),
   p_REFTITLE VARCHAR(255),
@@ -2087,7 +2087,7 @@ END
 //
 
 -- CandidatesReferenceUpdate: 18 values (REFNO first)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesReferenceUpdate (
+CREATE PROCEDURE REST_uspCandidatesReferenceUpdate (
   p_REFNO INT,
   p_REFFIRMA VARCHAR(255),
   p_REFSALUT VARCHAR(255),
@@ -2130,13 +2130,13 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesReferenceDelete (p_REFNO INT)
+CREATE PROCEDURE REST_uspCandidatesReferenceDelete (p_REFNO INT)
 BEGIN
   DELETE FROM MAREF WHERE REFNO = p_REFNO;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesReferenceGetById (p_REFNO INT)
+CREATE PROCEDURE REST_uspCandidatesReferenceGetById (p_REFNO INT)
 BEGIN
   SELECT c.*, m.ERFDATUM, m.AENDDATUM, m.CREATOR, m.LAST_EDITOR
   FROM MAREF c LEFT JOIN MA m ON m.NR = c.REFMANR
@@ -2145,7 +2145,7 @@ END
 //
 
 -- SCV_CandidatesAssociationInsert: 6 values (AFFSTARTDATE, AFFNAME, AFFPOSITION, AFFDESCRIPTION, AFFMANR, @User)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesAssociationInsert (
+CREATE PROCEDURE REST_uspSCV_CandidatesAssociationInsert (
   p_AFFSTARTDATE DATETIME(3),
   p_AFFNAME VARCHAR(255),
   p_AFFPOSITION VARCHAR(255),
@@ -2164,7 +2164,7 @@ END
 //
 
 -- SCV_CandidatesAssociationUpdate: 7 values (AFFNO first)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesAssociationUpdate (
+CREATE PROCEDURE REST_uspSCV_CandidatesAssociationUpdate (
   p_AFFNO INT,
   p_AFFSTARTDATE DATETIME(3),
   p_AFFNAME VARCHAR(255),
@@ -2185,13 +2185,13 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesAssociationDelete (p_AFFNO INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesAssociationDelete (p_AFFNO INT)
 BEGIN
   DELETE FROM SCV_MAAFF WHERE AFFNO = p_AFFNO;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesAssociationGetById (p_AFFNO INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesAssociationGetById (p_AFFNO INT)
 BEGIN
   SELECT c.*, m.ERFDATUM, m.AENDDATUM, m.CREATOR, m.LAST_EDITOR
   FROM SCV_MAAFF c LEFT JOIN SCV_MA m ON m.NR = c.AFFMANR
@@ -2200,7 +2200,7 @@ END
 //
 
 -- SCV_CandidatesCertificateInsert: 9 values (CERTDATE, CERTNAME, CERTDESCRIPTION, CERTENCLOSE, CERTDAY, CERTMONTH, CERTYEAR, CERTEXPIREDATE, CERTMANR)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesCertificateInsert (
+CREATE PROCEDURE REST_uspSCV_CandidatesCertificateInsert (
   p_CERTDATE DATETIME(3),
   p_CERTNAME VARCHAR(255),
   p_CERTDESCRIPTION LONGTEXT,
@@ -2221,7 +2221,7 @@ END
 //
 
 -- SCV_CandidatesCertificateUpdate: 10 values (CERTNO first)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesCertificateUpdate (
+CREATE PROCEDURE REST_uspSCV_CandidatesCertificateUpdate (
   p_CERTNO INT,
   p_CERTDATE DATETIME(3),
   p_CERTNAME VARCHAR(255),
@@ -2248,20 +2248,20 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesCertificateDelete (p_CERTNO INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesCertificateDelete (p_CERTNO INT)
 BEGIN
   DELETE FROM SCV_MACERT WHERE CERTNO = p_CERTNO;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesCertificateGetById (p_CERTNO INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesCertificateGetById (p_CERTNO INT)
 BEGIN
   SELECT * FROM SCV_MACERT WHERE CERTNO = p_CERTNO;
 END
 //
 
 -- SCV_CandidatesEducationInsert: 10 values (VON_M, VON_J, BIS_M, BIS_J, AUSBILDUNG, SCHULE, ABSCHLUSS, BESCHREIBUNG, NR, @User)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesEducationInsert (
+CREATE PROCEDURE REST_uspSCV_CandidatesEducationInsert (
   p_VON_M INT,
   p_VON_J INT,
   p_BIS_M INT,
@@ -2284,7 +2284,7 @@ END
 //
 
 -- SCV_CandidatesEducationUpdate: 11 values (LNR first)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesEducationUpdate (
+CREATE PROCEDURE REST_uspSCV_CandidatesEducationUpdate (
   p_LNR INT,
   p_VON_M INT,
   p_VON_J INT,
@@ -2313,13 +2313,13 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesEducationDelete (p_LNR INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesEducationDelete (p_LNR INT)
 BEGIN
   DELETE FROM SCV_MAAUSBERUF WHERE LNR = p_LNR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesEducationGetById (p_LNR INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesEducationGetById (p_LNR INT)
 BEGIN
   SELECT c.*, m.ERFDATUM, m.AENDDATUM, m.CREATOR, m.LAST_EDITOR
   FROM SCV_MAAUSBERUF c LEFT JOIN SCV_MA m ON m.NR = c.NR
@@ -2328,7 +2328,7 @@ END
 //
 
 -- SCV_CandidatesExperienceInsert: 19 values (VON_M, VON_J, LAUFEND, BIS_M, BIS_J, TAETIGKEIT, BESCHREIBUNG, BRANCHE, DV, WKTYPE, WKCOMPANY, WKCOMPANYSIZE, WKDEP, WKDEPSIZE, PR_ACTIVITIES, DESCR_RTF, WKIN, NR, @User)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesExperienceInsert (
+CREATE PROCEDURE REST_uspSCV_CandidatesExperienceInsert (
   p_VON_M INT,
   p_VON_J INT,
   p_LAUFEND TINYINT(1),
@@ -2360,7 +2360,7 @@ END
 //
 
 -- SCV_CandidatesExperienceUpdate: 20 values (LNR first)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesExperienceUpdate (
+CREATE PROCEDURE REST_uspSCV_CandidatesExperienceUpdate (
   p_LNR INT,
   p_VON_M INT,
   p_VON_J INT,
@@ -2407,13 +2407,13 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesExperienceDelete (p_LNR INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesExperienceDelete (p_LNR INT)
 BEGIN
   DELETE FROM SCV_MAPROF WHERE LNR = p_LNR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesExperienceGetById (p_LNR INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesExperienceGetById (p_LNR INT)
 BEGIN
   SELECT c.*, m.ERFDATUM, m.AENDDATUM, m.CREATOR, m.LAST_EDITOR
   FROM SCV_MAPROF c LEFT JOIN SCV_MA m ON m.NR = c.NR
@@ -2422,7 +2422,7 @@ END
 //
 
 -- SCV_CandidatesImportedResumeInsert: 5 values (NR, TXT, DOCKEY, ORIG, ORIGCONTENT)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesImportedResumeInsert (
+CREATE PROCEDURE REST_uspSCV_CandidatesImportedResumeInsert (
   p_NR INT,
   p_TXT LONGTEXT,
   p_DOCKEY VARCHAR(255),
@@ -2437,7 +2437,7 @@ END
 //
 
 -- SCV_CandidatesImportedResumeUpdate: 5 values (NR first)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesImportedResumeUpdate (
+CREATE PROCEDURE REST_uspSCV_CandidatesImportedResumeUpdate (
   p_NR INT,
   p_TXT LONGTEXT,
   p_DOCKEY VARCHAR(255),
@@ -2454,20 +2454,20 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesImportedResumeDelete (p_NR INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesImportedResumeDelete (p_NR INT)
 BEGIN
   DELETE FROM SCV_MAIMPORT WHERE NR = p_NR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesImportedResumeGetById (p_NR INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesImportedResumeGetById (p_NR INT)
 BEGIN
   SELECT * FROM SCV_MAIMPORT WHERE NR = p_NR;
 END
 //
 
 -- SCV_CandidatesPhoto: MANR (= SCV_MA.NR), FOTO, @User
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesPhotoInsert (
+CREATE PROCEDURE REST_uspSCV_CandidatesPhotoInsert (
   p_MANR INT,
   p_FOTO LONGBLOB,
   p_User VARCHAR(255)
@@ -2479,7 +2479,7 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesPhotoUpdate (
+CREATE PROCEDURE REST_uspSCV_CandidatesPhotoUpdate (
   p_MANR INT,
   p_FOTO LONGBLOB,
   p_User VARCHAR(255)
@@ -2493,20 +2493,20 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesPhotoDelete (p_MANR INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesPhotoDelete (p_MANR INT)
 BEGIN
   DELETE FROM SCV_MAFOTO WHERE MANR = p_MANR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesPhotoGetById (p_MANR INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesPhotoGetById (p_MANR INT)
 BEGIN
   SELECT MANR, FOTO, ERFDATUM, AENDDATUM, CREATOR, LAST_EDITOR FROM SCV_MAFOTO WHERE MANR = p_MANR;
 END
 //
 
 -- SCV_CandidatesPublicationInsert: 6 values (PUBDATE, PUBTITLE, PUBLINK, PUBDESCRIPTION, PUBMANR, @User)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesPublicationInsert (
+CREATE PROCEDURE REST_uspSCV_CandidatesPublicationInsert (
   p_PUBDATE DATETIME(3),
   p_PUBTITLE VARCHAR(255),
   p_PUBLINK VARCHAR(255),
@@ -2525,7 +2525,7 @@ END
 //
 
 -- SCV_CandidatesPublicationUpdate: 7 values (PUBNO first)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesPublicationUpdate (
+CREATE PROCEDURE REST_uspSCV_CandidatesPublicationUpdate (
   p_PUBNO INT,
   p_PUBDATE DATETIME(3),
   p_PUBTITLE VARCHAR(255),
@@ -2546,13 +2546,13 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesPublicationDelete (p_PUBNO INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesPublicationDelete (p_PUBNO INT)
 BEGIN
   DELETE FROM SCV_MAPUB WHERE PUBNO = p_PUBNO;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesPublicationGetById (p_PUBNO INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesPublicationGetById (p_PUBNO INT)
 BEGIN
   SELECT c.*, m.ERFDATUM, m.AENDDATUM, m.CREATOR, m.LAST_EDITOR
   FROM SCV_MAPUB c LEFT JOIN SCV_MA m ON m.NR = c.PUBMANR
@@ -2561,7 +2561,7 @@ END
 //
 
 -- SCV_CandidatesReferenceInsert: 17 values (REFFIRMA, REFSALUT, REFTITLE, REFFIRSTNAME, REFLASTNAME, REFPHONE, REFFAX, REFEMAIL, REFHOMEPAGE, REFEVALUATION, REFCHECK, REFUSER, REFCHECKDATE, REFENCLOSE, REFTYP, REFMANR, @User)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesReferenceInsert (
+CREATE PROCEDURE REST_uspSCV_CandidatesReferenceInsert (
   p_REFFIRMA VARCHAR(255),
   p_REFSALUT VARCHAR(255),
   p_REFTITLE VARCHAR(255),
@@ -2591,7 +2591,7 @@ END
 //
 
 -- SCV_CandidatesReferenceUpdate: 18 values (REFNO first)
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesReferenceUpdate (
+CREATE PROCEDURE REST_uspSCV_CandidatesReferenceUpdate (
   p_REFNO INT,
   p_REFFIRMA VARCHAR(255),
   p_REFSALUT VARCHAR(255),
@@ -2634,13 +2634,13 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesReferenceDelete (p_REFNO INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesReferenceDelete (p_REFNO INT)
 BEGIN
   DELETE FROM SCV_MAREF WHERE REFNO = p_REFNO;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspSCV_CandidatesReferenceGetById (p_REFNO INT)
+CREATE PROCEDURE REST_uspSCV_CandidatesReferenceGetById (p_REFNO INT)
 BEGIN
   SELECT c.*, m.ERFDATUM, m.AENDDATUM, m.CREATOR, m.LAST_EDITOR
   FROM SCV_MAREF c LEFT JOIN SCV_MA m ON m.NR = c.REFMANR
@@ -2649,7 +2649,7 @@ END
 //
 
 -- CandidatesFilterInsert: 10 values (ANFRAGE, TYP, BEARBEITER, BEZ, FILTER1, FILTER2, FILTER3, PROF, DT, LZ)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesFilterInsert (
+CREATE PROCEDURE REST_uspCandidatesFilterInsert (
   p_ANFRAGE INT,
   p_TYP INT,
   p_BEARBEITER VARCHAR(255),
@@ -2671,7 +2671,7 @@ END
 //
 
 -- CandidatesFilterUpdate: 11 values (LNR first)
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesFilterUpdate (
+CREATE PROCEDURE REST_uspCandidatesFilterUpdate (
   p_LNR INT,
   p_ANFRAGE INT,
   p_TYP INT,
@@ -2700,20 +2700,20 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesFilterDelete (p_LNR INT)
+CREATE PROCEDURE REST_uspCandidatesFilterDelete (p_LNR INT)
 BEGIN
   DELETE FROM MAFILTER WHERE LNR = p_LNR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesFilterGetById (p_LNR INT)
+CREATE PROCEDURE REST_uspCandidatesFilterGetById (p_LNR INT)
 BEGIN
   SELECT * FROM MAFILTER WHERE LNR = p_LNR;
 END
 //
 
 -- The filter of a position: its autofilter (TYP 3) first.
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesFilterGetByPosition (p_ANFRAGE INT)
+CREATE PROCEDURE REST_uspCandidatesFilterGetByPosition (p_ANFRAGE INT)
 BEGIN
   SELECT * FROM MAFILTER
   WHERE ANFRAGE = p_ANFRAGE
@@ -2722,7 +2722,7 @@ END
 //
 
 -- CandidatesResume: NR (= MA.NR), CV, @User. Insert and Update both store the resume of NR.
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesResumeInsert (
+CREATE PROCEDURE REST_uspCandidatesResumeInsert (
   p_NR INT,
   p_CV LONGTEXT,
   p_User VARCHAR(255)
@@ -2735,7 +2735,7 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesResumeUpdate (
+CREATE PROCEDURE REST_uspCandidatesResumeUpdate (
   p_NR INT,
   p_CV LONGTEXT,
   p_User VARCHAR(255)
@@ -2747,13 +2747,13 @@ BEGIN
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesResumeDelete (p_NR INT)
+CREATE PROCEDURE REST_uspCandidatesResumeDelete (p_NR INT)
 BEGIN
   DELETE FROM MACV WHERE NR = p_NR;
 END
 //
 
-CREATE OR REPLACE PROCEDURE REST_uspCandidatesResumeGetById (p_NR INT)
+CREATE PROCEDURE REST_uspCandidatesResumeGetById (p_NR INT)
 BEGIN
   SELECT NR, CV, ERFDATUM, AENDDATUM, CREATOR, LAST_EDITOR FROM MACV WHERE NR = p_NR;
 END
