@@ -23,7 +23,7 @@ namespace DorviFen.Tests
         public void ApplicationCrudWhereAndByCandidate()
         {
             Api admin = m_site.Admin;
-            string tag = Guid.NewGuid().ToString("N");
+            string tag = TestData.Unique();
             int candidate = admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Abe", Lastname = tag });
             int position = admin.Post<int>("Position/", new PositionDTO { JobTitle = tag });
             var application = new ApplicationDTO { CandidateId = candidate, Remarks = tag, User = "ADMIN", Status = 2, EntryDate = new DateTime(2024, 5, 6), PositionIds = new List<int> { position } };
@@ -56,7 +56,7 @@ namespace DorviFen.Tests
         [Fact]
         public void ApplicationOfAnotherOwnerIsClosedToARestrictedUser()
         {
-            string tag = Guid.NewGuid().ToString("N");
+            string tag = TestData.Unique();
             int candidate = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Ida", Lastname = tag });
             string user = TestData.RestrictedUser("BEWERBUNGEN", "View,Update,Read");
             Api restricted = m_site.As(user, user.ToLowerInvariant());

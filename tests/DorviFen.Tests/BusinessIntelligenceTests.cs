@@ -13,7 +13,7 @@ namespace DorviFen.Tests
     public class BusinessIntelligenceTests
     {
         private readonly TestSite m_site;
-        private readonly string m_tag = Guid.NewGuid().ToString("N").Substring(0, 12);
+        private readonly string m_tag = TestData.Unique();
 
         public BusinessIntelligenceTests(TestSite site)
         {

@@ -44,16 +44,11 @@ namespace DorviFen.Tests
             m_site = site;
         }
 
-        private int NewCandidate()
-        {
-            return m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Child", Lastname = "T" + Guid.NewGuid().ToString("N") });
-        }
-
         [Fact]
         public void Education()
         {
             CandidateEducationDTO read = ChildCrud.Run(m_site.Admin, "Candidate/Education",
-                new CandidateEducationDTO { CandidateId = NewCandidate(), Title = "Mathematics", Institution = "Cambridge", FromYear = 1931, ToYear = 1934 },
+                new CandidateEducationDTO { CandidateId = m_site.NewCandidate(TestData.Unique()), Title = "Mathematics", Institution = "Cambridge", FromYear = 1931, ToYear = 1934 },
                 e => e.Degree = "BA");
             Assert.Equal("Cambridge", read.Institution);
             Assert.Equal("BA", read.Degree);
@@ -64,7 +59,7 @@ namespace DorviFen.Tests
         public void Experience()
         {
             CandidateExperienceDTO read = ChildCrud.Run(m_site.Admin, "Candidate/Experience",
-                new CandidateExperienceDTO { CandidateId = NewCandidate(), Company = "NPL", Activity = "ACE", FromYear = 1945, Continously = false },
+                new CandidateExperienceDTO { CandidateId = m_site.NewCandidate(TestData.Unique()), Company = "NPL", Activity = "ACE", FromYear = 1945, Continously = false },
                 e => e.ToYear = 1947);
             Assert.Equal("NPL", read.Company);
             Assert.Equal(1947, read.ToYear);
@@ -75,7 +70,7 @@ namespace DorviFen.Tests
         public void Reference()
         {
             CandidateReferenceDTO read = ChildCrud.Run(m_site.Admin, "Candidate/Reference",
-                new CandidateReferenceDTO { CandidateId = NewCandidate(), Company = "Bletchley", Lastname = "Knox", ReferenceChecked = true },
+                new CandidateReferenceDTO { CandidateId = m_site.NewCandidate(TestData.Unique()), Company = "Bletchley", Lastname = "Knox", ReferenceChecked = true },
                 r => r.ReferenceText = "excellent");
             Assert.Equal("Knox", read.Lastname);
             Assert.Equal("excellent", read.ReferenceText);
@@ -86,7 +81,7 @@ namespace DorviFen.Tests
         public void Certificate()
         {
             CandidateCertificateDTO read = ChildCrud.Run(m_site.Admin, "Candidate/Certificate",
-                new CandidateCertificateDTO { CandidateId = NewCandidate(), Name = "OBE", Date = new DateTime(1946, 6, 1), Year = 1946 },
+                new CandidateCertificateDTO { CandidateId = m_site.NewCandidate(TestData.Unique()), Name = "OBE", Date = new DateTime(1946, 6, 1), Year = 1946 },
                 c => c.Description = "Order of the British Empire");
             Assert.Equal("OBE", read.Name);
             Assert.Equal(new DateTime(1946, 6, 1), read.Date);
@@ -97,7 +92,7 @@ namespace DorviFen.Tests
         public void Association()
         {
             CandidateAssociationDTO read = ChildCrud.Run(m_site.Admin, "Candidate/Association",
-                new CandidateAssociationDTO { CandidateId = NewCandidate(), AssociationName = "Royal Society", StartDate = new DateTime(1951, 3, 15) },
+                new CandidateAssociationDTO { CandidateId = m_site.NewCandidate(TestData.Unique()), AssociationName = "Royal Society", StartDate = new DateTime(1951, 3, 15) },
                 a => a.Position = "Fellow");
             Assert.Equal("Royal Society", read.AssociationName);
             Assert.Equal("Fellow", read.Position);
@@ -107,7 +102,7 @@ namespace DorviFen.Tests
         public void Publication()
         {
             CandidatePublicationDTO read = ChildCrud.Run(m_site.Admin, "Candidate/Publication",
-                new CandidatePublicationDTO { CandidateId = NewCandidate(), Subject = "On Computable Numbers", PublishDate = new DateTime(1936, 11, 12) },
+                new CandidatePublicationDTO { CandidateId = m_site.NewCandidate(TestData.Unique()), Subject = "On Computable Numbers", PublishDate = new DateTime(1936, 11, 12) },
                 p => p.Link = "https://example.org/computable");
             Assert.Equal("On Computable Numbers", read.Subject);
             Assert.Equal("https://example.org/computable", read.Link);
@@ -116,7 +111,7 @@ namespace DorviFen.Tests
         [Fact]
         public void Photo()
         {
-            int candidateId = NewCandidate();
+            int candidateId = m_site.NewCandidate(TestData.Unique());
             m_site.Admin.Post<object>("Candidate/Photo", new CandidatePhotoDTO { Id = candidateId, Photo = new byte[] { 1, 2, 3 } });
             Assert.Equal(new byte[] { 1, 2, 3 }, m_site.Admin.Get<CandidatePhotoDTO>("Candidate/Photo/" + candidateId).Photo);
             m_site.Admin.Put<object>("Candidate/Photo/" + candidateId, new CandidatePhotoDTO { Id = candidateId, Photo = new byte[] { 4, 5 } });
@@ -128,8 +123,8 @@ namespace DorviFen.Tests
         [Fact]
         public void Resume()
         {
-            int candidateId = NewCandidate();
-            string word = "W" + Guid.NewGuid().ToString("N");
+            int candidateId = m_site.NewCandidate(TestData.Unique());
+            string word = "W" + TestData.Unique();
             m_site.Admin.Post<object>("Candidate/Resume", new CandidateResumeDTO { Id = candidateId, CVText = "first " + word });
             m_site.Admin.Put<object>("Candidate/Resume/" + candidateId, new CandidateResumeDTO { Id = candidateId, CVText = "second " + word });
             Assert.Equal("second " + word, m_site.Admin.Get<CandidateResumeDTO>("Candidate/Resume/" + candidateId).CVText);
@@ -145,7 +140,7 @@ namespace DorviFen.Tests
         [Fact]
         public void ImportedResume()
         {
-            int candidateId = NewCandidate();
+            int candidateId = m_site.NewCandidate(TestData.Unique());
             m_site.Admin.Post<object>("Candidate/ImportedResume", new CandidateImportedResumeDTO { Id = candidateId, CVText = "typed", DocumentKey = "key" });
             m_site.Admin.Put<object>("Candidate/ImportedResume/" + candidateId, new CandidateImportedResumeDTO { Id = candidateId, CVText = "retyped", DocumentKey = "key" });
             Assert.Equal("retyped", m_site.Admin.Get<CandidateImportedResumeDTO>("Candidate/ImportedResume/" + candidateId).CVText);
@@ -165,7 +160,7 @@ namespace DorviFen.Tests
         [Fact]
         public void Filter()
         {
-            int positionId = m_site.Admin.Post<int>("Position/", new PositionDTO { JobTitle = "Filter " + Guid.NewGuid().ToString("N"), MustHaveSkills = "Cobol" });
+            int positionId = m_site.Admin.Post<int>("Position/", new PositionDTO { JobTitle = "Filter " + TestData.Unique(), MustHaveSkills = "Cobol" });
             CandidateFilterDTO auto = m_site.Admin.Get<CandidateFilterDTO>("Candidate/Filter/positionId=" + positionId);
             Assert.Equal(3, auto.Type);
             Assert.True(auto.Filter1.Contains("Cobol"), auto.Filter1);
@@ -185,7 +180,7 @@ namespace DorviFen.Tests
         [Fact]
         public void ChildListsArePagedAndSortedByPropertyNames()
         {
-            int candidateId = NewCandidate();
+            int candidateId = m_site.NewCandidate(TestData.Unique());
             foreach (int year in new[] { 1990, 2010, 2000 })
             {
                 m_site.Admin.Post<int>("Candidate/Education", new CandidateEducationDTO { CandidateId = candidateId, Title = "Y" + year, FromYear = year });

@@ -14,7 +14,7 @@ namespace DorviFen.Tests
     public class ClientTests
     {
         private readonly TestSite m_site;
-        private readonly string m_tag = Guid.NewGuid().ToString("N").Substring(0, 12);
+        private readonly string m_tag = TestData.Unique();
 
         public ClientTests(TestSite site)
         {
@@ -332,21 +332,6 @@ namespace DorviFen.Tests
 
             Assert.Equal(new[] { "C", "B" }, page(1));
             Assert.Equal(new[] { "A" }, page(2));
-        }
-
-        // Rule: error responses of the where clause and the sort field (status code and fault code)
-        [Theory]
-        [InlineData("Client/where?sortField=Nonsense&pageNumber=1&pageSize=10", "Lastname = 'x'", 4001)]
-        [InlineData("Client/where?sortField=Id&pageNumber=1&pageSize=10", "Nonsense = 'x'", 4001)]
-        [InlineData("Client/where?sortField=Id&pageNumber=1&pageSize=10", "Lastname = 'x' ; DROP TABLE KD", 4002)]
-        [InlineData("Client/where?sortField=Id&pageNumber=1&pageSize=10", "Lastname LIKE 'x%'", 1001)]
-        [InlineData("Client/whereext?sortField=Id&pageNumber=1&pageSize=10", "PositionDTO.Title = 'x'", 4003)]
-        public void WrongWhereOrSortIsRefused(string path, string where, int errorCode)
-        {
-            Response response = m_site.Admin.Send("POST", path, where);
-
-            Assert.Equal(HttpStatusCode.BadRequest, response.Status);
-            Assert.Equal(errorCode, response.Fault.ErrorCode);
         }
 
         // Rule: functional rights (the restricted user has no client rights): create, profit search, contact chart

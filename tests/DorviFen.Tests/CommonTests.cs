@@ -62,7 +62,7 @@ namespace DorviFen.Tests
         [InlineData("Position")]
         public void Contacts(string module)
         {
-            string tag = Guid.NewGuid().ToString("N");
+            string tag = TestData.Unique();
             int parent = Parent(module, tag);
             var contact = new ContactDTO { Module = Module(module), ParentId = parent, Date = new DateTime(2024, 5, 6, 10, 0, 0), User = "ADMIN", Type = "Call", Title = tag };
             int id = Admin.Post<int>("Common/Contact/" + module, contact);
@@ -94,7 +94,7 @@ namespace DorviFen.Tests
         [InlineData("Position")]
         public void Reminders(string module)
         {
-            string tag = Guid.NewGuid().ToString("N");
+            string tag = TestData.Unique();
             int parent = Parent(module, tag);
             var reminder = new ReminderDTO { Module = Module(module), ParentId = parent, Date = new DateTime(2024, 7, 1, 9, 0, 0), DueDate = new DateTime(2024, 7, 3), User = "ADMIN", Title = tag, Status = 0 };
             int id = Admin.Post<int>("Common/Reminder/" + module, reminder);
@@ -123,7 +123,7 @@ namespace DorviFen.Tests
         [InlineData("Contract")]
         public void Documents(string module)
         {
-            string tag = Guid.NewGuid().ToString("N");
+            string tag = TestData.Unique();
             int parent = Parent(module, tag);
             string name = tag + ".txt";
             var document = new DocumentDTO { Module = Module(module), ParentId = parent, FileName = name, FileTitle = tag, File = Encoding.UTF8.GetBytes("Contract signed " + tag) };
@@ -153,7 +153,7 @@ namespace DorviFen.Tests
         [Fact]
         public void UserDefinedTabsAndColumns()
         {
-            string tag = Guid.NewGuid().ToString("N");
+            string tag = TestData.Unique();
             // A contract tab (PRVT) whose field is a column of PRVT: contracts read while it exists carry it.
             int tab = TestData.Execute("INSERT INTO SYSUDTABS (MODULE_NAME, TAB_INDEX, TAB_NAME, TAB_DESCRIPTION) VALUES ('PRVT', 90, @p0, 'Test tab')", tag);
             int field = TestData.Execute("INSERT INTO SYSUDFIELDS (TAB_ID, COL_INDEX, COL_NAME, COL_DISPLAYNAME, COL_TYPE) VALUES (@p0, 1, 'REFNUMBER', @p1, 'TEXT')", tab, tag);

@@ -24,19 +24,9 @@ namespace DorviFen.Tests
             m_site = site;
         }
 
-        private static string Unique()
-        {
-            return Guid.NewGuid().ToString("N");
-        }
-
         private int NewClient(string lastname)
         {
             return m_site.Admin.Post<int>("Lightweight/Client", new ClientLDTO { LastName = lastname, Company = "Co " + lastname });
-        }
-
-        private int NewCandidate(string lastname)
-        {
-            return m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Sam", Lastname = lastname });
         }
 
         private int NewPosition(string title, int? client = null)
@@ -53,7 +43,7 @@ namespace DorviFen.Tests
         [Fact]
         public void LightPositionCrud()
         {
-            string lastname = Unique();
+            string lastname = TestData.Unique();
             int client = NewClient(lastname);
             int id = NewPosition(lastname, client);
             PositionLDTO position = m_site.Admin.Get<PositionLDTO>("Lightweight/Position/" + id);
@@ -79,9 +69,9 @@ namespace DorviFen.Tests
         [Fact]
         public void LightPositionsNewlyAssigned()
         {
-            int assigned = NewPosition(Unique());
-            int other = NewPosition(Unique());
-            Assign(assigned, NewCandidate(Unique()));
+            int assigned = NewPosition(TestData.Unique());
+            int other = NewPosition(TestData.Unique());
+            Assign(assigned, m_site.NewCandidate(TestData.Unique()));
             List<int> ids = m_site.Admin.Get<List<PositionLDTO>>("Lightweight/Position/NewlyAssigned?hours=1&user=ADMIN&sortField=Id DESC&pageNumber=1&pageSize=1000").Select(p => p.Id).ToList();
             Assert.True(ids.Contains(assigned));
             Assert.False(ids.Contains(other));
@@ -92,9 +82,9 @@ namespace DorviFen.Tests
         [Fact]
         public void LightPositionsCritical()
         {
-            int critical = NewPosition(Unique());
-            int settled = NewPosition(Unique());
-            Assign(settled, NewCandidate(Unique()), rejected: true);
+            int critical = NewPosition(TestData.Unique());
+            int settled = NewPosition(TestData.Unique());
+            Assign(settled, m_site.NewCandidate(TestData.Unique()), rejected: true);
             List<int> ids = m_site.Admin.Get<List<PositionLDTO>>("Lightweight/Position/Critical?hours=&user=ADMIN&sortField=Id DESC&pageNumber=1&pageSize=1000").Select(p => p.Id).ToList();
             Assert.True(ids.Contains(critical));
             Assert.False(ids.Contains(settled));
@@ -105,9 +95,9 @@ namespace DorviFen.Tests
         [Fact]
         public void LightPositionOffers()
         {
-            string lastname = Unique();
+            string lastname = TestData.Unique();
             int client = NewClient(lastname);
-            int position = NewPosition(Unique(), client);
+            int position = NewPosition(TestData.Unique(), client);
             int id = m_site.Admin.Post<int>("Lightweight/Position/Offer", new PositionOfferLDTO { PositionId = position, ClientId = client, Title = "Offer", Subject = "Hello" });
             PositionOfferLDTO offer = m_site.Admin.Get<PositionOfferLDTO>("Lightweight/Position/Offer/" + id);
             Assert.Equal(lastname, offer.ClientLastName);
@@ -128,9 +118,9 @@ namespace DorviFen.Tests
         [Fact]
         public void LightPositionOfferCandidates()
         {
-            int offer = m_site.Admin.Post<int>("Lightweight/Position/Offer", new PositionOfferLDTO { PositionId = NewPosition(Unique()), Title = "Offer" });
-            string lastname = Unique();
-            int candidate = NewCandidate(lastname);
+            int offer = m_site.Admin.Post<int>("Lightweight/Position/Offer", new PositionOfferLDTO { PositionId = NewPosition(TestData.Unique()), Title = "Offer" });
+            string lastname = TestData.Unique();
+            int candidate = m_site.NewCandidate(lastname);
             var item = new PositionOfferCandidateLDTO { Remarks = "first" };
             item.Id.PositionOfferId = offer;
             item.Id.CandidateId = candidate;
@@ -153,9 +143,9 @@ namespace DorviFen.Tests
         [Fact]
         public void LightPositionAssignedCandidates()
         {
-            int position = NewPosition(Unique());
-            string lastname = Unique();
-            int candidate = NewCandidate(lastname);
+            int position = NewPosition(TestData.Unique());
+            string lastname = TestData.Unique();
+            int candidate = m_site.NewCandidate(lastname);
             int id = Assign(position, candidate);
             PositionAssignedCandidateLDTO assigned = m_site.Admin.Get<PositionAssignedCandidateLDTO>("Lightweight/Position/AssignedCandidate/" + id);
             Assert.Equal(lastname, assigned.CandidateLastName);
@@ -179,8 +169,8 @@ namespace DorviFen.Tests
         [Fact]
         public void LightPositionAssignedPartners()
         {
-            int position = NewPosition(Unique());
-            string lastname = Unique();
+            int position = NewPosition(TestData.Unique());
+            string lastname = TestData.Unique();
             int client = NewClient(lastname);
             var partner = new PositionAssignedPartnerLDTO { Remarks = "first", User = "ADMIN" };
             partner.Id.PositionId = position;
@@ -204,7 +194,7 @@ namespace DorviFen.Tests
         [Fact]
         public void LightClientCrud()
         {
-            string lastname = Unique();
+            string lastname = TestData.Unique();
             int id = m_site.Admin.Post<int>("Lightweight/Client", new ClientLDTO { LastName = lastname, FirstName = "Kim", Company = "Acme", LocationCity = "Hamburg" });
             ClientLDTO client = m_site.Admin.Get<ClientLDTO>("Lightweight/Client/" + id);
             Assert.Equal("Kim", client.FirstName);
@@ -226,8 +216,8 @@ namespace DorviFen.Tests
         [Fact]
         public void LightCandidateResumes()
         {
-            string lastname = Unique();
-            int candidate = NewCandidate(lastname);
+            string lastname = TestData.Unique();
+            int candidate = m_site.NewCandidate(lastname);
             m_site.Admin.Post<int>("Candidate/Education", new CandidateEducationDTO { CandidateId = candidate, Title = "MSc", FromYear = 2001, ToYear = 2003 });
             CandidateResumeLDTO resume = m_site.Admin.Get<CandidateResumeLDTO>("Lightweight/Candidate/Resume/" + candidate);
             Assert.Equal(lastname, resume.LastName);
@@ -242,9 +232,9 @@ namespace DorviFen.Tests
         [Fact]
         public void LightApplicationsByCandidateAndPosition()
         {
-            string lastname = Unique();
-            int candidate = NewCandidate(lastname);
-            int position = NewPosition(Unique());
+            string lastname = TestData.Unique();
+            int candidate = m_site.NewCandidate(lastname);
+            int position = NewPosition(TestData.Unique());
             int id = m_site.Admin.Post<int>("Application/", new ApplicationDTO { CandidateId = candidate, Remarks = "via web", PositionIds = new List<int> { position } });
 
             List<ApplicationLDTO> byCandidate = m_site.Admin.Get<List<ApplicationLDTO>>("Lightweight/Application/Candidate/" + candidate + "?sortField=Id&pageNumber=1&pageSize=10");
@@ -265,7 +255,7 @@ namespace DorviFen.Tests
         [InlineData("(ClientLastName = '{t}' OR ClientFirstName = '{t}') AND LocationCity IS NULL")]
         public void LightPositionWhereOnJoinedTables(string where)
         {
-            string title = Unique();
+            string title = TestData.Unique();
             int client = NewClient(title);
             int id = m_site.Admin.Post<int>("Lightweight/Position", new PositionLDTO { JobTitle = title, JobLocation = title, ClientId = client, CreatedBy = "ADMIN", Status = 1 });
             where = where.Replace("{id}", id.ToString()).Replace("{t}", title).Replace("{client}", client.ToString());
@@ -280,9 +270,9 @@ namespace DorviFen.Tests
         [InlineData("Comments = '{t}'")]
         public void LightAssignedCandidateWhereOnJoinedTables(string where)
         {
-            string title = Unique();
+            string title = TestData.Unique();
             int position = NewPosition(title);
-            int candidate = NewCandidate(title);
+            int candidate = m_site.NewCandidate(title);
             int id = m_site.Admin.Post<int>("Lightweight/Position/AssignedCandidate", new PositionAssignedCandidateLDTO { PositionId = position, CandidateId = candidate, Comments = title });
             where = where.Replace("{id}", id.ToString()).Replace("{t}", title).Replace("{position}", position.ToString()).Replace("{candidate}", candidate.ToString());
             Assert.Equal(new[] { id }, m_site.Admin.Post<List<PositionAssignedCandidateLDTO>>("Lightweight/Position/AssignedCandidate/where?sortField=Id&pageNumber=1&pageSize=10", where).Select(a => a.Id));
@@ -294,8 +284,8 @@ namespace DorviFen.Tests
         [InlineData("CreatedBy = 'ADMIN' AND LastName = '{t}'")]
         public void LightResumeWhereOnJoinedTables(string where)
         {
-            string title = Unique();
-            int candidate = NewCandidate(title);
+            string title = TestData.Unique();
+            int candidate = m_site.NewCandidate(title);
             where = where.Replace("{t}", title).Replace("{candidate}", candidate.ToString());
             Assert.Equal(new[] { candidate }, m_site.Admin.Post<List<CandidateResumeLDTO>>("Lightweight/Candidate/Resume/where?sortField=Id&pageNumber=1&pageSize=10", where).Select(r => r.Id));
         }

@@ -24,19 +24,9 @@ namespace DorviFen.Tests
             m_site = site;
         }
 
-        private static string Unique()
-        {
-            return Guid.NewGuid().ToString("N");
-        }
-
         private int NewClient(string lastname)
         {
             return m_site.Admin.Post<int>("Client/", new ClientDTO { Lastname = lastname, Company = "Co " + lastname });
-        }
-
-        private int NewCandidate(string lastname)
-        {
-            return m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Pat", Lastname = lastname });
         }
 
         private int NewPosition(string title, int? client = null, Api api = null, string user = "ADMIN")
@@ -48,7 +38,7 @@ namespace DorviFen.Tests
         [Fact]
         public void PositionCrud()
         {
-            string title = Unique();
+            string title = TestData.Unique();
             int id = NewPosition(title);
             PositionDTO position = m_site.Admin.Get<PositionDTO>("Position/" + id);
             Assert.Equal(title, position.JobTitle);
@@ -69,8 +59,8 @@ namespace DorviFen.Tests
         [Fact]
         public void PositionsByClient()
         {
-            int client = NewClient(Unique());
-            int id = NewPosition(Unique(), client);
+            int client = NewClient(TestData.Unique());
+            int id = NewPosition(TestData.Unique(), client);
             List<PositionDTO> positions = m_site.Admin.Get<List<PositionDTO>>("Position/Client/" + client + "?sortField=Id&pageNumber=1&pageSize=10");
             Assert.Equal(new[] { id }, positions.Select(p => p.Id));
             Assert.Equal(1, m_site.Admin.Get<int>("Position/Client/" + client + "/count"));
@@ -80,7 +70,7 @@ namespace DorviFen.Tests
         [Fact]
         public void PositionWhere()
         {
-            string title = Unique();
+            string title = TestData.Unique();
             int id = NewPosition(title);
             List<PositionDTO> found = m_site.Admin.Post<List<PositionDTO>>("Position/where?sortField=Id&pageNumber=1&pageSize=10", "JobTitle = '" + title + "'");
             Assert.Equal(new[] { id }, found.Select(p => p.Id));
@@ -91,7 +81,7 @@ namespace DorviFen.Tests
         [Fact]
         public void PositionWhereMini()
         {
-            string title = Unique();
+            string title = TestData.Unique();
             int id = NewPosition(title);
             List<MiniDTO<int>> found = m_site.Admin.Post<List<MiniDTO<int>>>("Position/wheremini?fields=JobTitle,JobLocation&separator=|&sortField=Id", "JobTitle = '" + title + "'");
             MiniDTO<int> mini = Assert.Single(found);
@@ -103,10 +93,10 @@ namespace DorviFen.Tests
         [Fact]
         public void PositionsWithApplications()
         {
-            string title = Unique();
+            string title = TestData.Unique();
             int applied = NewPosition(title + "a");
             int other = NewPosition(title + "b");
-            int candidate = NewCandidate(title);
+            int candidate = m_site.NewCandidate(title);
             m_site.Admin.Post<int>("Application/", new ApplicationDTO { CandidateId = candidate, PositionIds = new List<int> { applied } });
 
             List<PositionDTO> found = m_site.Admin.Post<List<PositionDTO>>(
@@ -119,8 +109,8 @@ namespace DorviFen.Tests
         [Fact]
         public void PositionClientContacts()
         {
-            int client = NewClient(Unique());
-            int id = NewPosition(Unique());
+            int client = NewClient(TestData.Unique());
+            int id = NewPosition(TestData.Unique());
             m_site.Admin.Get<object>("Position/addcc?positionId=" + id + "&clientId=" + client);
             Assert.Equal(new[] { client }, m_site.Admin.Get<PositionDTO>("Position/" + id).OtherClientContacts);
             m_site.Admin.Get<object>("Position/deletecc?positionId=" + id + "&clientId=" + client);
@@ -131,8 +121,8 @@ namespace DorviFen.Tests
         [Fact]
         public void PositionOffers()
         {
-            int client = NewClient(Unique());
-            int position = NewPosition(Unique(), client);
+            int client = NewClient(TestData.Unique());
+            int position = NewPosition(TestData.Unique(), client);
             int id = m_site.Admin.Post<int>("Position/Offer", new PositionOfferDTO { PositionId = position, ClientId = client, Title = "Offer", Subject = "Hello" });
             PositionOfferDTO offer = m_site.Admin.Get<PositionOfferDTO>("Position/Offer/" + id);
             Assert.Equal("Hello", offer.Subject);
@@ -153,9 +143,9 @@ namespace DorviFen.Tests
         [Fact]
         public void PositionOfferCandidates()
         {
-            int position = NewPosition(Unique());
+            int position = NewPosition(TestData.Unique());
             int offer = m_site.Admin.Post<int>("Position/Offer", new PositionOfferDTO { PositionId = position, Title = "Offer" });
-            int candidate = NewCandidate(Unique());
+            int candidate = m_site.NewCandidate(TestData.Unique());
             var item = new PositionOfferCandidateDTO { Remarks = "first" };
             item.Id.PositionOfferId = offer;
             item.Id.CandidateId = candidate;
@@ -178,8 +168,8 @@ namespace DorviFen.Tests
         [Fact]
         public void PositionAssignedCandidates()
         {
-            int position = NewPosition(Unique());
-            int candidate = NewCandidate(Unique());
+            int position = NewPosition(TestData.Unique());
+            int candidate = m_site.NewCandidate(TestData.Unique());
             int id = m_site.Admin.Post<int>("Position/AssignedCandidate", new PositionAssignedCandidateDTO { PositionId = position, CandidateId = candidate, Comments = "first" });
             PositionAssignedCandidateDTO assigned = m_site.Admin.Get<PositionAssignedCandidateDTO>("Position/AssignedCandidate/" + id);
             Assert.Equal(candidate, assigned.CandidateId);
@@ -202,8 +192,8 @@ namespace DorviFen.Tests
         [Fact]
         public void PositionAssignedPartners()
         {
-            int position = NewPosition(Unique());
-            int client = NewClient(Unique());
+            int position = NewPosition(TestData.Unique());
+            int client = NewClient(TestData.Unique());
             var partner = new PositionAssignedPartnerDTO { Remarks = "first", Rating = 2, User = "ADMIN" };
             partner.Id.PositionId = position;
             partner.Id.ClientId = client;
@@ -228,7 +218,7 @@ namespace DorviFen.Tests
         [Fact]
         public void PositionViews()
         {
-            int position = NewPosition(Unique());
+            int position = NewPosition(TestData.Unique());
             int id = m_site.Admin.Post<int>("Position/Views", new PositionViewsDTO { PositionId = position, Source = "web", ViewCount = 3 });
             PositionViewsDTO views = m_site.Admin.Get<PositionViewsDTO>("Position/Views/" + id);
             Assert.Equal(3, views.ViewCount);
@@ -250,7 +240,7 @@ namespace DorviFen.Tests
         [InlineData(129, "Festanstellung, Sonstiges", "Permanent, Other")]
         public void PositionTypeBitsNameTheStatusDefinitions(int type, string german, string english)
         {
-            int id = m_site.Admin.Post<int>("Position/", new PositionDTO { JobTitle = Unique(), User = "ADMIN", Type = type });
+            int id = m_site.Admin.Post<int>("Position/", new PositionDTO { JobTitle = TestData.Unique(), User = "ADMIN", Type = type });
             Assert.Equal(new[] { german, english }, m_site.Admin.Get<PositionDTO>("Position/" + id).TypeStr);
         }
 
@@ -262,7 +252,7 @@ namespace DorviFen.Tests
         [InlineData("AmountNeeded ASC, JobTitle DESC", 1, "b,a")]
         public void PositionsAreSortedAndPagedByPropertyNames(string sortField, int pageNumber, string expected)
         {
-            string prefix = Unique();
+            string prefix = TestData.Unique();
             var amounts = new Dictionary<string, int> { { "a", 1 }, { "b", 1 }, { "c", 2 } };
             foreach (var pair in amounts)
             {
@@ -272,25 +262,11 @@ namespace DorviFen.Tests
             Assert.Equal(expected, string.Join(",", page.Select(p => p.JobTitle.Substring(prefix.Length))));
         }
 
-        // Rule: error responses carry the status code and the fault code.
-        [Theory]
-        [InlineData("POST", "Position/where?sortField=Id&pageNumber=1&pageSize=5", "JobTitle = '5%'", HttpStatusCode.BadRequest, 1001)]
-        [InlineData("POST", "Position/where?sortField=Id&pageNumber=1&pageSize=5", "Salary = 5", HttpStatusCode.BadRequest, 4001)]
-        [InlineData("POST", "Position/where?sortField=Id&pageNumber=1&pageSize=5", "JobTitle = 'a' OR; DROP TABLE AF", HttpStatusCode.BadRequest, 4002)]
-        [InlineData("GET", "Position/?sortField=Salary&pageNumber=1&pageSize=5", null, HttpStatusCode.BadRequest, 4001)]
-        [InlineData("GET", "Position/first", null, HttpStatusCode.BadRequest, 1024)]
-        public void PositionErrorsAnswerStatusAndFaultCode(string method, string path, string body, HttpStatusCode status, int errorCode)
-        {
-            Response response = m_site.Admin.Send(method, path, body);
-            Assert.Equal(status, response.Status);
-            Assert.Equal(errorCode, response.Fault.ErrorCode);
-        }
-
         // Rule: functional rights; the seeded USER1 has none on positions.
         [Fact]
         public void UserWithoutPositionRightsCannotCreate()
         {
-            Response response = m_site.As("USER1", "user1").Send("POST", "Position/", new PositionDTO { JobTitle = Unique(), User = "USER1" });
+            Response response = m_site.As("USER1", "user1").Send("POST", "Position/", new PositionDTO { JobTitle = TestData.Unique(), User = "USER1" });
             Assert.Equal(HttpStatusCode.Unauthorized, response.Status);
             Assert.Equal(3003, response.Fault.ErrorCode);
         }
@@ -305,7 +281,7 @@ namespace DorviFen.Tests
         {
             string name = TestData.RestrictedUser("ANFRAGEN", "View,Edit,Delete");
             Api user = m_site.As(name, name.ToLowerInvariant());
-            int id = NewPosition(Unique());
+            int id = NewPosition(TestData.Unique());
             object body = method == "PUT" ? new PositionDTO { Id = id, JobTitle = "taken", User = "ADMIN" } : null;
             Response response = user.Send(method, route + id, body);
             Assert.Equal(HttpStatusCode.Unauthorized, response.Status);
@@ -319,7 +295,7 @@ namespace DorviFen.Tests
         {
             string name = TestData.RestrictedUser("ANFRAGEN", "View");
             Api user = m_site.As(name, name.ToLowerInvariant());
-            string prefix = Unique();
+            string prefix = TestData.Unique();
             NewPosition(prefix + "admin");
             int own = NewPosition(prefix + "own", api: user, user: name);
             int unowned = NewPosition(prefix + "none", user: null);

@@ -1,13 +1,12 @@
 using System.Net;
-using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Exceptions;
 using Xunit;
 
 namespace DorviFen.Tests
 {
     /// <summary>
-    /// The rules the System and Token jobs rest on: the token checks of TokenAuthorizationManager,
-    /// functional rights, and the fault answered for a wrong request.
+    /// The rules the System and Token jobs rest on: the token checks of TokenAuthorizationManager and the
+    /// fault answered for a wrong request.
     /// </summary>
     [Collection("site")]
     public class SecurityTests
@@ -37,17 +36,6 @@ namespace DorviFen.Tests
         {
             string header = m_site.Runner.CreateTokenHeader("ADMIN", "admin", "dbo", "DORVIFEN-API-TEST", address, issuer);
             AssertFault(m_site.WithHeader(header).Send("GET", "System/OrgProfile", null), HttpStatusCode.Unauthorized, errorCode);
-        }
-
-        [Fact]
-        public void UserWithReadRightsOnlyMayReadButNotCreateCandidates()
-        {
-            Api user1 = m_site.As("USER1", "user1");
-            int id = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Read", Lastname = "Only" });
-            Assert.Equal("Only", user1.Get<CandidateExtendedDTO>("Candidate/" + id).Lastname);
-
-            Response refused = user1.Send("POST", "Candidate/", new CandidateExtendedDTO { Firstname = "Not", Lastname = "Allowed" });
-            AssertFault(refused, HttpStatusCode.Unauthorized, ASE3003.NoFunctionalRights);
         }
 
         [Theory]

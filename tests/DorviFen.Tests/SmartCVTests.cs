@@ -20,15 +20,10 @@ namespace DorviFen.Tests
             m_site = site;
         }
 
-        private static string Unique()
-        {
-            return "S" + Guid.NewGuid().ToString("N").Substring(0, 12);
-        }
-
         [Fact]
         public void SmartCVCandidateCrudAndSearch()
         {
-            string name = Unique();
+            string name = TestData.Unique();
             int first = m_site.Admin.Post<int>("SmartCV/", new CandidateExtendedDTO { Firstname = "Barbara", Lastname = name, Partner = name + "P", Company = name + "C", Summary = "compilers" });
             int second = m_site.Admin.Post<int>("SmartCV/", new CandidateExtendedDTO { Firstname = "Frances", Lastname = name, Partner = name + "P", Company = name + "C" });
 
@@ -61,10 +56,10 @@ namespace DorviFen.Tests
         public void SmartCVFillPercentage()
         {
             // 2 profile fields (10) + 1 skill line (10) + two educations (100) + no experience (0): 120 / 4 = 30
-            int id = m_site.Admin.Post<int>("SmartCV/", new CandidateExtendedDTO { Firstname = "Niklaus", Lastname = Unique(), Skills = "Pascal" });
+            int id = m_site.Admin.Post<int>("SmartCV/", new CandidateExtendedDTO { Firstname = "Niklaus", Lastname = TestData.Unique(), Skills = "Pascal" });
             m_site.Admin.Post<int>("SmartCV/Education", new CandidateEducationDTO { CandidateId = id, Title = "Electrical engineering" });
             m_site.Admin.Post<int>("SmartCV/Education", new CandidateEducationDTO { CandidateId = id, Title = "PhD" });
-            string email = Unique().ToLowerInvariant() + "@example.org";
+            string email = TestData.Unique().ToLowerInvariant() + "@example.org";
             int userId = m_site.Admin.Post<int>("System/SmartCVUser", new SmartCVUserDTO { Email = email, Password = "secret", SmartCVCandidateId = id, Lastname = "Wirth" });
 
             Assert.Equal(30, m_site.Admin.Get<int>("SmartCV/FillPercentage/" + id));
@@ -89,7 +84,7 @@ namespace DorviFen.Tests
         public void SmartCVChildren()
         {
             Api api = m_site.Admin;
-            int id = api.Post<int>("SmartCV/", new CandidateExtendedDTO { Firstname = "Kids", Lastname = Unique() });
+            int id = api.Post<int>("SmartCV/", new CandidateExtendedDTO { Firstname = "Kids", Lastname = TestData.Unique() });
 
             Assert.Equal("MIT", ChildCrud.Run(api, "SmartCV/Education", new CandidateEducationDTO { CandidateId = id, Title = "Maths" }, e => e.Institution = "MIT").Institution);
             Assert.Equal("IBM", ChildCrud.Run(api, "SmartCV/Experience", new CandidateExperienceDTO { CandidateId = id, Activity = "APL" }, e => e.Company = "IBM").Company);

@@ -82,7 +82,7 @@ namespace DorviFen.Tests
         [Fact]
         public void SmartCVUserCrud()
         {
-            string email = Guid.NewGuid().ToString("N") + "@example.org";
+            string email = TestData.Unique() + "@example.org";
             int id = m_site.Admin.Post<int>("System/SmartCVUser", new SmartCVUserDTO { Email = email, Password = "secret", Lastname = "Hopper", CountryCode = "US" });
 
             SmartCVUserDTO user = m_site.Admin.Get<SmartCVUserDTO>("System/SmartCVUser/" + id);
@@ -104,7 +104,7 @@ namespace DorviFen.Tests
         [Fact]
         public void SmartCVUserPasswords()
         {
-            string email = Guid.NewGuid().ToString("N") + "@example.org";
+            string email = TestData.Unique() + "@example.org";
             int id = m_site.Admin.Post<int>("System/SmartCVUser", new SmartCVUserDTO { Email = email, Password = "first", SecurityQuestion = "Pet?", SecurityAnswer = "Rex" });
             string prefix = "System/SmartCVUser/";
 
@@ -131,7 +131,7 @@ namespace DorviFen.Tests
             Assert.Equal(Enumerable.Range(0, 6), m_site.Admin.Get<List<ApplicationSourceDTO>>("System/ApplicationSource").Select(s => s.Id));
 
             int candidateId = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Alan", Lastname = "Turing" });
-            int positionId = m_site.Admin.Post<int>("Position/", new PositionDTO { JobTitle = "Source " + Guid.NewGuid() });
+            int positionId = m_site.Admin.Post<int>("Position/", new PositionDTO { JobTitle = "Source " + TestData.Unique() });
             int assignedId = m_site.Admin.Post<int>("Position/AssignedCandidate", new PositionAssignedCandidateDTO { PositionId = positionId, CandidateId = candidateId, ApplicationSource = 2 });
             ApplicationSourceDTO source = m_site.Admin.Get<ApplicationSourceDTO>("System/ApplicationSource/" + assignedId);
             Assert.Equal(2, source.Id);

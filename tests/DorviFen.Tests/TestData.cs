@@ -4,12 +4,20 @@ using MySqlConnector;
 namespace DorviFen.Tests
 {
     /// <summary>
-    /// Rows that no operation of the API makes (system users, user-defined tabs and fields), written with the
+    /// Unique name tags, and rows that no operation of the API makes (system users, user-defined tabs and fields), written with the
     /// application's own database login; values as parameters @p0, @p1, ...
     /// </summary>
     public static class TestData
     {
         private const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=dbo;User ID=dorvifen;Password=dorvifen";
+
+        /// <summary>
+        /// A tag that makes the names of a test's records its own.
+        /// </summary>
+        public static string Unique()
+        {
+            return "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        }
 
         /// <summary>
         /// Runs the statement and answers the new auto-increment key (0 when none).
@@ -35,7 +43,7 @@ namespace DorviFen.Tests
         /// </summary>
         public static string RestrictedUser(string rightsTable, string restrictions)
         {
-            string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpperInvariant();
+            string name = Unique().ToUpperInvariant();
             Execute("INSERT INTO SYSBEARB (BEARBEITER, PASSWORT, R_ACTIVE, R_ADMIN, R_" + rightsTable + ", RI_" + rightsTable + ", RST_" + rightsTable + ") " +
                     "VALUES (@p0, UPPER(MD5(LOWER(@p0))), 1, 0, 1, @p1, @p2)",
                     name, "Create,Modify,Change,Update,Delete,Manage,READ,ReadAll,ReadSingle", restrictions);

@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Web.Hosting;
+using DorviFen.Common.DTO.Candidate;
 using Xunit;
 
 namespace DorviFen.Tests
@@ -53,6 +54,14 @@ namespace DorviFen.Tests
         /// Calls with a token of the seeded administrator.
         /// </summary>
         public Api Admin { get; private set; }
+
+        /// <summary>
+        /// A candidate (first name Sam) made by the administrator; answers its id.
+        /// </summary>
+        public int NewCandidate(string lastname)
+        {
+            return Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Sam", Lastname = lastname });
+        }
 
         /// <summary>
         /// Calls with a token of another seeded user.
