@@ -491,14 +491,15 @@ namespace DorviFen.Server.BusinessLogic.Candidate
       // Check Candidate is Assigned/Offered to Position
       IPositionOfferCandidateBLL positionOfferCandidateBLL = new PositionOfferCandidateBLL();
       // A candidate that is offered to or assigned to any position cannot be deleted. Both checks
-      // throw the same exception code.
-      int positionOfferCandidateCount = positionOfferCandidateBLL.CountGetByCandidate(candidateId);
+      // throw the same exception code. Positions hold plain candidates only, so a SmartCV candidate
+      // is never offered or assigned.
+      int positionOfferCandidateCount = IsSmartCV ? 0 : positionOfferCandidateBLL.CountGetByCandidate(candidateId);
       if (positionOfferCandidateCount > 0)
       {
         throw new DorviFenAPIApplicationException((int)DorviFenExceptionCode.CandidateDeleteErrorIsAssigned, Messages.CandidateDeleteErrorIsAssignedMessage);
       }
       IPositionAssignedCandidateBLL positionAssignedCandidateBLL = new PositionAssignedCandidateBLL();
-      int positionAssignedCandidateCount = positionAssignedCandidateBLL.CountGetByCandidate(candidateId);
+      int positionAssignedCandidateCount = IsSmartCV ? 0 : positionAssignedCandidateBLL.CountGetByCandidate(candidateId);
       if (positionAssignedCandidateCount > 0)
       {
         throw new DorviFenAPIApplicationException((int)DorviFenExceptionCode.CandidateDeleteErrorIsAssigned, Messages.CandidateDeleteErrorIsAssignedMessage);
@@ -507,7 +508,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
       // Documents are deleted before the candidate row. If the later DAO delete fails, the
       // documents are already gone.
       IDocumentBLL documentBLL = new DocumentBLL();
-      documentBLL.DeleteAllByParent(DorviFenModule.Candidate, candidateId);
+      documentBLL.DeleteAllByParent(IsSmartCV ? DorviFenModule.SmartCV : DorviFenModule.Candidate, candidateId);
 
       // Delete Candidate
       ICandidateDAO dao = new CandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV, CurrentUserIdentity.Name);
