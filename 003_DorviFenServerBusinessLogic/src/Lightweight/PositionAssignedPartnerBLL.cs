@@ -76,11 +76,12 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
         /// <summary>
         /// Reads the mapped columns and the two key columns of one row
         /// </summary>
-        private PositionAssignedPartnerLDTO ConvertRecordToDTO(IDataReader reader)
+        protected override T ConvertRecordToDTO<T, U>(IDataReader dataReader)
         {
-            PositionAssignedPartnerLDTO dto = ConvertRecordToDTO<PositionAssignedPartnerLDTO, PositionAssignedPartnerLDTO.Identificator>(reader);
-            dto.Id.PositionId = (int)reader["NR"];
-            dto.Id.ClientId = (int)reader["KDNR"];
+            T dto = base.ConvertRecordToDTO<T, U>(dataReader);
+            PositionAssignedPartnerLDTO partner = dto as PositionAssignedPartnerLDTO;
+            partner.Id.PositionId = (int)dataReader["NR"];
+            partner.Id.ClientId = (int)dataReader["KDNR"];
             return dto;
         }
 
@@ -100,7 +101,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
 
             if (string.IsNullOrEmpty(unmappedPropertiesNames))
             {
-                return RemoveLastComma(result.ToString());
+                return RemoveLastComma(result);
             }
             else
             {
@@ -176,15 +177,12 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
             IPositionAssignedPartnerDAO dao =
                 new DataAccess.Lightweight.PositionAssignedPartnerDAO(
                     this.CurrentUserIdentity.DatabaseInformation.ToString(), this.CurrentUserIdentity.Name);
-            List<PositionAssignedPartnerLDTO> result = new List<PositionAssignedPartnerLDTO>();
+            List<PositionAssignedPartnerLDTO> result;
 
             using (IDataReader reader =
                 dao.GetAll(positionId, mappedSortField, pageNumber, pageSize))
             {
-                while (reader.Read())
-                {
-                    result.Add(ConvertRecordToDTO(reader));
-                }
+                result = ReadDTOList<PositionAssignedPartnerLDTO, PositionAssignedPartnerLDTO.Identificator>(reader);
             }
 
             CheckViewRightList<PositionAssignedPartnerLDTO, PositionAssignedPartnerLDTO.Identificator>(
@@ -211,14 +209,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
 
             using (IDataReader reader = dao.GetById(positionId, clientId))
             {
-                if (reader.Read())
-                {
-                    return ConvertRecordToDTO(reader);
-                }
-
-                PositionAssignedPartnerLDTO result = new PositionAssignedPartnerLDTO();
-                result.SetInvalidId();
-                return result;
+                return ReadDTO<PositionAssignedPartnerLDTO, PositionAssignedPartnerLDTO.Identificator>(reader);
             }
         }
 

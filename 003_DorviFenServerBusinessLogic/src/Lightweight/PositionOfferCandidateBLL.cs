@@ -72,11 +72,12 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
         /// <summary>
         /// Reads the mapped columns and the two key columns of one row
         /// </summary>
-        private PositionOfferCandidateLDTO ConvertRecordToDTO(IDataReader reader)
+        protected override T ConvertRecordToDTO<T, U>(IDataReader dataReader)
         {
-            PositionOfferCandidateLDTO dto = ConvertRecordToDTO<PositionOfferCandidateLDTO, PositionOfferCandidateLDTO.Identificator>(reader);
-            dto.Id.PositionOfferId = (int)reader["OFF_NO"];
-            dto.Id.CandidateId = (int)reader["OFF_MANR"];
+            T dto = base.ConvertRecordToDTO<T, U>(dataReader);
+            PositionOfferCandidateLDTO offerCandidate = dto as PositionOfferCandidateLDTO;
+            offerCandidate.Id.PositionOfferId = (int)dataReader["OFF_NO"];
+            offerCandidate.Id.CandidateId = (int)dataReader["OFF_MANR"];
             return dto;
         }
 
@@ -113,16 +114,10 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
             string sortColumn = MapPropertyToColumn(sortField);
 
             IPositionOfferCandidateDAO dao = new DataAccess.Lightweight.PositionOfferCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString());
-            List<PositionOfferCandidateLDTO> result = new List<PositionOfferCandidateLDTO>();
             using (IDataReader reader = dao.GetAll(positionOfferId, sortColumn, pageNumber, pageSize))
             {
-                while (reader.Read())
-                {
-                    result.Add(ConvertRecordToDTO(reader));
-                }
+                return ReadDTOList<PositionOfferCandidateLDTO, PositionOfferCandidateLDTO.Identificator>(reader);
             }
-
-            return result;
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
@@ -138,14 +133,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
             IPositionOfferCandidateDAO dao = new DataAccess.Lightweight.PositionOfferCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString());
             using (IDataReader reader = dao.GetById(positionOfferId, candidateId))
             {
-                if (reader.Read())
-                {
-                    return ConvertRecordToDTO(reader);
-                }
-
-                PositionOfferCandidateLDTO result = new PositionOfferCandidateLDTO();
-                result.SetInvalidId();
-                return result;
+                return ReadDTO<PositionOfferCandidateLDTO, PositionOfferCandidateLDTO.Identificator>(reader);
             }
         }
     }

@@ -79,7 +79,7 @@ namespace DorviFen.Server.BusinessLogic.Position
             return contactParams.ToArray();
         }
 
-        // The key columns are not in the map: each row's composite id is read here (as the Lightweight BLL does)
+        // The key columns are not in the map: each row's composite id is read here
         protected override T ConvertRecordToDTO<T, U>(IDataReader dataReader)
         {
             T dto = base.ConvertRecordToDTO<T, U>(dataReader);

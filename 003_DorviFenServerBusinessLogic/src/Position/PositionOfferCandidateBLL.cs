@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Security.Permissions;
@@ -46,39 +45,25 @@ namespace DorviFen.Server.BusinessLogic.Position
 
         #region Convert
 
-        private List<Object> ConvertDTOToCommonRecord(PositionOfferCandidateDTO dto)
+        private object[] ConvertDTOToRecord(PositionOfferCandidateDTO dto)
         {
-            List<Object> resultParams =
-                new List<object>
-                    {
-                        dto.Id.PositionOfferId
-                        ,dto.Id.CandidateId
-                        ,dto.Remarks
-                    };
-
-            return resultParams;
-        }
-
-        private object[] ConvertDTOToCreateRecord(PositionOfferCandidateDTO dto)
-        {
-            List<Object> resutParams = this.ConvertDTOToCommonRecord(dto);
-            return resutParams.ToArray();
-        }
-
-        private object[] ConvertDTOToUpdateRecord(PositionOfferCandidateDTO dto)
-        {
-            List<Object> contactParams = this.ConvertDTOToCommonRecord(dto);
-            return contactParams.ToArray();
+            return new object[]
+                {
+                    dto.Id.PositionOfferId
+                    ,dto.Id.CandidateId
+                    ,dto.Remarks
+                };
         }
 
         /// <summary>
         /// Reads the mapped columns and the two key columns of one row
         /// </summary>
-        private PositionOfferCandidateDTO ConvertRecordToDTO(IDataReader reader)
+        protected override T ConvertRecordToDTO<T, U>(IDataReader dataReader)
         {
-            PositionOfferCandidateDTO dto = ConvertRecordToDTO<PositionOfferCandidateDTO, PositionOfferCandidateDTO.Identificator>(reader);
-            dto.Id.PositionOfferId = (int)reader["OFF_NO"];
-            dto.Id.CandidateId = (int)reader["OFF_MANR"];
+            T dto = base.ConvertRecordToDTO<T, U>(dataReader);
+            PositionOfferCandidateDTO offerCandidate = dto as PositionOfferCandidateDTO;
+            offerCandidate.Id.PositionOfferId = (int)dataReader["OFF_NO"];
+            offerCandidate.Id.CandidateId = (int)dataReader["OFF_MANR"];
             return dto;
         }
 
@@ -98,7 +83,7 @@ namespace DorviFen.Server.BusinessLogic.Position
 
             if (string.IsNullOrEmpty(unmappedPropertiesNames))
             {
-                return RemoveLastComma(result.ToString());
+                return RemoveLastComma(result);
             }
             else
             {
@@ -120,7 +105,7 @@ namespace DorviFen.Server.BusinessLogic.Position
             IPositionOfferCandidateDAO dao =
                 new PositionOfferCandidateDAO(
                     this.CurrentUserIdentity.DatabaseInformation.ToString());
-            dao.Create(ConvertDTOToCreateRecord(dto));
+            dao.Create(ConvertDTOToRecord(dto));
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
@@ -133,7 +118,7 @@ namespace DorviFen.Server.BusinessLogic.Position
             IPositionOfferCandidateDAO dao =
                 new PositionOfferCandidateDAO(
                     this.CurrentUserIdentity.DatabaseInformation.ToString());
-            dao.Update(ConvertDTOToUpdateRecord(dto));
+            dao.Update(ConvertDTOToRecord(dto));
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
@@ -158,18 +143,11 @@ namespace DorviFen.Server.BusinessLogic.Position
             IPositionOfferCandidateDAO dao =
                 new PositionOfferCandidateDAO(
                     this.CurrentUserIdentity.DatabaseInformation.ToString());
-            List<PositionOfferCandidateDTO> result = new List<PositionOfferCandidateDTO>();
-
             using (IDataReader reader =
                 dao.GetAll(positionOfferId, mappedSortField, pageNumber, pageSize))
             {
-                while (reader.Read())
-                {
-                    result.Add(ConvertRecordToDTO(reader));
-                }
+                return ReadDTOList<PositionOfferCandidateDTO, PositionOfferCandidateDTO.Identificator>(reader);
             }
-
-            return result;
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
@@ -190,14 +168,7 @@ namespace DorviFen.Server.BusinessLogic.Position
 
             using (IDataReader reader = dao.GetById(positionOfferId, candidateId))
             {
-                if (reader.Read())
-                {
-                    return ConvertRecordToDTO(reader);
-                }
-
-                PositionOfferCandidateDTO result = new PositionOfferCandidateDTO();
-                result.SetInvalidId();
-                return result;
+                return ReadDTO<PositionOfferCandidateDTO, PositionOfferCandidateDTO.Identificator>(reader);
             }
         }
 
