@@ -26,11 +26,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 			m_connectionString = connectionString;
 		}
 
-		public string ConnectionString
-		{
-			get { return m_connectionString; }
-		}
-
 		/// <summary>
 		/// A stored procedure command without parameters; the caller adds them by name.
 		/// </summary>
