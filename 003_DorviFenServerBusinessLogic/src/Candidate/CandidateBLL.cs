@@ -642,6 +642,8 @@ namespace DorviFen.Server.BusinessLogic.Candidate
       string mappedWhereClause = ConvertWhereClause(whereClause);
       using (IDataReader dataReader = dao.Search(mappedWhereClause, mappedSortField, pageNumber, pageSize))
       {
+        // Read by an instance without the extended mapping: the extended reader builds the basic part
+        // first, and DVSEIT is text that it parses into ExperienceSince.
         result = new CandidateBLL(IsSmartCV).ReadExtendedCandidateList(dataReader);
       }
 
