@@ -1,5 +1,5 @@
 using System.Runtime.Serialization;
-using DorviFen.Common.DTO.Base;
+using DorviFen.Common.DTO.Position;
 
 namespace DorviFen.Common.DTO.Lightweight
 {
@@ -7,43 +7,8 @@ namespace DorviFen.Common.DTO.Lightweight
     /// A candidate of a position offer, with the candidate's name.
     /// </summary>
     [DataContract]
-    public class PositionOfferCandidateLDTO : DTOBase<PositionOfferCandidateLDTO.Identificator>
+    public class PositionOfferCandidateLDTO : PositionOfferCandidateDTO
     {
-        /// <summary>
-        /// Key of an offer candidate: the offer (OFF_NO) and the candidate (OFF_MANR).
-        /// </summary>
-        [DataContract]
-        public class Identificator
-        {
-            [DataMember]
-            public int PositionOfferId { get; set; }
-
-            [DataMember]
-            public int CandidateId { get; set; }
-        }
-
-        /// <summary>
-        /// Never null, also when the serializer made the object without running a constructor.
-        /// </summary>
-        public override Identificator Id
-        {
-            get { return base.Id ?? (base.Id = new Identificator()); }
-            set { base.Id = value; }
-        }
-
-        public override bool IsValidId
-        {
-            get { return Id.PositionOfferId > 0 && Id.CandidateId > 0; }
-        }
-
-        public override void SetInvalidId()
-        {
-            Id = new Identificator();
-        }
-
-        [DataMember]
-        public string Remarks { get; set; }
-
         [DataMember]
         public string CandidateTitle { get; set; }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using DorviFen.Common.DTO.Base;
+using DorviFen.Common.DTO.Position;
 
 namespace DorviFen.Common.DTO.Lightweight
 {
@@ -8,59 +8,8 @@ namespace DorviFen.Common.DTO.Lightweight
     /// An offer of a position with the data of the client it was sent to.
     /// </summary>
     [DataContract]
-    public class PositionOfferLDTO : DTOBase<int>
+    public class PositionOfferLDTO : PositionOfferDTO
     {
-        [DataMember]
-        public int PositionId { get; set; }
-
-        [DataMember]
-        public int? ClientId { get; set; }
-
-        [DataMember]
-        public string Title { get; set; }
-
-        [DataMember]
-        public int? Status { get; set; }
-
-        [DataMember]
-        public string Man { get; set; }
-
-        [DataMember]
-        public string Stage { get; set; }
-
-        [DataMember]
-        public DateTime? DateStart { get; set; }
-
-        [DataMember]
-        public DateTime? DateEnd { get; set; }
-
-        [DataMember]
-        public string Subject { get; set; }
-
-        [DataMember]
-        public string Message { get; set; }
-
-        [DataMember]
-        public string CandidateDescription { get; set; }
-
-        [DataMember]
-        public bool? Sent { get; set; }
-
-        [DataMember]
-        public DateTime? DateSent { get; set; }
-
-        [DataMember]
-        public string UserSent { get; set; }
-
-        [DataMember]
-        public string Attachment { get; set; }
-
-        [DataMember]
-        public string To { get; set; }
-
-        [DataMember]
-        public string CC { get; set; }
-
         [DataMember]
         public string ClientGroup { get; set; }
 
