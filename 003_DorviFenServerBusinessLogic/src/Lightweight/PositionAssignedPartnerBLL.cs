@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Security.Permissions;
-using DorviFen.Common.DTO.Enums;
 using DorviFen.Common.DTO.Exceptions;
 using DorviFen.Common.DTO.Lightweight;
 using DorviFen.Server.BusinessLogic.Base;
@@ -14,7 +12,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
 {
     /// <summary>
     /// Lightweight assigned partners: reads use the lightweight DAO, which adds the partner
-    /// client's data to each link; writes go to the position assigned partner DAO.
+    /// client's data to each link; writes go through the position assigned partner BLL.
     /// </summary>
     public class PositionAssignedPartnerBLL : BLLBase, IPositionAssignedPartnerBLL
     {
@@ -60,19 +58,6 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
 
         #region Convert
 
-        private object[] ConvertDTOToRecord(PositionAssignedPartnerLDTO dto)
-        {
-            return new object[]
-                {
-                    dto.Id.PositionId
-                    ,dto.Id.ClientId
-                    ,dto.User
-                    ,dto.Action
-                    ,dto.Rating
-                    ,dto.Remarks
-                };
-        }
-
         /// <summary>
         /// Reads the mapped columns and the two key columns of one row
         /// </summary>
@@ -116,56 +101,19 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public void Create(PositionAssignedPartnerLDTO dto)
         {
-            if (dto.IsValidId)
-            {
-                //create check rights
-                CheckFunctionalRightWithException(
-                    RightsTable,
-                    FunctionalRightsEnum.Create);
-
-                DataAccess.Position.Interface.IPositionAssignedPartnerDAO dao =
-                    new DataAccess.Position.PositionAssignedPartnerDAO(
-                        this.CurrentUserIdentity.DatabaseInformation.ToString());
-                dao.Create(ConvertDTOToRecord(dto));
-            }
+            new Position.PositionAssignedPartnerBLL().Create(dto);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public void Update(PositionAssignedPartnerLDTO dto)
         {
-            if (dto.IsValidId)
-            {
-                //check exists
-                CheckDataRightById(RightsTable,
-                    dto.Id.PositionId, DataRightsEnum.Update, null);
-                CheckFunctionalRightWithException(
-                    RightsTable,
-                    FunctionalRightsEnum.Update);
-                CheckFunctionalRightWithException(
-                    RightsTable,
-                    FunctionalRightsEnum.Manage);
-
-                DataAccess.Position.Interface.IPositionAssignedPartnerDAO dao =
-                    new DataAccess.Position.PositionAssignedPartnerDAO(
-                        this.CurrentUserIdentity.DatabaseInformation.ToString());
-                dao.Update(ConvertDTOToRecord(dto));
-            }
+            new Position.PositionAssignedPartnerBLL().Update(dto);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public void Delete(int partnerId, int clientId)
         {
-            CheckDataRightById(RightsTable,
-                partnerId, DataRightsEnum.Delete, null);
-
-            CheckFunctionalRightWithException(
-                RightsTable,
-                FunctionalRightsEnum.Delete);
-
-            DataAccess.Position.Interface.IPositionAssignedPartnerDAO dao =
-                new DataAccess.Position.PositionAssignedPartnerDAO(
-                    this.CurrentUserIdentity.DatabaseInformation.ToString());
-            dao.Delete(partnerId, clientId);
+            new Position.PositionAssignedPartnerBLL().Delete(partnerId, clientId);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]

@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Security.Permissions;
-using DorviFen.Common.DTO.Enums;
 using DorviFen.Common.DTO.Helper;
 using DorviFen.Common.DTO.Lightweight;
 using DorviFen.Server.BusinessLogic.Base;
@@ -13,7 +11,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
 {
     /// <summary>
     /// Lightweight offers: reads use the lightweight DAO, which adds the client's data to each
-    /// offer; writes go to the position offer DAO.
+    /// offer; writes go through the position offer BLL.
     /// </summary>
     public class PositionOfferBLL : BLLBase, IPositionOfferBLL
     {
@@ -46,45 +44,6 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
             m_mapDictionaries.Add(ClientPropertyToColumnMapping);
         }
 
-        private List<object> ConvertDTOToCommonRecord(PositionOfferLDTO dto)
-        {
-			List<object> record = new List<object>	{
-			                                        	dto.PositionId,
-														dto.ClientId,
-														dto.Title,
-														dto.Status,
-														dto.Man,
-														dto.Stage,
-														dto.DateStart,
-														dto.DateEnd,
-														dto.Subject,
-														dto.Message,
-														dto.CandidateDescription,
-														dto.Sent,
-														dto.DateSent,
-														dto.UserSent,
-														dto.Attachment,
-														dto.To,
-														dto.CC
-			                                        };
-
-            return record;
-        }
-
-        private object[] ConvertDTOToCreateRecord(PositionOfferLDTO dto)
-        {
-            List<object> record = ConvertDTOToCommonRecord(dto);
-
-            return record.ToArray();
-        }
-
-        private object[] ConvertDTOToUpdateRecord(PositionOfferLDTO dto)
-        {
-            List<object> record = ConvertDTOToCommonRecord(dto);
-            record.Insert(0, dto.Id);
-            return record.ToArray();
-        }
-
         private void StripMessages(List<PositionOfferLDTO> list)
         {
 			foreach(PositionOfferLDTO dto in list)
@@ -96,38 +55,19 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public int Create(PositionOfferLDTO dto)
         {
-            CheckFunctionalRightWithException(RightsTable,FunctionalRightsEnum.Create);
-
-            DataAccess.Position.Interface.IPositionOfferDAO dao = new DataAccess.Position.PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(),CurrentUserIdentity.Name);
-            object result = dao.Create(ConvertDTOToCreateRecord(dto));
-
-            int id = (result is DBNull) ? -1 : Convert.ToInt32(result);
-            return id;
+            return new Position.PositionOfferBLL().Create(dto);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public void Update(PositionOfferLDTO dto)
         {
-            PositionOfferLDTO stored = GetById(dto.Id);
-
-            if (stored != null && stored.PositionId != dto.PositionId)
-                CheckDataRightById(RightsTable, stored.PositionId,DataRightsEnum.Update);
-            CheckDataRightById(RightsTable, dto.PositionId,DataRightsEnum.Update);
-            CheckFunctionalRightWithException(RightsTable,FunctionalRightsEnum.Update);
-
-            DataAccess.Position.Interface.IPositionOfferDAO dao = new DataAccess.Position.PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(),CurrentUserIdentity.Name);
-            dao.Update(ConvertDTOToUpdateRecord(dto));
+            new Position.PositionOfferBLL().Update(dto);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public void Delete(int positionOfferId)
         {
-            PositionOfferLDTO dto = GetById(positionOfferId);
-            CheckDataRightById(RightsTable, dto.PositionId,DataRightsEnum.Delete);
-            CheckFunctionalRightWithException(RightsTable,FunctionalRightsEnum.Delete);
-
-            DataAccess.Position.Interface.IPositionOfferDAO dao = new DataAccess.Position.PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(),CurrentUserIdentity.Name);
-            dao.Delete(positionOfferId);
+            new Position.PositionOfferBLL().Delete(positionOfferId);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]

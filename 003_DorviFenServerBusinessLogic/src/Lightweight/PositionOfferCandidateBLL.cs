@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Security.Permissions;
-using DorviFen.Common.DTO.Enums;
 using DorviFen.Common.DTO.Exceptions;
 using DorviFen.Common.DTO.Lightweight;
 using DorviFen.Server.BusinessLogic.Base;
@@ -14,12 +12,10 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
 {
     /// <summary>
     /// Lightweight offer candidates: reads use the lightweight DAO, which adds the candidate's
-    /// name to each link; writes go to the position offer candidate DAO.
+    /// name to each link; writes go through the position offer candidate BLL.
     /// </summary>
     public class PositionOfferCandidateBLL : BLLBase, IPositionOfferCandidateBLL
     {
-        private static readonly string RightsTable = "ANFRAGEN";
-
         /// <summary>
         /// PropertyToColumn Mapping contains the candidate fields the lightweight DAO adds.
         /// </summary>
@@ -59,16 +55,6 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
             }
         }
 
-        private object[] ConvertDTOToRecord(PositionOfferCandidateLDTO dto)
-        {
-            return new object[]
-                {
-                    dto.Id.PositionOfferId,
-                    dto.Id.CandidateId,
-                    dto.Remarks
-                };
-        }
-
         /// <summary>
         /// Reads the mapped columns and the two key columns of one row
         /// </summary>
@@ -84,28 +70,19 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public void Create(PositionOfferCandidateLDTO dto)
         {
-            CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Create);
-
-            DataAccess.Position.Interface.IPositionOfferCandidateDAO dao = new DataAccess.Position.PositionOfferCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString());
-            dao.Create(ConvertDTOToRecord(dto));
+            new Position.PositionOfferCandidateBLL().Create(dto);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public void Update(PositionOfferCandidateLDTO dto)
         {
-            CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Update);
-
-            DataAccess.Position.Interface.IPositionOfferCandidateDAO dao = new DataAccess.Position.PositionOfferCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString());
-            dao.Update(ConvertDTOToRecord(dto));
+            new Position.PositionOfferCandidateBLL().Update(dto);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public void Delete(int positionOfferId, int candidateId)
         {
-            CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Delete);
-
-            DataAccess.Position.Interface.IPositionOfferCandidateDAO dao = new DataAccess.Position.PositionOfferCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString());
-            dao.Delete(positionOfferId, candidateId);
+            new Position.PositionOfferCandidateBLL().Delete(positionOfferId, candidateId);
         }
 
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
