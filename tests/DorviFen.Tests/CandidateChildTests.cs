@@ -112,8 +112,8 @@ namespace DorviFen.Tests
         public void Photo()
         {
             int candidateId = m_site.NewCandidate(TestData.Unique());
-            m_site.Admin.Post<object>("Candidate/Photo", new CandidatePhotoDTO { Id = candidateId, Photo = new byte[] { 1, 2, 3 } });
-            Assert.Equal(new byte[] { 1, 2, 3 }, m_site.Admin.Get<CandidatePhotoDTO>("Candidate/Photo/" + candidateId).Photo);
+            m_site.Admin.Post<object>("Candidate/Photo", new CandidatePhotoDTO { Id = candidateId, Photo = new byte[] { 0x89, 0, 0x5C, 0x27, 0 } });
+            Assert.Equal(new byte[] { 0x89, 0, 0x5C, 0x27, 0 }, m_site.Admin.Get<CandidatePhotoDTO>("Candidate/Photo/" + candidateId).Photo);
             m_site.Admin.Put<object>("Candidate/Photo/" + candidateId, new CandidatePhotoDTO { Id = candidateId, Photo = new byte[] { 4, 5 } });
             Assert.Equal(new byte[] { 4, 5 }, m_site.Admin.Get<CandidatePhotoDTO>("Candidate/Photo/" + candidateId).Photo);
             m_site.Admin.Delete("Candidate/Photo/" + candidateId);
@@ -165,13 +165,14 @@ namespace DorviFen.Tests
             Assert.Equal(3, auto.Type);
             Assert.True(auto.Filter1.Contains("Cobol"), auto.Filter1);
 
-            int id = m_site.Admin.Post<int>("Candidate/Filter", new CandidateFilterDTO { PositionId = positionId, Type = 1, Name = "mine", User = "ADMIN", Date = DateTime.Today });
+            int id = m_site.Admin.Post<int>("Candidate/Filter", new CandidateFilterDTO { PositionId = positionId, Type = 1, Name = "mine", User = "ADMIN", Profession = "Engineer", Date = DateTime.Today });
             CandidateFilterDTO filter = m_site.Admin.Get<CandidateFilterDTO>("Candidate/Filter/id=" + id);
             Assert.Equal("mine", filter.Name);
+            Assert.Equal("Engineer", filter.Profession);
             filter.Filter3 = "<F/>";
             m_site.Admin.Put<object>("Candidate/Filter/" + id, filter);
             Assert.Equal("<F/>", m_site.Admin.Get<CandidateFilterDTO>("Candidate/Filter/id=" + id).Filter3);
-            Assert.True(m_site.Admin.Get<List<CandidateFilterDTO>>("Candidate/Filter?sortField=Id DESC&pageNumber=1&pageSize=500").Any(f => f.Id == id));
+            Assert.True(m_site.Admin.Get<List<CandidateFilterDTO>>("Candidate/Filter?sortField=Profession DESC&pageNumber=1&pageSize=500").Any(f => f.Id == id));
             Assert.True(m_site.Admin.Get<int>("Candidate/Filter/count") >= 2);
             m_site.Admin.Delete("Candidate/Filter/" + id);
             Assert.Equal(-1, m_site.Admin.Get<CandidateFilterDTO>("Candidate/Filter/id=" + id).Id);

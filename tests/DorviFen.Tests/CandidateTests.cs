@@ -26,13 +26,14 @@ namespace DorviFen.Tests
             string name = TestData.Unique();
             int id = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO
             {
-                Firstname = "Grace", Lastname = name, City = "Arlington", Remarks = "first", Freelancer = true,
+                Firstname = "Grace", Lastname = name, City = "Arlington", StreetTwo = "Hof 3\\links", Remarks = "first", Freelancer = true,
                 HourlyPriceFrom = 95.5m, DateOfBirth = new DateTime(1906, 12, 9), ExperienceSince = 1944
             });
 
             CandidateExtendedDTO candidate = m_site.Admin.Get<CandidateExtendedDTO>("Candidate/" + id);
             Assert.Equal(name, candidate.Lastname);
             Assert.Equal("first", candidate.Remarks);
+            Assert.Equal("Hof 3\\links", candidate.StreetTwo);
             Assert.True(candidate.Freelancer);
             Assert.Equal(95.5m, candidate.HourlyPriceFrom);
             Assert.Equal(new DateTime(1906, 12, 9), candidate.DateOfBirth);

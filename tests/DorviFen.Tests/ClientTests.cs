@@ -298,6 +298,7 @@ namespace DorviFen.Tests
 
             Assert.Equal(HttpStatusCode.BadRequest, response.Status);
             Assert.Equal((int)errorCode, response.Fault.ErrorCode);
+            if (child != "client") Assert.Contains(child, response.Fault.Message);
             Assert.Equal(parent, m_site.Admin.Get<CorporateGroupDTO>("Client/CorporateGroup/" + parent).Id);
         }
 

@@ -9,7 +9,7 @@ namespace DorviFen.Tests
     /// </summary>
     public static class TestData
     {
-        private const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=dbo;User ID=dorvifen;Password=dorvifen";
+        private const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=dbo;User ID=dorvifen;Password=dorvifen;NoBackslashEscapes=true";
 
         /// <summary>
         /// A tag that makes the names of a test's records its own.

@@ -29,6 +29,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
             { "Filter1", "FILTER1" },
             { "Filter2", "FILTER2" },
             { "Filter3", "FILTER3" },
+            { "Profession", "PROF" },
             { "Date", "DT" },
             { "LZ", "LZ" }
         };

@@ -92,7 +92,7 @@ namespace DorviFen.Server.BusinessLogic.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to You can not delete this group since there exists client groups that have this group as parent. Please move all the child groups manually to another parent group..
+        ///   Looks up a localized string similar to You can not delete this group since there exists {0} that have this group as parent. Please move all the child {0} manually to another parent group..
         /// </summary>
         internal static string ClientGroupDeleteErrorChildExistsMessageFormat {
             get {

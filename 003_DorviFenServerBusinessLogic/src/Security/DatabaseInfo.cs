@@ -43,7 +43,7 @@ namespace DorviFen.Server.BusinessLogic.Security
 
 		/// <summary>
 		/// Gets the connection string of the database (appSettings DatabaseServer, DatabasePort,
-		/// DatabaseUser and DatabasePassword).
+		/// DatabaseUser and DatabasePassword; backslashes in values are not escaped).
 		/// </summary>
 		public override string ToString()
 		{
@@ -53,6 +53,8 @@ namespace DorviFen.Server.BusinessLogic.Security
 			builder["Database"] = m_database;
 			builder["User ID"] = GetSetting("DatabaseUser", "dorvifen");
 			builder["Password"] = GetSetting("DatabasePassword", "dorvifen");
+			// The server runs with NO_BACKSLASH_ESCAPES, as SQL Server treats backslashes: values are sent unescaped.
+			builder["NoBackslashEscapes"] = "true";
 			return builder.ConnectionString;
 		}
 
