@@ -1,15 +1,23 @@
 namespace DorviFen.Common.Converters
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.IO.Compression;
     using System.Text;
+    using System.Text.RegularExpressions;
     using System.Xml;
     using DorviFen.Common.Converters.Resources;
     using DorviFen.Common.DTO.Universal;
+    using HtmlAgilityPack;
+    using RtfPipe;
+    using UglyToad.PdfPig;
+    using UglyToad.PdfPig.Content;
+    using UglyToad.PdfPig.DocumentLayoutAnalysis.TextExtractor;
 
     /// <summary>
-    /// Extracts the plain text of a document: plain text files and Word documents (.docx).
+    /// Extracts the plain text of a document: plain text files, Word documents (.docx), PDF, HTML and RTF.
+    /// Lines end with "\r\n".
     /// </summary>
     public class FileExtractor
     {
@@ -17,6 +25,14 @@ namespace DorviFen.Common.Converters
         /// The WordprocessingML namespace of the .docx body.
         /// </summary>
         private const string WordNamespace = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
+
+        /// <summary>
+        /// The HTML elements whose end ends a line of the text.
+        /// </summary>
+        private static readonly HashSet<string> HtmlLineElements = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "br", "p", "div", "li", "tr", "h1", "h2", "h3", "h4", "h5", "h6", "title", "address", "blockquote", "pre", "dt", "dd", "table", "ul", "ol"
+        };
 
         /// <summary>
         /// Extracts the text of the specified file.
@@ -33,13 +49,41 @@ namespace DorviFen.Common.Converters
             {
                 using (var reader = new StreamReader(new MemoryStream(content), Encoding.UTF8, true))
                 {
-                    return reader.ReadToEnd();
+                    return EndLines(reader.ReadToEnd());
                 }
             }
 
             if (extension == ".docx")
             {
                 return this.ExtractWordText(content);
+            }
+
+            if (extension == ".pdf")
+            {
+                var text = new StringBuilder();
+                using (PdfDocument document = PdfDocument.Open(content))
+                {
+                    foreach (Page page in document.GetPages())
+                    {
+                        text.Append(EndLines(ContentOrderTextExtractor.GetText(page))).Append("\r\n");
+                    }
+                }
+
+                return text.ToString();
+            }
+
+            if (extension == ".html" || extension == ".htm")
+            {
+                var document = new HtmlDocument();
+                document.Load(new MemoryStream(content), true);
+                return ExtractHtmlText(document);
+            }
+
+            if (extension == ".rtf")
+            {
+                var document = new HtmlDocument();
+                document.LoadHtml(Rtf.ToHtml(new MemoryStream(content)));
+                return ExtractHtmlText(document);
             }
 
             throw new NotSupportedException(Messages.SIPDocExtractionFailedMessage);
@@ -72,7 +116,8 @@ namespace DorviFen.Common.Converters
 
                         if (reader.NodeType == XmlNodeType.Element && reader.LocalName == "t")
                         {
-                            text.Append(reader.ReadElementContentAsString());
+                            // ReadString stops on the end tag, so that the loop's Read() reaches the node after it.
+                            text.Append(reader.ReadString());
                         }
                         else if (reader.NodeType == XmlNodeType.Element && reader.LocalName == "tab")
                         {
@@ -87,6 +132,57 @@ namespace DorviFen.Common.Converters
             }
 
             return text.ToString();
+        }
+
+        /// <summary>
+        /// Ends every line of the text with "\r\n" instead of a lone "\n".
+        /// </summary>
+        /// <param name="text">The text.</param>
+        /// <returns>The text with "\r\n" line ends.</returns>
+        private static string EndLines(string text)
+        {
+            return Regex.Replace(text, "\r?\n", "\r\n");
+        }
+
+        /// <summary>
+        /// The text of an HTML document: white space as the browser shows it, the end of a block element ends a line.
+        /// </summary>
+        /// <param name="document">The HTML document.</param>
+        /// <returns>The text of the document.</returns>
+        private static string ExtractHtmlText(HtmlDocument document)
+        {
+            var text = new StringBuilder();
+            AppendHtmlText(document.DocumentNode, text);
+            return EndLines(Regex.Replace(text.ToString(), " *\n *", "\n").Trim('\n', ' '));
+        }
+
+        /// <summary>
+        /// Appends the text of the node and its children; a script or style element has none.
+        /// </summary>
+        /// <param name="node">The node.</param>
+        /// <param name="text">The text so far.</param>
+        private static void AppendHtmlText(HtmlNode node, StringBuilder text)
+        {
+            if (node.NodeType == HtmlNodeType.Text)
+            {
+                text.Append(Regex.Replace(HtmlEntity.DeEntitize(((HtmlTextNode)node).Text), "\\s+", " "));
+                return;
+            }
+
+            if (node.Name == "script" || node.Name == "style")
+            {
+                return;
+            }
+
+            foreach (HtmlNode child in node.ChildNodes)
+            {
+                AppendHtmlText(child, text);
+            }
+
+            if (HtmlLineElements.Contains(node.Name))
+            {
+                text.Append('\n');
+            }
         }
     }
 }

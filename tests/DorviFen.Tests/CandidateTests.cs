@@ -92,13 +92,22 @@ namespace DorviFen.Tests
         [Fact]
         public void CandidateParsedFromFile()
         {
-            string cv = "Dr. John Smith\r\n42 Main Street\r\nSpringfield, IL 62701\r\nPhone: +1 217 555 0100\r\njohn.smith@example.com\r\n\r\nExperience: ten years of C#.";
-            CandidateDTO candidate = m_site.Admin.Post<CandidateDTO>("Candidate/ParsedFromFile/US",
-                new DocumentDTO { Module = DorviFenModule.Candidate, FileName = "cv.txt", File = Encoding.UTF8.GetBytes(cv) });
-            Assert.Equal("John", candidate.Firstname);
-            Assert.Equal("Smith", candidate.Lastname);
-            Assert.Equal("john.smith@example.com", candidate.EmailOne);
-            Assert.Equal("Springfield", candidate.City);
+            // Lines of the .txt end in "\n" alone; the mobile number stands across the 150th character of the text.
+            string[] cv = { "Dr. John Smith", "42 Main Street", "Springfield, IL 62701", "john.smith@example.com", "Phone: +1 217 555 0100",
+                            "Experience: ten years of C# and SQL.", "Mobile: +1 217 555 0199" };
+            foreach (string fileName in new[] { "cv.txt", "cv.pdf" })
+            {
+                CandidateDTO candidate = m_site.Admin.Post<CandidateDTO>("Candidate/ParsedFromFile/US",
+                    new DocumentDTO { Module = DorviFenModule.Candidate, FileName = fileName, File = TestFiles.Make(fileName, cv) });
+                Assert.Equal("John", candidate.Firstname);
+                Assert.Equal("Smith", candidate.Lastname);
+                Assert.Equal("42 Main Street", candidate.StreetOne);
+                Assert.Equal("Springfield", candidate.City);
+                Assert.Equal("62701", candidate.Zip);
+                Assert.Equal("john.smith@example.com", candidate.EmailOne);
+                Assert.Equal("+1 (217) 5550100", candidate.TelPrivate);
+                Assert.Equal("+1 (217) 5550199", candidate.TelCell);
+            }
         }
 
         [Theory]

@@ -146,8 +146,11 @@ namespace DorviFen.Tests
         [Fact]
         public void PlainTextOfASentDocument()
         {
-            var document = new DocumentDTO { FileName = "note.txt", File = Encoding.UTF8.GetBytes("Start on Monday") };
-            Assert.Equal("Start on Monday", Admin.Post<string>("Common/Document/PlainText", document));
+            foreach (string fileName in new[] { "note.txt", "note.docx", "note.pdf", "note.html", "note.rtf" })
+            {
+                var document = new DocumentDTO { FileName = fileName, File = TestFiles.Make(fileName, "Start on Monday", "End on Friday") };
+                Assert.Equal("Start on Monday\r\nEnd on Friday", Admin.Post<string>("Common/Document/PlainText", document).TrimEnd());
+            }
         }
 
         [Fact]

@@ -51,25 +51,28 @@ namespace DorviFen.Tests
         [Fact]
         public void ConvertsADocumentToACandidate()
         {
-            var document = new DocumentDTO { Module = DorviFenModule.Candidate, FileName = "cv.txt",
-                File = Encoding.UTF8.GetBytes("Mr. Dennis Ritchie\r\n600 Mountain Avenue\r\nMurray Hill, NJ 07974\r\ndmr@example.com\r\nPhone: +1 908 582 3000") };
-            using (var writer = new StreamWriter(PathOf("in.xml")))
+            foreach (string fileName in new[] { "cv.txt", "cv.pdf" })
             {
-                new XmlSerializer(typeof(DocumentDTO)).Serialize(writer, document);
-            }
+                var document = new DocumentDTO { Module = DorviFenModule.Candidate, FileName = fileName,
+                    File = TestFiles.Make(fileName, "Mr. Dennis Ritchie", "600 Mountain Avenue", "Murray Hill, NJ 07974", "dmr@example.com", "Phone: +1 908 582 3000") };
+                using (var writer = new StreamWriter(PathOf("in.xml")))
+                {
+                    new XmlSerializer(typeof(DocumentDTO)).Serialize(writer, document);
+                }
 
-            string output;
-            Assert.Equal(0, Convert(PathOf("in.xml") + " " + PathOf("out.xml") + " US", out output));
-            CandidateDTO candidate;
-            using (var reader = new StreamReader(PathOf("out.xml")))
-            {
-                candidate = (CandidateDTO)new XmlSerializer(typeof(CandidateDTO)).Deserialize(reader);
+                string output;
+                Assert.Equal(0, Convert(PathOf("in.xml") + " " + PathOf("out.xml") + " US", out output));
+                CandidateDTO candidate;
+                using (var reader = new StreamReader(PathOf("out.xml")))
+                {
+                    candidate = (CandidateDTO)new XmlSerializer(typeof(CandidateDTO)).Deserialize(reader);
+                }
+                Assert.Equal("Dennis", candidate.Firstname);
+                Assert.Equal("Ritchie", candidate.Lastname);
+                Assert.Equal("Murray Hill", candidate.City);
+                Assert.Equal("07974", candidate.Zip);
+                Assert.Equal("dmr@example.com", candidate.EmailOne);
             }
-            Assert.Equal("Dennis", candidate.Firstname);
-            Assert.Equal("Ritchie", candidate.Lastname);
-            Assert.Equal("Murray Hill", candidate.City);
-            Assert.Equal("07974", candidate.Zip);
-            Assert.Equal("dmr@example.com", candidate.EmailOne);
         }
 
         [Fact]
