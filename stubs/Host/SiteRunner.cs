@@ -66,6 +66,7 @@ namespace DorviFen.Host
 				}
 			}
 			host.Description.Behaviors.Add(new AuthorizationBehavior());
+			host.Description.Behaviors.Add(new RequestEncodingBehavior());
 
 			host.Open();
 			m_hosts.Add(host);
