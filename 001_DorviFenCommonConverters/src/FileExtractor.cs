@@ -31,7 +31,7 @@ namespace DorviFen.Common.Converters
         /// </summary>
         private static readonly HashSet<string> HtmlLineElements = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
-            "br", "p", "div", "li", "tr", "h1", "h2", "h3", "h4", "h5", "h6", "title", "address", "blockquote", "pre", "dt", "dd", "table", "ul", "ol"
+            "br", "p", "div", "li", "tr", "h1", "h2", "h3", "h4", "h5", "h6", "address", "blockquote", "pre", "dt", "dd", "table", "ul", "ol"
         };
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace DorviFen.Common.Converters
         }
 
         /// <summary>
-        /// Appends the text of the node and its children; a script or style element has none.
+        /// Appends the text of the node and its children; the head, a script or a style element shows none.
         /// </summary>
         /// <param name="node">The node.</param>
         /// <param name="text">The text so far.</param>
@@ -169,7 +169,7 @@ namespace DorviFen.Common.Converters
                 return;
             }
 
-            if (node.Name == "script" || node.Name == "style")
+            if (node.Name == "head" || node.Name == "script" || node.Name == "style")
             {
                 return;
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Text;
 using System.Xml.Serialization;
 using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Enums;

@@ -26,7 +26,7 @@ namespace DorviFen.Tests
                     // Each line after a break in one run: the text of a run goes on after its <w:br/>.
                     return Docx("<w:p><w:r><w:t>" + string.Join("</w:t><w:br/><w:t>", lines) + "</w:t></w:r></w:p>");
                 case ".html":
-                    return Encoding.UTF8.GetBytes("<html><head><style>p { color: red; }</style></head><body><p>" +
+                    return Encoding.UTF8.GetBytes("<html><head><title>CV</title><style>p { color: red; }</style></head><body><p>" +
                         string.Join("</p>\n  <div>", lines) + "</div></body></html>");
                 case ".rtf":
                     return Encoding.ASCII.GetBytes(@"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0\fs24 " + string.Join(@"\par ", lines) + @"\par}");
