@@ -114,6 +114,7 @@ namespace DorviFen.Tests
         [InlineData("Nickname = 'x'", 4001)]
         [InlineData("Lastname = 'x'; DELETE FROM MA", 4002)]
         [InlineData("Id = 1--", 4002)]
+        [InlineData("Remarks LIKE '*please call back after the meeting on Monday", 4002)]
         [InlineData("Lastname LIKE '50%'", 1001)]
         public void WrongWhereClauseIsRefused(string where, int errorCode)
         {

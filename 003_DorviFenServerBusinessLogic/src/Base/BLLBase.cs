@@ -258,7 +258,7 @@ namespace DorviFen.Server.BusinessLogic.Base
             }
         }
 
-        public static readonly string WherePattern = @"^((?<openparentheses>\(+)?\s*((?<tablename>\w+)\.)?(?<columnname>\w+)\s*(?<operator>=|<|<=|>=|>|<>|LIKE|IS NOT|IS|IN)\s*(?<value>'(?:[^\\']*|\\.)*'|(\w|-)+|\((\d|,|\s)+\))\s*(?<closeparentheses>\)+)?\s*((?<logicaloperator>AND|OR)\s*)?)+$";
+        public static readonly string WherePattern = @"^((?<openparentheses>\(+)?\s*((?<tablename>\w+)\.)?(?<columnname>\w+)\s*(?<operator>=|<|<=|>=|>|<>|LIKE|IS NOT|IS|IN)\s*(?<value>'(?:[^\\']|\\.)*'|(\w|-)+|\((\d|,|\s)+\))\s*(?<closeparentheses>\)+)?\s*((?<logicaloperator>AND|OR)\s*)?)+$";
 
         public static readonly string WhereGroupPattern = @"(?<openparentheses>\(+)?\s*((?<tablename>\w+)\.)?(?<columnname>\w+)\s*(?<operator>=|<|<=|>=|>|<>|LIKE|IS NOT|IS|IN)\s*(?<value>'(?:[^\\']*|\\.)*'|(\w|-)+|\((\d|,|\s)+\))\s*(?<closeparentheses>\)+)?\s*(?<logicaloperator>AND|OR)?";
 
@@ -532,7 +532,7 @@ namespace DorviFen.Server.BusinessLogic.Base
         protected void CheckViewRightList<T,U>(string dataRightsTable, ref List<T> list, Func<T, int?> getOwnerId)
             where T : DTOBase<U>, new()
         {
-            string ownedUser = string.Empty;
+            string ownedUser = ",";
             var typedescription = DataRightsEnum.View.ToDescription();
 
             IDataRights dataRights = new DataRights(CurrentUserIdentity.DatabaseInformation.ToString());
@@ -548,11 +548,11 @@ namespace DorviFen.Server.BusinessLogic.Base
                 if (string.IsNullOrEmpty(userIdToCheck))
                     continue;
 
-                if (ownedUser.Contains(userIdToCheck + "-1,"))
+                if (ownedUser.Contains("," + userIdToCheck + "-1,"))
                 {
                     continue;
                 }
-                else if (ownedUser.Contains(userIdToCheck + "-0,"))
+                else if (ownedUser.Contains("," + userIdToCheck + "-0,"))
                 {
                     foreach (Dictionary<string, string> dictionary in m_mapDictionaries)
                     {
