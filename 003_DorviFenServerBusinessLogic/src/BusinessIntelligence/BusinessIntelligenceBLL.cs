@@ -289,6 +289,7 @@ namespace DorviFen.Server.BusinessLogic.BusinessIntelligence
 
             var result = new List<LeadReportRowDTO>();
 
+            using (reader)
             while (reader.Read())
             {
                 var leadReportRow = new LeadReportRowDTO();
@@ -318,6 +319,7 @@ namespace DorviFen.Server.BusinessLogic.BusinessIntelligence
 
             var result = new List<BusinessOpportunityContactsDTO>();
 
+            using (reader)
             while (reader.Read())
             {
                 var dto = new BusinessOpportunityContactsDTO
