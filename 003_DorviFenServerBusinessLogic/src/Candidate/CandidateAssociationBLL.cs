@@ -133,8 +133,9 @@ namespace DorviFen.Server.BusinessLogic.Candidate
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public int Create(CandidateAssociationDTO association)
         {
-            // Only the functional right is checked here; no data right on the candidate is checked
-            // before the insert.
+            // Both the data right on the candidate and the functional right must pass before
+            // the insert.
+            CheckDataRightById(RightsTable, association.CandidateId, DataRightsEnum.Update, null);
             CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Update);
 
             ICandidateAssociationDAO dao = new CandidateAssociationDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV);
@@ -163,9 +164,8 @@ namespace DorviFen.Server.BusinessLogic.Candidate
             // GetById also runs its own view check.
             CandidateAssociationDTO association = GetById(associationId);
 
-            // The data right checked here is View, not Delete; Delete is demanded only as a
-            // functional right.
-            CheckDataRightById(RightsTable, association.CandidateId, DataRightsEnum.View, null);
+            // The Delete right is demanded on the candidate's data and as a functional right.
+            CheckDataRightById(RightsTable, association.CandidateId, DataRightsEnum.Delete, null);
             CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Delete);
 
             ICandidateAssociationDAO dao = new CandidateAssociationDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV);
