@@ -193,5 +193,28 @@ namespace DorviFen.Tests
             Assert.Equal(HttpStatusCode.BadRequest, response.Status);
             Assert.Equal(4001, response.Fault.ErrorCode);
         }
+
+        // Rule: a user who may view but not edit or delete another owner's candidate deletes none of its children.
+        [Fact]
+        public void ChildOfAnotherOwnersCandidateIsNotDeletedByAViewer()
+        {
+            string name = TestData.RestrictedUser("MITARBEITER", "Edit,Delete");
+            Api viewer = m_site.As(name, name.ToLowerInvariant());
+            int candidateId = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Sam", Lastname = TestData.Unique(), User = "ADMIN" });
+            var children = new Dictionary<string, object>
+            {
+                { "Candidate/Certificate", new CandidateCertificateDTO { CandidateId = candidateId, Name = "OBE" } },
+                { "Candidate/Association", new CandidateAssociationDTO { CandidateId = candidateId, AssociationName = "Royal Society" } },
+                { "Candidate/Publication", new CandidatePublicationDTO { CandidateId = candidateId, Subject = "Computable Numbers" } },
+            };
+            foreach (KeyValuePair<string, object> child in children)
+            {
+                int id = m_site.Admin.Post<int>(child.Key, child.Value);
+                Response response = viewer.Send("DELETE", child.Key + "/" + id, null);
+                Assert.Equal(HttpStatusCode.Unauthorized, response.Status);
+                Assert.Equal(3004, response.Fault.ErrorCode);
+                Assert.Equal(1, m_site.Admin.Get<int>(child.Key + "/count?candidateId=" + candidateId));
+            }
+        }
     }
 }

@@ -101,6 +101,8 @@ namespace DorviFen.Server.BusinessLogic.Candidate
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public void Update(CandidateCertificateDTO candidateCertificate)
         {
+            CandidateCertificateDTO storedCertificateDTO = GetById(candidateCertificate.Id);
+            CheckDataRightById(RightsTable, storedCertificateDTO.CandidateId, DataRightsEnum.Modify);
             CheckDataRightById(RightsTable, candidateCertificate.CandidateId, DataRightsEnum.Modify);
             CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Modify);
 
@@ -112,7 +114,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
         public void Delete(int candidateCertificateId)
         {
             CandidateCertificateDTO candidateCertificateDTO = GetById(candidateCertificateId);
-            CheckDataRightById(RightsTable, candidateCertificateDTO.CandidateId, DataRightsEnum.ReadOnly);
+            CheckDataRightById(RightsTable, candidateCertificateDTO.CandidateId, DataRightsEnum.Delete);
             CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Delete);
 
             ICandidateCertificateDAO iCandidateCertificateDAO = new CandidateCertificateDAO(CurrentUserIdentity.DatabaseInformation.ToString(),IsSmartCV);
