@@ -175,8 +175,8 @@ namespace DorviFen.Server.BusinessLogic.Candidate
 		public void Update(CandidateImportedResumeDTO candidateImportedResume)
 		{
 			CheckDataRightById(RightsTable, candidateImportedResume.Id, DataRightsEnum.Update);
-			// Update requires the Create functional right, not an update right.
-			CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Create);
+			// Update requires the Update functional right.
+			CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Update);
 
 			ICandidateImportedResumeDAO candidateImportedResumeDAO = new CandidateImportedResumeDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV);
 			candidateImportedResumeDAO.Update(ConvertDTOToUpdateRecord(candidateImportedResume));
