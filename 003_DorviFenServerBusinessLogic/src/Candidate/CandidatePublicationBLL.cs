@@ -159,7 +159,7 @@ namespace DorviFen.Server.BusinessLogic.Candidate
         public void Delete(int publicationId)
         {
             CandidatePublicationDTO oldValues = GetById(publicationId);
-            CheckDataRightById(RightsTable, oldValues.CandidateId, DataRightsEnum.View);
+            CheckDataRightById(RightsTable, oldValues.CandidateId, DataRightsEnum.Edit);
 
             CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.CandidateDelete);
 
