@@ -220,9 +220,10 @@ namespace DorviFen.Server.BusinessLogic.Candidate
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public int Create(CandidateReferenceDTO reference)
         {
-            // Creating a reference checks only the functional right; no data right on the
-            // candidate is checked here.
+            // Creating a reference checks the functional right and the change right on the
+            // candidate.
             CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.MITARBEITER_AN_REFERENZEN);
+            CheckDataRightById(RightsTable, reference.CandidateId, DataRightsEnum.OPTION_AEN);
 
             ICandidateReferenceDAO dao = new CandidateReferenceDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV);
             object val = dao.Create(ConvertDTOToCreateRecord(reference));
@@ -239,11 +240,17 @@ namespace DorviFen.Server.BusinessLogic.Candidate
         public void Update(CandidateReferenceDTO reference)
         {
             // The data right is checked against the candidate id carried in the incoming DTO,
-            // before the functional right and before any write.
+            // before the functional right, and against the stored owner before any write.
             CheckDataRightById(RightsTable, reference.CandidateId, DataRightsEnum.OPTION_AEN);
             CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.MITARBEITER_AEN_REFERENZEN);
 
             ICandidateReferenceDAO dao = new CandidateReferenceDAO(CurrentUserIdentity.DatabaseInformation.ToString(), IsSmartCV);
+            CandidateReferenceDTO stored;
+            using (IDataReader reader = dao.GetById(reference.Id))
+            {
+                stored = ReadDTO<CandidateReferenceDTO, int>(reader);
+            }
+            CheckDataRightById(RightsTable, stored.CandidateId, DataRightsEnum.OPTION_AEN);
             dao.Update(ConvertDTOToUpdateRecord(reference));
         }
 
