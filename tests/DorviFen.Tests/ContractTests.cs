@@ -162,6 +162,7 @@ namespace DorviFen.Tests
 
             Admin.Delete("Contract/Timesheet/" + document + "/2024/6/2");
             Assert.Equal(1, Admin.Get<int>("Contract/Timesheet/TimesheetDocumentOnly/" + document + "/count"));
+            Assert.Equal(6, Admin.Get<TimesheetDocumentOnlyDTO>("Contract/TimesheetDocumentOnly/" + document).TotalHours);
         }
 
         private static TimesheetDTO Day(int document, int day, int total)

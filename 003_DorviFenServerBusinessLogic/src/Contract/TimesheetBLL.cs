@@ -203,9 +203,11 @@ namespace DorviFen.Server.BusinessLogic.Contract
 			CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Edit);
 
 			ITimesheetDAO timesheetDAO = new TimesheetDAO(CurrentUserIdentity.DatabaseInformation.ToString());
-			// Deleting does not recompute TotalHours, so the document total keeps counting the
-			// removed entry until the next create or update in that month.
+			// The entry is read first so that TotalHours can be recomputed for its month once the
+			// row is gone.
+			TimesheetDTO timesheet = GetById(timesheetDocumentOnlyId, year, month, day);
 			timesheetDAO.Delete(timesheetDocumentOnlyId, year, month, day);
+			UpdateTimesheetDocumentOnlyTotalHours(timesheet);
 		}
 		#endregion
 		#region "Retrieve methods"
