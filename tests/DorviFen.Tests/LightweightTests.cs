@@ -210,6 +210,13 @@ namespace DorviFen.Tests
 
             m_site.Admin.Delete("Lightweight/Client/" + id);
             Assert.Equal(0, m_site.Admin.Post<int>("Lightweight/Client/where/count", where));
+
+            // A location without a company and a department without a location are made anew.
+            foreach (ClientLDTO alone in new[] { new ClientLDTO { LastName = lastname, LocationName = "Head office" }, new ClientLDTO { LastName = lastname, Department = "Sales" } })
+            {
+                ClientLDTO read = m_site.Admin.Get<ClientLDTO>("Lightweight/Client/" + m_site.Admin.Post<int>("Lightweight/Client", alone));
+                Assert.Equal(alone.LocationName ?? alone.Department, read.LocationName ?? read.Department);
+            }
         }
 
         // Job 53: a candidate's resume by id and by where, with education and experience.

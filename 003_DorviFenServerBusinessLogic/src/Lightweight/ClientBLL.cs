@@ -178,7 +178,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
                 }
                 else
                 {
-                    List<LocationDTO> locationList = ilocationBLL.Search(String.Format("CompanyId = {0} AND City LIKE '*{1}*' AND Street LIKE '*{2}*' AND Email LIKE '*{3}*'", client.CompanyId, EscapeFilterValue(client.LocationCity), EscapeFilterValue(client.LocationStreet), EscapeFilterValue(client.LocationEmail)), "Id", 1, 1);
+                    List<LocationDTO> locationList = client.CompanyId == null ? new List<LocationDTO>() : ilocationBLL.Search(String.Format("CompanyId = {0} AND City LIKE '*{1}*' AND Street LIKE '*{2}*' AND Email LIKE '*{3}*'", client.CompanyId, EscapeFilterValue(client.LocationCity), EscapeFilterValue(client.LocationStreet), EscapeFilterValue(client.LocationEmail)), "Id", 1, 1);
 
                     int locationID = 0;
                     LocationDTO location;
@@ -208,7 +208,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
                 }
                 else
                 {
-                    List<DepartmentDTO> deptList = idepartmentBLL.Search(String.Format("LocationId = {0} AND Name LIKE '{1}'", client.LocationId, EscapeFilterValue(client.Department)), "Id", 1, 1);
+                    List<DepartmentDTO> deptList = client.LocationId == null ? new List<DepartmentDTO>() : idepartmentBLL.Search(String.Format("LocationId = {0} AND Name LIKE '{1}'", client.LocationId, EscapeFilterValue(client.Department)), "Id", 1, 1);
 
                     int deptID;
                     DepartmentDTO dept;
