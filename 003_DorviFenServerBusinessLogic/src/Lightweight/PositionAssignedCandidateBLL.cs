@@ -173,7 +173,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public List<PositionAssignedCandidateLDTO> GetAll(int positionId, string sortField, int pageNumber, int pageSize)
         {
-            string orderColumn = base.MapPropertyToColumn(sortField);
+            string orderColumn = MapPropertyToColumn(sortField);
             IPositionAssignedCandidateDAO positionAssignedCandidateDAO = new PositionAssignedCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
             List<PositionAssignedCandidateLDTO> result;
             using (var reader = positionAssignedCandidateDAO.GetAll(positionId, orderColumn, pageNumber, pageSize))
@@ -194,7 +194,7 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public List<PositionAssignedCandidateLDTO> Search(string whereClause, string sortField, int pageNumber, int pageSize)
         {
-            string orderColumn = base.MapPropertyToColumn(sortField);
+            string orderColumn = MapPropertyToColumn(sortField);
             IPositionAssignedCandidateDAO positionAssignedCandidateDAO = new PositionAssignedCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
             List<PositionAssignedCandidateLDTO> result;
             string whereClauseResult = ConvertWhereClause(whereClause);
