@@ -211,6 +211,9 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
                 result = ReadDTOList<PositionLDTO, int>(reader);
             }
 
+            // Check data right
+            CheckViewRightList(RightsTable, ref result, ReflectionUtility.GetPropertyName(() => result[0].Id));
+
             return result;
         }
 
@@ -250,6 +253,9 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
             {
                 result = ReadDTOList<PositionLDTO, int>(reader);
             }
+
+            // Check data right
+            CheckViewRightList(RightsTable, ref result, ReflectionUtility.GetPropertyName(() => result[0].Id));
 
             return result;
         }
@@ -291,6 +297,9 @@ namespace DorviFen.Server.BusinessLogic.Lightweight
             {
                 result = ReadDTOList<PositionLDTO, int>(reader);
             }
+
+            // Check data right
+            CheckViewRightList(RightsTable, ref result, ReflectionUtility.GetPropertyName(() => result[0].Id));
 
             return result;
         }
