@@ -501,7 +501,7 @@ namespace DorviFen.Server.BusinessLogic.Position
         public void Delete(int positionId)
         {
             PositionAssignedCandidateDTO positionDTO = GetById(positionId);
-            CheckDataRightById(RightsTable, positionDTO.PositionId, DataRightsEnum.ReadOnly);
+            CheckDataRightById(RightsTable, positionDTO.PositionId, DataRightsEnum.Modify);
             CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Delete);
             IPositionAssignedCandidateDAO iPositionAssignedCandidateDAO = new PositionAssignedCandidateDAO(CurrentUserIdentity.DatabaseInformation.ToString(),CurrentUserIdentity.Name);
             iPositionAssignedCandidateDAO.Delete(positionId);
