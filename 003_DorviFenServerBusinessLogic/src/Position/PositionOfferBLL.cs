@@ -92,6 +92,7 @@ namespace DorviFen.Server.BusinessLogic.Position
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public int Create(PositionOfferDTO dto)
         {
+            CheckDataRightById(RightsTable, dto.PositionId,DataRightsEnum.Update);
             CheckFunctionalRightWithException(RightsTable,FunctionalRightsEnum.Create);
 
             IPositionOfferDAO dao = new PositionOfferDAO(CurrentUserIdentity.DatabaseInformation.ToString(),CurrentUserIdentity.Name);
