@@ -95,6 +95,7 @@ namespace DorviFen.Server.BusinessLogic.Position
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public int Create(PositionViewsDTO dto)
         {
+            CheckDataRightById(RightsTable, dto.PositionId, DataRightsEnum.Edit);
             // Creating a counter requires the functional insert right on positions.
             CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Insert);
             IPositionViewsDAO dao = new PositionViewsDAO(CurrentUserIdentity.DatabaseInformation.ToString(), CurrentUserIdentity.Name);
