@@ -5,6 +5,7 @@ using System.Net;
 using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Position;
 using DorviFen.Common.DTO.System;
+using DorviFen.Server.BusinessLogic.Enums;
 using Xunit;
 
 namespace DorviFen.Tests
@@ -77,6 +78,7 @@ namespace DorviFen.Tests
             StatusDTO status = m_site.Admin.Get<StatusDTO>("System/Status/DE/Candidate/1");
             Assert.Equal("Aktiv", status.Name);
             Assert.Equal(statuses.Single(s => s.Name == "Active").Id, status.Id);
+            Assert.Equal("Won", m_site.Admin.Get<StatusDTO>("System/Status/US/BusinessOpportunity/" + (int)BusinessOpportunityStatus.Won).Name);
         }
 
         [Fact]

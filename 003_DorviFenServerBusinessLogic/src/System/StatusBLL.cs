@@ -318,6 +318,10 @@ namespace DorviFen.Server.BusinessLogic.System
                 }
                 return GetStatusForApplication((ApplicationStatus)id, language);
             }
+            else if (module == DorviFenModule.BusinessOpportunity)
+            {
+                return GetStatusForBusinessOpportunity((BusinessOpportunityStatus)id, language);
+            }
             else
             {
                 IStatusDAO statusDAO = new StatusDAO(CurrentUserIdentity.DatabaseInformation.ToString());
