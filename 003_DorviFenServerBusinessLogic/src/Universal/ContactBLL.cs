@@ -108,7 +108,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
 
             foreach (ContactDTO contact in contacts)
             {
-                if (contact.User != CurrentUserIdentity.Name && !hasPermission)
+                if (contact.CreatedBy != CurrentUserIdentity.Name && !hasPermission)
                 {
                     contact.SetInvalidId();
                     contact.CreatedBy = null;
