@@ -238,7 +238,10 @@ namespace DorviFen.Server.BusinessLogic.Universal
                 try
                 {
                     File.Delete(uploadFileName);
-                    Delete(document.Module, result);
+                    if (result > 0)
+                    {
+                        Delete(document.Module, result);
+                    }
                 }
                 catch (DorviFenAPIException ex2)
                 {
@@ -262,13 +265,24 @@ namespace DorviFen.Server.BusinessLogic.Universal
 
             // Data access
             IDocumentDAO CRUD = new DocumentDAO(CurrentUserIdentity.DatabaseInformation.ToString());
-            DocumentDTO original = GetById(module, documentId, false);
+            DocumentDTO original;
+            using (IDataReader reader = CRUD.GetById(MapModuleToTableName(module), documentId))
+            {
+                original = ReadDTO<DocumentDTO>(reader, module);
+            }
+            if (original == null || original.Id <= 0)
+            {
+                throw new DorviFenAPIWrongArgumentException(2005, string.Format(Messages.DocumentFileNotFoundMessageFormat, "Id: " + documentId, module.ToString()));
+            }
             CRUD.Delete(MapModuleToTableName(module), documentId, CurrentUserIdentity.Name);
 
             // Delete the physical file
             string uploadPath = CreateUploadPath(original.Module, original.ParentId, original.SubPath);
             string uploadFileName = Path.Combine(uploadPath, original.FileName);
-            File.Delete(uploadFileName);
+            if (File.Exists(uploadFileName))
+            {
+                File.Delete(uploadFileName);
+            }
         }
 
         /// <summary>
@@ -337,6 +351,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public int CountGetDirList(DorviFenModule module, int parentId)
         {
+            CheckFunctionalRightWithException(ModuleToRightsTable[module.ToString()], FunctionalRightsEnum.ReadAll);
             string moduleMapped = MapModuleToTableName(module);
             IDocumentDAO CRUD = new DocumentDAO(CurrentUserIdentity.DatabaseInformation.ToString());
             return (int)CRUD.CountGetDirList(moduleMapped, parentId);
@@ -428,6 +443,9 @@ namespace DorviFen.Server.BusinessLogic.Universal
         [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public List<DocumentDTO> SearchDirList(DorviFenModule module, string whereClause, string sortField, int pageNumber, int pageSize)
         {
+            // Check
+            CheckFunctionalRightWithException(ModuleToRightsTable[module.ToString()], FunctionalRightsEnum.ReadAll);
+
             // Prepare the arguments
             string sortFieldMapped = MapPropertyToColumn(sortField);
             string moduleMapped = MapModuleToTableName(module);
@@ -452,6 +470,7 @@ namespace DorviFen.Server.BusinessLogic.Universal
         [global::System.Security.Permissions.PrincipalPermission(global::System.Security.Permissions.SecurityAction.Demand, Authenticated = true)]
         public int CountSearchDirList(DorviFenModule module, string whereClause)
         {
+            CheckFunctionalRightWithException(ModuleToRightsTable[module.ToString()], FunctionalRightsEnum.ReadAll);
             string moduleMapped = MapModuleToTableName(module);
             IDocumentDAO CRUD = new DocumentDAO(CurrentUserIdentity.DatabaseInformation.ToString());
             string whereClauseMapped = ConvertWhereClause(whereClause);
