@@ -90,6 +90,11 @@ namespace DorviFen.Server.DataAccess.Universal
                 UserColumn = "VTPROVEMPFAENGER";
                 NumberColumn = "PRVTNR";
             }
+            else
+            {
+                UserColumn = "BEARBEITER";
+                NumberColumn = "NR";
+            }
 
             var database = DatabaseCustomConnection(m_connectionString);
             var storedProcedureName = "REST_uspUniversalPagingGet";
