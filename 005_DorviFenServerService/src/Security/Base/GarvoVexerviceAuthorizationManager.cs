@@ -23,7 +23,8 @@ namespace DorviFen.Server.Service.Security.Base
     public abstract class GarvoVexerviceAuthorizationManager : ServiceAuthorizationManager
     {
         #region Fields
-        protected Dictionary<string, string> m_authZDict;
+        [ThreadStatic]
+        protected static Dictionary<string, string> m_authZDict;
         #endregion
 
         #region Methods
