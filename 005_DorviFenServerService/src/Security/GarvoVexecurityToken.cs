@@ -111,7 +111,8 @@ namespace DorviFen.Server.Service.Security
             var derivedBytes = new Rfc2898DeriveBytes(password, bSalt);
 
             alg.Key = derivedBytes.GetBytes(alg.KeySize / 8);
-            alg.IV = derivedBytes.GetBytes(alg.BlockSize / 8);
+            byte[] macKey = derivedBytes.GetBytes(32);
+            alg.GenerateIV();
 
             byte[] contextBytes = ServiceHelper.ConvertToByteArray(this);
 
@@ -119,11 +120,19 @@ namespace DorviFen.Server.Service.Security
             ICryptoTransform transform = alg.CreateEncryptor();
             using (var ms = new System.IO.MemoryStream())
             {
+                ms.Write(alg.IV, 0, alg.IV.Length);
                 using (var cs = new System.Security.Cryptography.CryptoStream(ms, transform, CryptoStreamMode.Write))
                 {
                     cs.Write(contextBytes, 0, contextBytes.Length);
                 }
-                output = ms.ToArray();
+                byte[] cipherBytes = ms.ToArray();
+                using (var hmac = new HMACSHA256(macKey))
+                {
+                    byte[] mac = hmac.ComputeHash(cipherBytes);
+                    output = new byte[cipherBytes.Length + mac.Length];
+                    Buffer.BlockCopy(cipherBytes, 0, output, 0, cipherBytes.Length);
+                    Buffer.BlockCopy(mac, 0, output, cipherBytes.Length, mac.Length);
+                }
             }
             return Convert.ToBase64String(output);
         }
@@ -135,16 +144,33 @@ namespace DorviFen.Server.Service.Security
             var derivedBytes = new Rfc2898DeriveBytes(password, bSalt);
 
             alg.Key = derivedBytes.GetBytes(alg.KeySize / 8);
-            alg.IV = derivedBytes.GetBytes(alg.BlockSize / 8);
+            byte[] macKey = derivedBytes.GetBytes(32);
 
             byte[] encodedBytes = Convert.FromBase64String(data);
+            int ivLength = alg.BlockSize / 8;
+            int macLength = 32;
+            if (encodedBytes.Length < ivLength + macLength)
+                throw new CryptographicException("Invalid token data.");
+            int cipherLength = encodedBytes.Length - ivLength - macLength;
+            using (var hmac = new HMACSHA256(macKey))
+            {
+                byte[] expectedMac = hmac.ComputeHash(encodedBytes, 0, ivLength + cipherLength);
+                int diff = 0;
+                for (int i = 0; i < macLength; i++)
+                    diff |= expectedMac[i] ^ encodedBytes[ivLength + cipherLength + i];
+                if (diff != 0)
+                    throw new CryptographicException("Invalid token data.");
+            }
+            byte[] iv = new byte[ivLength];
+            Buffer.BlockCopy(encodedBytes, 0, iv, 0, ivLength);
+            alg.IV = iv;
             byte[] output = null;
             ICryptoTransform transform = alg.CreateDecryptor();
             using (var ms = new System.IO.MemoryStream())
             {
                 using (var cs = new System.Security.Cryptography.CryptoStream(ms, transform, CryptoStreamMode.Write))
                 {
-                    cs.Write(encodedBytes, 0, encodedBytes.Length);
+                    cs.Write(encodedBytes, ivLength, cipherLength);
                 }
                 output = ms.ToArray();
             }
