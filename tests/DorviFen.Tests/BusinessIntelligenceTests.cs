@@ -44,7 +44,6 @@ namespace DorviFen.Tests
             return m_site.Admin.Post<List<ChartDoublePointDTO>>("BusinessIntelligence/Contacts/" + kind, data).Select(p => p.Label + "=" + p.Value).ToList();
         }
 
-        // Job 55
         [Fact]
         public void ContactChartsCountTheContactsOfEachDayWeekAndMonth()
         {
@@ -61,7 +60,6 @@ namespace DorviFen.Tests
             Assert.Equal(new[] { "5/2030=4", "6/2030=1" }, Chart("Monthly", new DateTime(2030, 5, 1), new DateTime(2030, 6, 30)));
         }
 
-        // Job 56
         [Fact]
         public void OpportunityStagesAreCountedPerStage()
         {
@@ -80,7 +78,6 @@ namespace DorviFen.Tests
             Assert.Equal(new[] { 1.0, 2, 1 }, stages.Select(s => s.Value));
         }
 
-        // Job 56
         [Fact]
         public void LeadReportCountsEachUsersContactsByKind()
         {
@@ -109,7 +106,6 @@ namespace DorviFen.Tests
             Assert.Equal(new[] { 0, 0, 1, 0 }, new[] { rows[1].PhoneCall, rows[1].Email, rows[1].Mail, rows[1].Visit });
         }
 
-        // Job 56
         [Fact]
         public void BusinessOpportunityContactsSumProfitsAndCountContacts()
         {

@@ -46,7 +46,6 @@ namespace DorviFen.Tests
             return m_site.Admin.Post<int>("Client/", new ClientDTO { Lastname = lastname + m_tag, Firstname = firstname ?? m_tag, User = "ADMIN" });
         }
 
-        // Job 29
         [Fact]
         public void ClientCrud()
         {
@@ -71,7 +70,7 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Post<int>("Client/where/count", "Id = " + id));
         }
 
-        // Job 29: leads go into the user's "New Leads" system group, which lists them by group
+        // Leads go into the user's "New Leads" system group, which lists them by group
         [Fact]
         public void LeadsAreListedByTheirSystemGroup()
         {
@@ -84,7 +83,6 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>(path + "/count?users=NOBODY" + m_tag));
         }
 
-        // Job 29
         [Fact]
         public void ClientWhereWhereextAndWheremini()
         {
@@ -106,7 +104,6 @@ namespace DorviFen.Tests
             Assert.Equal("Ida Where" + m_tag, mini.Single().Fields);
         }
 
-        // Job 30
         [Fact]
         public void CorporateGroupCrudAndByParent()
         {
@@ -129,7 +126,6 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Client/CorporateGroup/Parent/" + parent + "/count"));
         }
 
-        // Job 31
         [Fact]
         public void CompanyCrudAndByGroup()
         {
@@ -152,7 +148,6 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Post<int>("Client/Company/where/count", "Name = 'Firm" + m_tag + "'"));
         }
 
-        // Job 32
         [Fact]
         public void LocationCrudAndByCompany()
         {
@@ -175,7 +170,6 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Client/Location/Company/" + company + "/count"));
         }
 
-        // Job 33
         [Fact]
         public void DepartmentCrudAndByLocation()
         {
@@ -195,7 +189,6 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Client/Department/Location/" + location + "/count"));
         }
 
-        // Job 34
         [Fact]
         public void SocialNetworkCrudForClient()
         {
@@ -213,7 +206,6 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Client/SocialNetwork/count?clientId=" + client));
         }
 
-        // Job 35
         [Fact]
         public void SystemGroupCrud()
         {
@@ -230,7 +222,6 @@ namespace DorviFen.Tests
             Assert.Empty(m_site.Admin.Post<List<ClientSystemGroupDTO>>("Client/SystemGroup/where?sortField=Name", "Name = 'Sys2" + m_tag + "'"));
         }
 
-        // Jobs 36 and 37
         [Fact]
         public void BusinessOpportunitiesWithProfitsByWhereAndSystemGroup()
         {

@@ -11,7 +11,7 @@ using Xunit;
 namespace DorviFen.Tests
 {
     /// <summary>
-    /// Jobs 51-54: the light views of positions (with offers, offer candidates, assigned candidates and
+    /// The light views of positions (with offers, offer candidates, assigned candidates and
     /// partners), clients, candidate resumes and applications.
     /// </summary>
     [Collection("site")]
@@ -39,7 +39,7 @@ namespace DorviFen.Tests
             return m_site.Admin.Post<int>("Lightweight/Position/AssignedCandidate", new PositionAssignedCandidateLDTO { PositionId = position, CandidateId = candidate, Presented = rejected, Rejected = rejected });
         }
 
-        // Job 51: light position create, read, update, page, count, by client, where, delete.
+        // Light position create, read, update, page, count, by client, where, delete.
         [Fact]
         public void LightPositionCrud()
         {
@@ -65,7 +65,7 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Lightweight/Position/Client/" + client + "/count"));
         }
 
-        // Job 51: positions a candidate was newly assigned to.
+        // Positions a candidate was newly assigned to.
         [Fact]
         public void LightPositionsNewlyAssigned()
         {
@@ -78,7 +78,7 @@ namespace DorviFen.Tests
             Assert.True(m_site.Admin.Get<int>("Lightweight/Position/NewlyAssigned/count?hours=1&user=ADMIN") >= 1);
         }
 
-        // Job 51: critical positions (open, of the user, without an outcome for any candidate).
+        // Critical positions (open, of the user, without an outcome for any candidate).
         [Fact]
         public void LightPositionsCritical()
         {
@@ -91,7 +91,7 @@ namespace DorviFen.Tests
             Assert.True(m_site.Admin.Get<int>("Lightweight/Position/Critical/count?hours=&user=ADMIN") >= 1);
         }
 
-        // Job 51: light offers of a position and of a client.
+        // Light offers of a position and of a client.
         [Fact]
         public void LightPositionOffers()
         {
@@ -114,7 +114,7 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Lightweight/Position/Offer/count?positionId=" + position));
         }
 
-        // Job 51: light candidates of an offer, with the candidate's name.
+        // Light candidates of an offer, with the candidate's name.
         [Fact]
         public void LightPositionOfferCandidates()
         {
@@ -139,7 +139,7 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Lightweight/Position/OfferCandidate/count?offerId=" + offer));
         }
 
-        // Job 51: light candidates assigned to a position, incl. where and wheremini.
+        // Light candidates assigned to a position, incl. where and wheremini.
         [Fact]
         public void LightPositionAssignedCandidates()
         {
@@ -165,7 +165,7 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Lightweight/Position/AssignedCandidate/count?positionId=" + position));
         }
 
-        // Job 51: light partners (clients) assigned to a position, with the client's name.
+        // Light partners (clients) assigned to a position, with the client's name.
         [Fact]
         public void LightPositionAssignedPartners()
         {
@@ -190,7 +190,7 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Lightweight/Position/AssignedPartner/count?positionId=" + position));
         }
 
-        // Job 52: light clients.
+        // Light clients.
         [Fact]
         public void LightClientCrud()
         {
@@ -219,7 +219,7 @@ namespace DorviFen.Tests
             }
         }
 
-        // Job 53: a candidate's resume by id and by where, with education and experience.
+        // A candidate's resume by id and by where, with education and experience.
         [Fact]
         public void LightCandidateResumes()
         {
@@ -235,7 +235,7 @@ namespace DorviFen.Tests
             Assert.Equal(1, m_site.Admin.Post<int>("Lightweight/Candidate/Resume/where/count", where));
         }
 
-        // Job 54: light applications of a candidate and of a position.
+        // Light applications of a candidate and of a position.
         [Fact]
         public void LightApplicationsByCandidateAndPosition()
         {

@@ -12,7 +12,7 @@ using Xunit;
 namespace DorviFen.Tests
 {
     /// <summary>
-    /// Jobs 23-28: positions, offers, offer candidates, assigned candidates and partners, views.
+    /// Positions, offers, offer candidates, assigned candidates and partners, views.
     /// </summary>
     [Collection("site")]
     public class PositionTests
@@ -34,7 +34,7 @@ namespace DorviFen.Tests
             return (api ?? m_site.Admin).Post<int>("Position/", new PositionDTO { JobTitle = title, MainClientContact = client, User = user, Status = 1, JobLocation = "Berlin" });
         }
 
-        // Job 23: create, read, update, page, count, delete.
+        // Create, read, update, page, count, delete.
         [Fact]
         public void PositionCrud()
         {
@@ -55,7 +55,7 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Post<int>("Position/where/count", "Id = " + id));
         }
 
-        // Job 23: positions of a client (main contact).
+        // Positions of a client (main contact).
         [Fact]
         public void PositionsByClient()
         {
@@ -66,7 +66,7 @@ namespace DorviFen.Tests
             Assert.Equal(1, m_site.Admin.Get<int>("Position/Client/" + client + "/count"));
         }
 
-        // Job 23: where and where count.
+        // Where and where count.
         [Fact]
         public void PositionWhere()
         {
@@ -77,7 +77,7 @@ namespace DorviFen.Tests
             Assert.Equal(1, m_site.Admin.Post<int>("Position/where/count", "JobTitle = '" + title + "'"));
         }
 
-        // Job 23: wheremini answers the chosen fields joined by the separator.
+        // Wheremini answers the chosen fields joined by the separator.
         [Fact]
         public void PositionWhereMini()
         {
@@ -89,7 +89,7 @@ namespace DorviFen.Tests
             Assert.Equal(title + "|Berlin", mini.Fields);
         }
 
-        // Job 23: positions with the flag whether the candidate applied for them.
+        // Positions with the flag whether the candidate applied for them.
         [Fact]
         public void PositionsWithApplications()
         {
@@ -105,7 +105,7 @@ namespace DorviFen.Tests
             Assert.Equal(new bool?[] { true, false }, found.Select(p => p.HasApplications));
         }
 
-        // Job 23: other client contacts added and removed (addcc / deletecc).
+        // Other client contacts added and removed (addcc / deletecc).
         [Fact]
         public void PositionClientContacts()
         {
@@ -117,7 +117,7 @@ namespace DorviFen.Tests
             Assert.Empty(m_site.Admin.Get<PositionDTO>("Position/" + id).OtherClientContacts);
         }
 
-        // Job 24: offers of a position and of a client.
+        // Offers of a position and of a client.
         [Fact]
         public void PositionOffers()
         {
@@ -139,7 +139,7 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Position/Offer/count?positionId=" + position));
         }
 
-        // Job 25: candidates of an offer.
+        // Candidates of an offer.
         [Fact]
         public void PositionOfferCandidates()
         {
@@ -164,7 +164,7 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Position/OfferCandidate/count?offerId=" + offer));
         }
 
-        // Job 26: candidates assigned to a position, incl. where.
+        // Candidates assigned to a position, incl. where.
         [Fact]
         public void PositionAssignedCandidates()
         {
@@ -188,7 +188,7 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Position/AssignedCandidate/count?positionId=" + position));
         }
 
-        // Job 27: partners (clients) assigned to a position.
+        // Partners (clients) assigned to a position.
         [Fact]
         public void PositionAssignedPartners()
         {
@@ -214,7 +214,7 @@ namespace DorviFen.Tests
             Assert.Equal(0, m_site.Admin.Get<int>("Position/AssignedPartner/count?positionId=" + position));
         }
 
-        // Job 28: views of a position (source and count).
+        // Views of a position (source and count).
         [Fact]
         public void PositionViews()
         {

@@ -11,7 +11,7 @@ using Xunit;
 namespace DorviFen.Tests
 {
     /// <summary>
-    /// Jobs 3 to 9: the System route (lists, organisation, users and groups, statuses, SmartCV users,
+    /// The System route (lists, organisation, users and groups, statuses, SmartCV users,
     /// application sources, functional rights). Users, groups, lists and statuses are the seeded ones.
     /// </summary>
     [Collection("site")]

@@ -8,7 +8,7 @@ using Xunit;
 namespace DorviFen.Tests
 {
     /// <summary>
-    /// Jobs 1 and 2: the Token route. Its licence check stays in force, so issuing answers the licence error
+    /// The Token route. Its licence check stays in force, so issuing answers the licence error
     /// here; get, renew and cancel run behind it (TestSiteRunner.CallTokenService) and their effect is seen over HTTP.
     /// </summary>
     [Collection("site")]
