@@ -3,7 +3,7 @@
 # service folder run/site, and the host serving the eleven services on http://127.0.0.1:${PORT:-8080}/.
 set -euo pipefail
 cd "$(dirname "$0")"
-bash 004_DorviFenServerDataAccess/Sql/start-mariadb.sh
+bash DorviFen.Server.DataAccess/Sql/start-mariadb.sh
 dotnet build DorviFen.slnx -v q -nologo
 bash stubs/Host/layout-site.sh run/site
 export MONO_IOMAP=all

@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # The test command: builds the solution and the tests, runs them under Mono against MariaDB (database
-# dbo, see 004_DorviFenServerDataAccess/Sql/start-mariadb.sh) and ends with 'N passed, N failed'.
+# dbo, see DorviFen.Server.DataAccess/Sql/start-mariadb.sh) and ends with 'N passed, N failed'.
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 cd "$root"

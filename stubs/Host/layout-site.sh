@@ -14,8 +14,8 @@ if [ $# -ne 1 ]; then
 fi
 site=$1
 root=$(cd "$(dirname "$0")/../.." && pwd)
-service=$root/005_DorviFenServerService
-parser=$root/002_DorviFenCommonParser/bin/Debug
+service=$root/DorviFen.Server.Service
+parser=$root/DorviFen.Common.Parser/bin/Debug
 
 # copy <folder> <file>...: copies the files that exist into the folder, names the others
 copy() {

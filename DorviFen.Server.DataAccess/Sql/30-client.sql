@@ -1,7 +1,7 @@
 -- Client area: business contacts (KD), corporate groups and companies (KD_COMPANIES), locations
 -- (KD_LOC), departments (KD_DEP), system groups (KDGRUPPEN, KDGRPLINK), social networks (KDSNET),
 -- business opportunities (KD_OP, KD_OPPROFIT), partner groups (KDPARTNERGROUPS, KDPARTNERGRPLINKS),
--- and the procedures of the client DAOs (004_DorviFenServerDataAccess/src/Client).
+-- and the procedures of the client DAOs (DorviFen.Server.DataAccess/src/Client).
 -- Values bind by position: parameter order = order of the values the BLL/DAO passes.
 -- REST_uspClientsCheckGroupHierarchy (a stored function) is not in this file.
 

@@ -1,6 +1,6 @@
 -- Position area: positions (AF), their other client contacts (AF_KD), assigned candidates (AFMA),
 -- assigned partners (AFKDPARTNER), offers (AFANGB) and offered candidates (AFANGB_MA), view counters
--- (AFViews), and the procedures of the position DAOs (004_DorviFenServerDataAccess/src/Position).
+-- (AFViews), and the procedures of the position DAOs (DorviFen.Server.DataAccess/src/Position).
 -- Values bind by position: parameter order = order of the values the BLL/DAO passes.
 
 CREATE TABLE AF (
