@@ -203,10 +203,10 @@ namespace DorviFen.Server.BusinessLogic.Contract
 			CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Edit);
 
 			ITimesheetDAO timesheetDAO = new TimesheetDAO(CurrentUserIdentity.DatabaseInformation.ToString());
-			// The entry is read first so that TotalHours can be recomputed for its month once the
-			// row is gone.
-			TimesheetDTO timesheet = GetById(timesheetDocumentOnlyId, year, month, day);
 			timesheetDAO.Delete(timesheetDocumentOnlyId, year, month, day);
+			// TotalHours of the entry's month is recomputed once the row is gone.
+			TimesheetDTO timesheet = new TimesheetDTO();
+			timesheet.Id = new TimesheetDTO.Identificator { TimesheetDocumentOnlyId = timesheetDocumentOnlyId, Year = year, Month = month, Day = day };
 			UpdateTimesheetDocumentOnlyTotalHours(timesheet);
 		}
 		#endregion
