@@ -58,7 +58,7 @@ namespace DorviFen.Tests
         {
             string tag = TestData.Unique();
             int candidate = m_site.Admin.Post<int>("Candidate/", new CandidateExtendedDTO { Firstname = "Ida", Lastname = tag });
-            string user = TestData.RestrictedUser("BEWERBUNGEN", "View,Update,Read");
+            string user = TestData.RestrictedUser("BEWERBUNGEN", "View,Update,Delete");
             Api restricted = m_site.As(user, user.ToLowerInvariant());
             var others = new ApplicationDTO { CandidateId = candidate, Remarks = tag, User = "ADMIN" };
             others.Id = m_site.Admin.Post<int>("Application/", others);

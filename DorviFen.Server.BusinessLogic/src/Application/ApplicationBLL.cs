@@ -315,7 +315,7 @@ namespace DorviFen.Server.BusinessLogic.Application
 		[PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
 		public void Delete(int applicationId)
 		{
-			this.CheckDataRightById(RightsTable, applicationId, DataRightsEnum.Read, null);
+			this.CheckDataRightById(RightsTable, applicationId, DataRightsEnum.Delete, null);
 			this.CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Delete);
 
 			IDocumentBLL documentBLL = new DocumentBLL();
