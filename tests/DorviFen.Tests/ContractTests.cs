@@ -259,9 +259,20 @@ namespace DorviFen.Tests
         [Fact]
         public void ContractNeedsTheFunctionalRight()
         {
-            Response response = m_site.As("USER1", "user1").Send("POST", "Contract/", new ContractDTO { ContractTitleClient = "Denied" });
+            Api user1 = m_site.As("USER1", "user1");
+            Response response = user1.Send("POST", "Contract/", new ContractDTO { ContractTitleClient = "Denied" });
             Assert.Equal(HttpStatusCode.Unauthorized, response.Status);
             Assert.Equal(3003, response.Fault.ErrorCode);
+
+            string tag = TestData.Unique();
+            int[] ids = Assignment(tag);
+            var assignment = new CandidateAssignedToProjectDTO { Id = ids[2], ProjectId = ids[1], CandidateId = ids[0], Position = "Denied" };
+            foreach (Response denied in new[] { user1.Send("POST", "Contract/CandidateAssignedToProject", assignment), user1.Send("PUT", "Contract/CandidateAssignedToProject/" + ids[2], assignment), user1.Send("DELETE", "Contract/CandidateAssignedToProject/" + ids[2], null) })
+            {
+                Assert.Equal(3003, denied.Fault.ErrorCode);
+            }
+            Assert.Equal(tag, Admin.Get<CandidateAssignedToProjectDTO>("Contract/CandidateAssignedToProject/" + ids[2]).Position);
+            Assert.Equal(1, Admin.Get<int>("Contract/CandidateAssignedToProject/Project/" + ids[1] + "/count"));
         }
 
         [Fact]

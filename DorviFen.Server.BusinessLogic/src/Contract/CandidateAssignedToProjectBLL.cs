@@ -19,6 +19,8 @@ namespace DorviFen.Server.BusinessLogic.Contract
 {
     public class CandidateAssignedToProjectBLL : BLLBase, ICandidateAssignedToProjectBLL
     {
+        private static readonly string RightsTable = "PROJEKTE";
+
         #region Property to column mapping
 
         public static readonly Dictionary<string, string> PropertyToColumnBaseMapping =
@@ -103,6 +105,8 @@ namespace DorviFen.Server.BusinessLogic.Contract
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public int Create(CandidateAssignedToProjectDTO candidateAssignedToProject)
         {
+            CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Create);
+
             ICandidateAssignedToProjectDAO candidateAssignedToProjects =
                 new CandidateAssignedToProjectDAO(
                     this.CurrentUserIdentity.DatabaseInformation.ToString());
@@ -115,6 +119,8 @@ namespace DorviFen.Server.BusinessLogic.Contract
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public void Update(CandidateAssignedToProjectDTO candidateAssignedToProject)
         {
+            CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Update);
+
             ICandidateAssignedToProjectDAO candidateAssignedToProjects =
                 new CandidateAssignedToProjectDAO(
                     this.CurrentUserIdentity.DatabaseInformation.ToString());
@@ -125,6 +131,8 @@ namespace DorviFen.Server.BusinessLogic.Contract
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public void Delete(int candidateAssignedToProjectId)
         {
+            CheckFunctionalRightWithException(RightsTable, FunctionalRightsEnum.Delete);
+
             ICandidateAssignedToProjectDAO candidateAssignedToProjects =
                 new CandidateAssignedToProjectDAO(
                     this.CurrentUserIdentity.DatabaseInformation.ToString());
