@@ -3,7 +3,8 @@
 // Thread.CurrentPrincipal from the authorization context's "Principal" (PrincipalPermissionMode.Custom),
 // HttpContext.Current for the call (ASP.NET compatibility), kept for the error handlers as well, and the
 // caller's address (RemoteEndpointMessageProperty), which Mono gives POST requests only.
-// The order in which full WCF matches UriTemplates is TemplateSelection.cs's.
+// The order in which full WCF matches UriTemplates is TemplateSelection.cs's, the reading of wrapped request
+// bodies WrappedRequest.cs's.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -40,6 +41,7 @@ namespace DorviFen.Host
 			foreach (ServiceEndpoint endpoint in description.Endpoints)
 			{
 				endpoint.Behaviors.Add(new TemplateSelectionBehavior());
+				endpoint.Behaviors.Add(new WrappedRequestBehavior());
 			}
 			foreach (ChannelDispatcherBase channelDispatcherBase in serviceHostBase.ChannelDispatchers)
 			{

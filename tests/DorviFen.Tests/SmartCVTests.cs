@@ -65,7 +65,7 @@ namespace DorviFen.Tests
             Assert.Equal(30, m_site.Admin.Get<int>("SmartCV/FillPercentage/" + id));
             // The percentage is written to the SmartCV user of the candidate, whose password stays.
             Assert.Equal(30, m_site.Admin.Get<SmartCVUserDTO>("System/SmartCVUser/" + userId).FillPercent);
-            Assert.True(m_site.Admin.Get<bool>("System/SmartCVUser/Validation/Plain/" + email + "/secret"));
+            Assert.True(m_site.Admin.Post<bool>("System/SmartCVUser/Validation/Plain/" + email, "secret"));
         }
 
         [Fact]

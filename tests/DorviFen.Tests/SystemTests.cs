@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Runtime.Serialization;
 using DorviFen.Common.DTO.Candidate;
 using DorviFen.Common.DTO.Position;
 using DorviFen.Common.DTO.System;
@@ -110,21 +111,41 @@ namespace DorviFen.Tests
             int id = m_site.Admin.Post<int>("System/SmartCVUser", new SmartCVUserDTO { Email = email, Password = "first", SecurityQuestion = "Pet?", SecurityAnswer = "Rex" });
             string prefix = "System/SmartCVUser/";
 
-            Assert.True(m_site.Admin.Get<bool>(prefix + "Validation/Plain/" + email + "/first"));
-            Assert.False(m_site.Admin.Get<bool>(prefix + "Validation/Plain/" + email + "/wrong"));
-            Assert.True(m_site.Admin.Get<bool>(prefix + "Validation/MD5/" + email + "/" + Md5("first")));
+            Assert.True(m_site.Admin.Post<bool>(prefix + "Validation/Plain/" + email, "first"));
+            Assert.False(m_site.Admin.Post<bool>(prefix + "Validation/Plain/" + email, "wrong"));
+            Assert.True(m_site.Admin.Post<bool>(prefix + "Validation/MD5/" + email, Md5("first")));
 
-            Assert.True(m_site.Admin.Get<bool>(prefix + "ChangePassword/" + id + "/" + Md5("first") + "/" + Md5("second")));
-            Assert.True(m_site.Admin.Get<bool>(prefix + "Validation/Plain/" + email + "/second"));
+            Assert.True(m_site.Admin.Post<bool>(prefix + "ChangePassword/" + id, new PasswordChange { oldPassword = Md5("first"), newPassword = Md5("second") }));
+            Assert.True(m_site.Admin.Post<bool>(prefix + "Validation/Plain/" + email, "second"));
 
             string resetToken = m_site.Admin.Get<string>(prefix + "ResetToken/" + email);
-            Assert.True(m_site.Admin.Get<bool>(prefix + "Validation/Plain/" + email + "/second"));
-            Assert.False(m_site.Admin.Get<bool>(prefix + "ResetWithToken?email=" + email + "&password=third&securityAnswer=wrong"));
-            Assert.True(m_site.Admin.Get<bool>(prefix + "ResetWithToken?email=" + email + "&password=third&securityAnswer=" + Uri.EscapeDataString(resetToken)));
-            Assert.True(m_site.Admin.Get<bool>(prefix + "Validation/Plain/" + email + "/third"));
+            SmartCVUserDTO byEmail = m_site.Admin.Get<SmartCVUserDTO>(prefix + "Email/" + email);
+            Assert.Equal(new[] { "", "", "" }, new[] { byEmail.Password, byEmail.SecurityAnswer, byEmail.ResetToken });
+            Assert.True(m_site.Admin.Post<bool>(prefix + "Validation/Plain/" + email, "second"));
+            Assert.False(m_site.Admin.Post<bool>(prefix + "ResetWithToken?email=" + email, new PasswordReset { newPassword = "third", resetToken = "wrong" }));
+            Assert.True(m_site.Admin.Post<bool>(prefix + "ResetWithToken?email=" + email, new PasswordReset { newPassword = "third", resetToken = resetToken }));
+            Assert.True(m_site.Admin.Post<bool>(prefix + "Validation/Plain/" + email, "third"));
+            // A token resets once.
+            Assert.False(m_site.Admin.Post<bool>(prefix + "ResetWithToken?email=" + email, new PasswordReset { newPassword = "other", resetToken = resetToken }));
 
-            Assert.True(m_site.Admin.Get<bool>(prefix + "ResetWithAnswer?email=" + email + "&password=fourth&securityAnswer=Rex"));
-            Assert.True(m_site.Admin.Get<bool>(prefix + "Validation/Plain/" + email + "/fourth"));
+            Assert.True(m_site.Admin.Post<bool>(prefix + "ResetWithAnswer?email=" + email, new PasswordReset { newPassword = "fourth", securityAnswer = "Rex" }));
+            Assert.True(m_site.Admin.Post<bool>(prefix + "Validation/Plain/" + email, "fourth"));
+        }
+
+        // The wrapped bodies of ChangePassword and the two resets, their members in the operations' order.
+        [DataContract]
+        private class PasswordChange
+        {
+            [DataMember(Order = 0)] public string oldPassword;
+            [DataMember(Order = 1)] public string newPassword;
+        }
+
+        [DataContract]
+        private class PasswordReset
+        {
+            [DataMember(Order = 0)] public string newPassword;
+            [DataMember(Order = 1, EmitDefaultValue = false)] public string securityAnswer;
+            [DataMember(Order = 1, EmitDefaultValue = false)] public string resetToken;
         }
 
         [Fact]

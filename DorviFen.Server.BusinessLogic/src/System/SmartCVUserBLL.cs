@@ -436,11 +436,11 @@ namespace DorviFen.Server.BusinessLogic.System
         /// Gets the SmartCV user by email.
         /// </summary>
         /// <param name="email">Email of SmartCV user.</param>
-        /// <returns>SmartCV user.</returns>
+        /// <returns>SmartCV user (security fields are cleared).</returns>
         [PrincipalPermission(SecurityAction.Demand, Authenticated = true)]
         public SmartCVUserDTO GetByEmail(string email)
         {
-            return GetByEmail(email, false);
+            return GetByEmail(email, true);
         }
 
         /// <summary>
@@ -551,7 +551,8 @@ namespace DorviFen.Server.BusinessLogic.System
             {
                 smartCVUser.Password = HashPassword(password);
                 smartCVUser.ResetToken = null;
-                Update(smartCVUser, true); // no double hashing
+                // written as it is: Update would keep the old token in place of a blank one
+                new SmartCVUserDAO(CurrentUserIdentity.DatabaseInformation.ToString()).Update(ConvertDTOToUpdateRecord(smartCVUser));
                 return true;
             }
             else

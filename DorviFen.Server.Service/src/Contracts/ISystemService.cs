@@ -138,18 +138,18 @@ namespace DorviFen.Server.Service.Contracts
         SmartCVUserDTO SmartCVUserGetByEmail(string email);
 
         [OperationContract]
-        [WebGet(UriTemplate = "SmartCVUser/Validation/Plain/{email}/{password}")]
-        [Description("Validates user by password (sent in plain text).")]
+        [WebInvoke(Method = "POST", UriTemplate = "SmartCVUser/Validation/Plain/{email}")]
+        [Description("Validates user by password (sent in plain text in the body).")]
         bool SmartCVUserValidateUserPlain(string email, string password);
 
         [OperationContract]
-        [WebGet(UriTemplate = "SmartCVUser/Validation/MD5/{email}/{password}")]
-        [Description("Validates user by password (sent MD5 hashed).")]
+        [WebInvoke(Method = "POST", UriTemplate = "SmartCVUser/Validation/MD5/{email}")]
+        [Description("Validates user by password (sent MD5 hashed in the body).")]
         bool SmartCVUserValidateUserMD5(string email, string password);
 
         [OperationContract]
-        [WebGet(UriTemplate = "SmartCVUser/ChangePassword/{SmartCVUserId}/{oldPassword}/{newPassword}")]
-        [Description("Changes user password.")]
+        [WebInvoke(Method = "POST", UriTemplate = "SmartCVUser/ChangePassword/{SmartCVUserId}", BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        [Description("Changes user password (oldPassword and newPassword in the body).")]
         bool SmartCVUserChangePassword(string SmartCVUserId, string oldPassword, string newPassword);
 
         [OperationContract]
@@ -158,13 +158,13 @@ namespace DorviFen.Server.Service.Contracts
         string SmartCVUserGenerateResetToken(string email);
 
         [OperationContract]
-        [WebGet(UriTemplate = "SmartCVUser/ResetWithAnswer?email={email}&password={newPassword}&securityAnswer={securityAnswer}")]
-        [Description("Resets password with security answer.")]
+        [WebInvoke(Method = "POST", UriTemplate = "SmartCVUser/ResetWithAnswer?email={email}", BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        [Description("Resets password with security answer (newPassword and securityAnswer in the body).")]
         bool SmartCVUserResetPasswordWithAnswer(string email, string newPassword, string securityAnswer);
 
         [OperationContract]
-        [WebGet(UriTemplate = "SmartCVUser/ResetWithToken?email={email}&password={newPassword}&securityAnswer={resetToken}")]
-        [Description("Resets password with security answer.")]
+        [WebInvoke(Method = "POST", UriTemplate = "SmartCVUser/ResetWithToken?email={email}", BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        [Description("Resets password with reset token (newPassword and resetToken in the body).")]
         bool SmartCVUserResetPasswordWithToken(string email, string newPassword, string resetToken);
 #endregion
 
