@@ -60,7 +60,7 @@ namespace DorviFen.Server.DataAccess.Position
 
         public IDataReader GetByClient(int entityId, string sortColumn, int pageNumber, int pageSize)
         {
-            var where = "AFViews.id = " + entityId;
+            var where = "AFViews.PositionId IN (SELECT NR FROM AF WHERE KDNR = " + entityId + ")";
             int total = 0;
 
             return DAOBase.DatabaseCustomConnection(m_connectionString).ExecuteReader(
